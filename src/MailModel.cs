@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+//邮件数据
+public class MailVo{
+	/// <summary>
+	/// l holds the list summary, which carries the id. p holds the opened content and starts empty,
+	/// so a new mail counts as unread.
+	/// </summary>
+	public p_mail_list l;
+	public p_mail p=new p_mail();
+}
+public class MailData: Singleton<MailData>{
+	public Dictionary<long, MailVo> dic=new Dictionary<long, MailVo>();
+	/// <summary>
+	/// Builds a new list on each get, in dictionary order, so callers may change it freely but
+	/// should not call it in a tight loop.
+	/// </summary>
+	public List<MailVo> list{
+		get{
+			var li=new List<MailVo>();
+			foreach (var item in dic.Values) {
+				li.Add (item);
+			}
+			return li;
+		}
+	}
+	public void del(long id ){
+		dic.Remove (id);
+	}
+	// 是否有未查看的邮件
+	public bool hasNew{
+		get{
+			foreach (var item in dic.Values) {
+				// State 1 is treated as unread.
+				if (item.p.state == 1) {
+					return true;
+				}
+			}
+		return false;
+		}
+	}
+}
