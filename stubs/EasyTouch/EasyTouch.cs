@@ -1,0 +1,66 @@
+// Stand-in for the EasyTouch 3 joystick (plug-in not rebuilt): a floating stick read from the first touch or the mouse,
+// in virtual-screen units (top-left origin), raising its move events with the axis (-1..1, y up).
+using UnityEngine;
+
+public class EasyJoystick : MonoBehaviour
+{
+    public enum JoystickAnchor { None, LowerLeft }
+    public delegate void JoystickMoveHandler(MovingJoystick move);
+    public delegate void JoystickMoveEndHandler(MovingJoystick move);
+    public static event JoystickMoveHandler On_JoystickMove;
+    public static event JoystickMoveEndHandler On_JoystickMoveEnd;
+
+    const float zoneRadius = 100;
+    public JoystickAnchor JoyAnchor { get; set; } = JoystickAnchor.LowerLeft;
+    // With no anchor the stick's centre; at LowerLeft the shift of the centre from (radius, height - radius).
+    public Vector2 JoystickPositionOffset { get; set; }
+    // A press starts the stick only inside its zone.
+    public bool RestrictArea { get; set; }
+    public bool visible { get; set; } = true;
+    bool held, moved;
+
+    Vector2 Center
+    {
+        get
+        {
+            Vector2 o = JoystickPositionOffset;
+            return JoyAnchor == JoystickAnchor.None ? o : new Vector2(zoneRadius + o.x, VirtualScreen.height - zoneRadius - o.y);
+        }
+    }
+
+    // After the frame's Update, so a centre moved to the finger this frame is used.
+    void LateUpdate()
+    {
+        Vector2 axis = Vector2.zero;
+        Touch[] ts = Input.touches;
+        bool down = ts.Length > 0 ? ts[0].phase != TouchPhase.Ended : Input.GetMouseButton(0);
+        if (visible && down)
+        {
+            Vector2 p = ts.Length > 0 ? ts[0].position : (Vector2)Input.mousePosition;
+            Vector2 d = new Vector2(p.x / VirtualScreen.xRatio, VirtualScreen.height - p.y / VirtualScreen.yRatio) - Center;
+            float m = Vector2.Distance(d, Vector2.zero);
+            held = held || !RestrictArea || m <= zoneRadius;
+            if (held && m > 0) axis = d * (System.Math.Min(m, zoneRadius) / m / zoneRadius);
+            axis.y = -axis.y;
+        }
+        else held = false;
+        bool moving = axis.x != 0 || axis.y != 0;
+        if (moving && On_JoystickMove != null) On_JoystickMove(new MovingJoystick { joystickName = name, joystickAxis = axis });
+        else if (!moving && moved && On_JoystickMoveEnd != null) On_JoystickMoveEnd(new MovingJoystick { joystickName = name });
+        moved = moving;
+    }
+}
+
+public class MovingJoystick
+{
+    public string joystickName;
+    public Vector2 joystickAxis;
+}
+
+// A 1024 x 768 virtual screen stretched over the real one.
+public static class VirtualScreen
+{
+    public static float width = 1024, height = 768;
+    public static float xRatio { get { return Screen.width / width; } }
+    public static float yRatio { get { return Screen.height / height; } }
+}

@@ -1,0 +1,45 @@
+// Stand-in for Unity's UnityEngine.EventSystems (engine not rebuilt): event system, event data, EventTrigger handlers.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour { }
+
+    public class BaseEventData { public GameObject selectedObject { get; set; } }
+
+    public class PointerEventData : BaseEventData
+    {
+        public GameObject pointerPress { get; set; }
+        public GameObject pointerEnter { get; set; }
+        public Vector2 position { get; set; }
+    }
+
+    // Pointer events come from StandIn.Click/PointerDown/PointerUp; the selected object gets OnUpdateSelected each frame.
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+        public GameObject currentSelectedGameObject { get { return StandIn.uiSelected; } }
+        // True while a StandIn pointer press is held on a UI object.
+        public bool IsPointerOverGameObject() { return StandIn.uiPressed && StandIn.uiPressed.inScene; }
+
+        void OnEnable() { if (!current) current = this; }
+        void OnDisable() { if (current == this) current = null; }
+        void Update()
+        {
+            var g = StandIn.uiSelected;
+            if (current != this || !g || !g.inScene) return;
+            var data = new BaseEventData { selectedObject = g };
+            foreach (var c in g.comps.ToArray())
+                if (c is EventTrigger t && t.enabled && !t.destroyed) StandIn.Guard(() => t.OnUpdateSelected(data));
+        }
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+        public virtual void OnPointerClick(PointerEventData eventData) { }
+        public virtual void OnSelect(BaseEventData eventData) { }
+        public virtual void OnUpdateSelected(BaseEventData eventData) { }
+    }
+}
