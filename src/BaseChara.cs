@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Client;
-using DG.Tweening;
 using Spine.Unity;
 /// <summary>
 /// 角色类

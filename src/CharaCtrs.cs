@@ -1,9 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using cs;
-using msg_RoleInfo;
-using msg_Attr;
-using msg_Battle;
 
 // 角色控制器
 public class CharaCtrs : Singleton<CharaCtrs>
@@ -342,7 +338,7 @@ public class CharaCtrs : Singleton<CharaCtrs>
         }
         chara._skillMgr._skillEffMgr.HitShieldEffect(skillId, is_parry);
         // The sent-frozen flag is cleared before actions are broken.
-        chara.SetSendFrozen(false);
+        chara.SetSendFrozen(false, 0);
         // 打断
         bool judge = false;
         // The break flag is true only for a locally controlled character.
@@ -365,7 +361,7 @@ public class CharaCtrs : Singleton<CharaCtrs>
         {
             return;
         }
-        chara.SetFrozen_actionCs(false);
+        chara.SetFrozen_actionCs(false, 0);
     }
 
     // 受伤

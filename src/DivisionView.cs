@@ -25,7 +25,7 @@ public class DivisionView : BasePanel
 	/// player's own division.
 	/// </summary>
 	public static void show(GameObject parent,string type,ArrayList data = null){
-		BasePanel b = BasePanel.showPanel (new LoadPanelVo(CLASS_NAME, CLASS_NAME, Vector3.zero,false,true,true){ class_nameType = type},parent,true,data );
+		BasePanel.showPanel (new LoadPanelVo(CLASS_NAME, CLASS_NAME, Vector3.zero,false,true,true){ class_nameType = type},parent,true,data );
 	}
 
 

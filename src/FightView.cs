@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Net;
 using System.Collections.Generic;
 using System;
 

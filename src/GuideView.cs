@@ -1,10 +1,7 @@
-using Core;
-using Lite;
 
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
 
 public class GuideView : BasePanel {
 

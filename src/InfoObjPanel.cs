@@ -1,5 +1,3 @@
-using Core;
-using Lite;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

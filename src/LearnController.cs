@@ -201,7 +201,7 @@ public class LearnController : Singleton<LearnController>
             string m_oPanel = LearnDefine.guid1Str;
             // The guide text is passed as a panel argument because GuidView is not open yet. Later
             // steps use GuidView.Instance directly.
-            BasePanel.showPanel(new LoadPanelVo(GuidView.CLASS_NAME, GuidView.CLASS_NAME), null, true, new ArrayList() { m_oPanel });
+            BasePanel.showPanel(new LoadPanelVo(GuidView.CLASS_NAME, GuidView.CLASS_NAME, Vector3.zero), null, true, new ArrayList() { m_oPanel });
             HideObj();
             hasComplete = true;
         }

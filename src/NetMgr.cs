@@ -2,10 +2,8 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using SimpleJSON;
 
 using UnityEngine;
-using AOT;
 
 //// 高效对象池,通过锁定释放解决线程并发
 public sealed class LockedPool<T> where T : ILockedPoolElement, new() {

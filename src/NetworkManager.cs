@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 /// <summary>
 /// Handlers receive the message as its base ProtoBase type and must check the concrete type

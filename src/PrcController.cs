@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using pb;
 
 /// <summary>
 /// This class drives offline matches locally. It plays the part of a server by creating roles,
@@ -37,6 +36,13 @@ public class PrcController : Singleton<PrcController> {
     public int towerNum = 201;
 
     public void update( float dt ) {
+        ItemUpdate( dt );
+        AiUpdate( dt );
+        UpdateBornPos( dt );
+        UpdateKillInfo( dt );
+        UpdateBuffInfo( dt );
+        UpdateTeamBattle( dt );
+        PlatUpdate( dt );
     }
 
     private void ItemUpdate( float dt ) {
@@ -376,6 +382,32 @@ public class PrcController : Singleton<PrcController> {
         Singleton<EnterScene>.GetInstance().enter(SceneCtrs.chooseScene);
 
         ResetAllPrcInfo(true);
+    }
+
+    //单人：A*地图、平台、自己、排行榜和第一个ai
+    public void PrcRoleInfo() {
+        SceneCtrs.instace.RefModelData();
+        InitFirstPlat();
+        int myId = Singleton<SelfModel>.GetInstance().GetMyId();
+        Singleton<CharaCtrs>.GetInstance().AddCharaInfo( GetNewRole( 1,true,myId ) );
+        AddNewRankById( myId,Singleton<SelfModel>.GetInstance().GetMyName() );
+        InitFirstAi();
+    }
+
+    //战队：自己在蓝方，平台里带两方基地塔（AddPrcTower），再两方补满ai
+    public void PrcTeamInfo() {
+        InitMyZhenying( (byte)ZhenyingDefine.blue );
+        SceneCtrs.instace.RefModelData();
+        InitFirstPlat();
+        p_role_info role = GetNewRole( 1,true,Singleton<SelfModel>.GetInstance().GetMyId() );
+        role.camp = (byte)ZhenyingDefine.blue;
+        Vector2 teamPos = GetTeamBornPos( role.camp );
+        role.x = (int)teamPos.x * (int)GmDefine.posRate;
+        role.y = (int)teamPos.y * (int)GmDefine.posRate;
+        Singleton<CharaCtrs>.GetInstance().AddCharaInfo( role );
+        for(teamAi = 0; teamAi < PrcDefine.maxTeamAi; teamAi++) {
+            CreateTeamAi( (byte)(teamAi % 2 == 0 ? ZhenyingDefine.red : ZhenyingDefine.blue) );
+        }
     }
 
     private void InitMyZhenying(byte zhenying)

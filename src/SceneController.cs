@@ -1411,7 +1411,7 @@ public class SceneController : Singleton<SceneController>
            m__friend__add__s2c Pro = pro as m__friend__add__s2c;
           
            Debug.Log("-------------------"+Pro.friend_info.nickname);
-           FriendCache.Instance.addList(Pro.friend_info,Pro.type);
+           FriendCache.Instance.addList(Pro.friend_info,Pro.type,Pro.friend_info.id);
 			loginView.updateRed();
            RelationView.update();
            TeamView.update();

@@ -227,7 +227,7 @@ public class SceneCtrs : MonoBehaviour
     /// </summary>
     private void InitSenceData()
     {
-        GameStatus.now = GameStatus.BATTLE;
+        GameStatus.now = GameStatus.start;
         Singleton<TouchStickCtrs>.GetInstance().HideTouch();
         Singleton<EffectCtrs>.GetInstance().GetResEffect();
 
@@ -296,7 +296,7 @@ public class SceneCtrs : MonoBehaviour
     private void Update()
     {
         //切换摄像机的大小
-        if (GameStatus.now == GameStatus.BATTLE)
+        if (GameStatus.now == GameStatus.start)
         {
             if (mainCameRal.orthographicSize != cameraToSize)
             {
@@ -332,7 +332,7 @@ public class SceneCtrs : MonoBehaviour
     public void EndScene()
     {
         // Setting END stops the camera easing in Update, which only runs during BATTLE.
-        GameStatus.now = GameStatus.END;
+        GameStatus.now = GameStatus.end;
         //公共界面显示：战斗结束后出现框
         BasePanel.showPanel(new LoadPanelVo(BackView.CLASS_NAME, BackView.CLASS_NAME, Vector3.one, false, true, true), null, true, null);
 

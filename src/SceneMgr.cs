@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.DeMiniMap;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -427,6 +426,38 @@ public class SceneMgr : Singleton<SceneMgr>
 			Singleton<TouchStickCtrs>.GetInstance().HideTouch();
 		}
 	}
+	/// <summary>
+	/// Debug frame of a pickup or hit range (a circle's sizeX is its radius): the child "rangeIcon"
+	/// of parent, sized and placed each call, made only while SceneCtrs.isTest is on.
+	/// </summary>
+	public static void SetRangeIcon(float sizeX, float sizeY, Vector3 pos, Transform parent, int sizeType = 0, bool isLocal = false)
+	{
+		if (!SceneCtrs.instace || !SceneCtrs.instace.isTest)
+		{
+			return;
+		}
+		Transform icon = parent.Find("rangeIcon");
+		if (icon == null)
+		{
+			icon = new GameObject().transform;
+			icon.name = "rangeIcon";
+			icon.SetParent(parent);
+		}
+		if (sizeType == SkillVoDefine.sizeCircle)
+		{
+			sizeX = sizeY = sizeX * 2;
+		}
+		icon.localScale = new Vector3(sizeX, sizeY, 1);
+		if (isLocal)
+		{
+			icon.localPosition = pos;
+		}
+		else
+		{
+			icon.position = pos;
+		}
+	}
+
 	public void ResetSceneObj()
 	{
 		int[] keyList = new int[_gameObjs.Count];

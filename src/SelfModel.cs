@@ -344,7 +344,7 @@ public class SelfModel : Singleton<SelfModel> {
 			// else sent straight to GameController; with no gun data nothing is sent.
 			if(!isSelectTeamGun)
 			{
-				GunUseData data = SelfInfoModel.instance().GetMostGunData();
+				GunUseData data = Singleton<SelfInfoModel>.GetInstance().GetMostGunData();
 				if(data == null)
 				{
 					return;
@@ -357,7 +357,7 @@ public class SelfModel : Singleton<SelfModel> {
 				}
 				else
 				{
-					GameController.instance().SelectTeamGun(GetMyId(),data.gunId);
+					Singleton<GameController>.GetInstance().SelectTeamGun(GetMyId(),data.gunId);
 				}
 				
 			}

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
 
 /// <summary>
 /// Settings panel. It shows only the sound tab, live-applies slider changes to the sound model, and

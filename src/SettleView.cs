@@ -475,7 +475,7 @@ public class BottomPanel
         // The effect is placed at the world point under the gained experience number; sorting
         // order 200 keeps it above the UI.
         SceneCtrs.cameObj.transform.position = new Vector3(pos.x, pos.y, pos.z);
-        this.effectKey = Singleton<EffectCtrs>.GetInstance().CreateEffect(GetExpDefine.effectFirestId, SceneCtrs.objParent, setPos);
+        this.effectKey = Singleton<EffectCtrs>.GetInstance().CreateEffect(GetExpDefine.effectFirestId, SceneCtrs.objParent, setPos, 90);
         UnityEngine.GameObject obj = Singleton<EffectCtrs>.GetInstance().GetEffect(effectKey);
         if (obj != null)
         {
@@ -506,7 +506,7 @@ public class BottomPanel
                 {
                     this.startLevelGoUp = false;
                     this.isLevelGoUp = false;
-                    this.effectKey = Singleton<EffectCtrs>.GetInstance().CreateEffect(GetExpDefine.effectXunHuanId, SceneCtrs.objParent, setPos);
+                    this.effectKey = Singleton<EffectCtrs>.GetInstance().CreateEffect(GetExpDefine.effectXunHuanId, SceneCtrs.objParent, setPos, 90);
                     UnityEngine.GameObject obj = Singleton<EffectCtrs>.GetInstance().GetEffect(effectKey);
                     if (obj != null)
                     {

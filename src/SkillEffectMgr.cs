@@ -476,7 +476,7 @@ public class SkillEffectMgr {
                 if (baseChara.isSelfControl || baseChara.charaData.charaType == SceneObjDefine.charaAi ||
                     baseChara.charaData.charaType == SceneObjDefine.charaMonster) {
                     baseChara.BreakAllfrozen();
-                    baseChara.SetSendFrozen();
+                    baseChara.SetSendFrozen(false, 0);
                 }
 
                 return true;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using MIRINO;
 public class TeamView : BasePanel
 {
 	public static TeamView Instance;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using YouYou;
 
 /// <summary>
 /// 塔动作类

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using YouYou;
 
 using System.Collections.Generic;
 

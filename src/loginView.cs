@@ -258,6 +258,9 @@ public class loginView : BasePanel
         });
     }
 
+    // PlayerPrefs setting "host:port" that replaces the fixed address and port when it is set.
+    public const string ServerSetting = "server";
+
     public static void connect()
     {
         // On Android the dropdowns are hidden and these fixed addresses always replace whatever ip
@@ -271,6 +274,12 @@ public class loginView : BasePanel
                 ip = "s999.server.example";
                 port = 10001;
             }
+        }
+        if (PlayerPrefs.HasKey(ServerSetting))
+        {
+            string[] server = PlayerPrefs.GetString(ServerSetting).Split(':');
+            ip = server[0];
+            port = int.Parse(server[1]);
         }
         NetMgr.GetInstance().connect(ip, port, false);
     }

@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 public class m__system__heartbeat__c2s : ProtoBase
 {

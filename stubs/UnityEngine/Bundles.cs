@@ -169,14 +169,15 @@ namespace UnityEngine
                 var comps = Components(parts.Length > 2 ? parts[2].Trim() : "");
                 int slash = path.LastIndexOf('/');
                 var g = new GameObject(path.Substring(slash + 1), comps.Any(c => c.Key == "RectTransform"), true);
-                if (slash >= 0)
+                if (root == null) root = g;
+                else
                 {
-                    if (!byPath.TryGetValue(path.Substring(0, slash), out var parent)) { StandIn.AddLog("Error: prefab " + asset + ": no parent for " + path); continue; }
+                    // Paths below the root leave out the root's own name.
+                    if (!byPath.TryGetValue(slash < 0 ? "" : path.Substring(0, slash), out var parent)) { StandIn.AddLog("Error: prefab " + asset + ": no parent for " + path); continue; }
                     g.transform.p = parent.transform;
                     parent.transform.kids.Add(g.transform);
                 }
-                else if (root == null) root = g;
-                byPath[path] = g;
+                byPath[g == root ? "" : path] = g;
                 if (parts.Length > 1)
                     foreach (var kv in parts[1].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                     {

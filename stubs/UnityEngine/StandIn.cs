@@ -146,6 +146,7 @@ namespace UnityEngine
             if (!any) AddLog("SendMessage " + method + " has no receiver!");
         }
 
-        public static GameObject Find(string nameOrPath) { return GameObject.Find(nameOrPath.Contains("/") ? "/" + nameOrPath.TrimStart('/') : nameOrPath); }
+        // An active object by name, or by a path whose first name is any active object ("/a/b" from a root).
+        public static GameObject Find(string nameOrPath) { return GameObject.Find(nameOrPath); }
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Native SDK methods called by name (ToString()).
+/// </summary>
+public enum SdkCallCsMothod {
+    callChatSdk
+}
