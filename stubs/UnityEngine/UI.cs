@@ -76,7 +76,13 @@ namespace UnityEngine.UI
         public string text
         {
             get { return m_text; }
-            set { value = value ?? ""; if (m_text == value) return; m_text = value; onValueChanged.Invoke(value); }
+            set
+            {
+                value = value ?? ""; if (m_text == value) return; m_text = value;
+                // the child Text stands for the field's textComponent, which shows the text
+                var shown = GetComponentInChildren<Text>(); if (shown != null) shown.text = value;
+                onValueChanged.Invoke(value);
+            }
         }
         // Focus given by StandIn.TypeText lasts until the end of the next frame; losing it ends the edit.
         void LateUpdate() { if (isFocused) EndEdit(); }
