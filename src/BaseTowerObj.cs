@@ -81,8 +81,6 @@ public class BaseTowerObj : BaseObj
 
         boxCollider = baseObj.GetComponent<BoxCollider>();
 
-        // InitTowerData must run before RefreshViewInfo, since it clears isJidi for attackable
-        // towers and so decides whether the team blood bar is touched.
         InitTowerData();
         ResetTownColor();
 
@@ -242,7 +240,6 @@ public class BaseTowerObj : BaseObj
             {
                 baseObj.layer = LayerDefine.roleInt;
             }
-            towerData.isJidi = false;
             if (towerData.monsterVo != null && towerData.monsterVo.type == MonsterTypeDefine.sliderType)
             {
                 // A slider monster gets its own layer instead of the role layer set just above.

@@ -928,8 +928,8 @@ public class FightView : BasePanel
 
         /// <summary>
         /// A press moves the selection ring onto the pressed button. The fire button fires once
-        /// immediately. The delegate built below is never scheduled, so shootAction is never set
-        /// from here. The jump button sets moveUp, and the shield button uses the second skill.
+        /// immediately, then again every 100 ms while held. The jump button sets moveUp, and the
+        /// shield button uses the second skill.
         /// </summary>
         public void OnDown(GameObject obj)
         {
@@ -964,6 +964,7 @@ public class FightView : BasePanel
                                       Singleton<LearnController>.GetInstance().isUsingToAttack = true;
                               }
                         };
+                        shootAction = GlobalTimer.GetInstance().SetInterval((uint) 100, controlWork);
                 }
 
                 if (obj == jumpBtn.gameObject)

@@ -317,7 +317,7 @@ public class InfoPieceObj
             infoPieceData.lvBack1.transform.gameObject.SetActive(false);
             infoPieceData.lvBack2.transform.gameObject.SetActive(true);
             infoPieceData.trans.SetSiblingIndex(1);
-            name = temp.towerData.monsterVo.lv + "";
+            name = temp.towerData.monsterVo != null ? temp.towerData.monsterVo.lv + "" : "";
         }
         Vector3 v3 = new Vector3(objPos.x, objPos.y + lineltHeiht, objPos.z);
         // Changes the world point to screen pixels on the main camera, which assumes a

@@ -501,9 +501,7 @@ public class LearnController : Singleton<LearnController>
             BaseItem baseI = Singleton<ItemCtrs>.GetInstance().GetOneItemByType(ItemDefine.getItem);
             if (baseI == null || baseI.baseObj == null)
             {
-                // If no pickup item is present, the weapon-throw steps 13 to 16 are skipped and
-                // the tutorial goes straight to step 17.
-                EnterNextState(LearnDefine.guid17);
+                EnterNextState(LearnDefine.guid13);
             }
             else
             {
@@ -528,10 +526,15 @@ public class LearnController : Singleton<LearnController>
             BaseItem baseI = Singleton<ItemCtrs>.GetInstance().GetOneItemByType(ItemDefine.packItem);
             if (baseI == null || baseI.baseObj == null)
             {
-                EnterNextState(LearnDefine.guid15);
+                // Only once the balloon has loaded and then gone, as in steps 15 and 17.
+                if (isCreate)
+                {
+                    EnterNextState(LearnDefine.guid15);
+                }
             }
             else
             {
+                isCreate = true;
                 BaseChara moveChara = Singleton<CharaCtrs>.GetInstance().GetChara(Singleton<SelfModel>.GetInstance().GetMyId());
                 // Height of the flying pack above the player. Pausing happens only while it is
                 // between 0.6 and 1.2 units above and the current bullet's normal skill is usable
@@ -955,8 +958,8 @@ public class LearnController : Singleton<LearnController>
 
     public void SetLearnAi()
     {
-        // createAiNum and the loop count are both 4 and have to stay equal.
-        Singleton<SelfModel>.GetInstance().createAiNum = 4;
+        // AddNextAi counts from 1 (free practice's first bot), so a cap of 5 lets the 4 calls add 4 bots.
+        Singleton<SelfModel>.GetInstance().createAiNum = 5;
         Singleton<SelfModel>.GetInstance().isGetAiByLv = false;
         for (int i = 0; i < 4; i++)
         {

@@ -33,6 +33,7 @@ public class LoadEffect
 		initEffect("10001");
 		initEffect("10002");
 		initEffect("10004");
+		initEffect("10007");
 		initEffect("10009");
 		initEffect("10010");
 		initEffect("10011");

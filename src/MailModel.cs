@@ -30,8 +30,7 @@ public class MailData: Singleton<MailData>{
 	public bool hasNew{
 		get{
 			foreach (var item in dic.Values) {
-				// State 1 is treated as unread.
-				if (item.p.state == 1) {
+				if (item.l.state == MailState.noread) {
 					return true;
 				}
 			}

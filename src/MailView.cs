@@ -117,11 +117,9 @@ public class MailView: BasePanel
 			itemList.Add (item);
 		}
 		// Keeps the current selection only if that mail still exists in MailData. Otherwise the
-		// first mail is selected, or the selection stays as it was if the list is empty.
+		// first mail is selected, or none if the list is empty.
 		if (chooseVo == null || !Singleton<MailData>.Instance.dic.ContainsKey (chooseVo.l.id)) {
-			if (li.Count > 0) {
-				chooseVo = li [0];
-			}
+			chooseVo = li.Count > 0 ? li [0] : null;
 		}
 		choose (chooseVo);
 	}
@@ -200,6 +198,8 @@ public class MailItem{
 			}
 		}
 		bg = g.GetComponent<Image> ();
+		t1.text = v.l.title;
+		t2.text = v.l.name;
 	}
 
 	private void act(){

@@ -183,7 +183,7 @@ public class PlayerChara : BaseChara
 
 		charaData.moveSpeed = charaData.moveSpeed + charaData.nowSkillSpeed;
 		//减少速度的效果
-		charaData.moveSpeed = charaData.moveSpeed * (1 - charaData.reduceSpeed / 100);
+		charaData.moveSpeed = charaData.moveSpeed * (1 - charaData.reduceSpeed / 100f);
 		if (charaData.moveSpeed < 0) {
 			charaData.moveSpeed = 0;
 		}

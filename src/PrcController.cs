@@ -163,7 +163,7 @@ public class PrcController : Singleton<PrcController> {
                 if (heroBuff != null)
                 {
                     item._buffMgr.RemoveBuff(1002);
-                    return;
+                    continue;
                 }
             }
 
@@ -582,9 +582,9 @@ public class PrcController : Singleton<PrcController> {
             int rann = (int)UnityEngine.Random.Range( 0,idx.Count );
             save3.id = (short)idx[rann];
             // Item 4001 is not handed out as the starting third weapon, so the next entry in the
-            // round list is taken instead.
+            // round list (the first after the last) is taken instead.
             if(save3.id == 4001) {
-                save3.id = (short)idx[rann + 1];
+                save3.id = (short)idx[(rann + 1) % idx.Count];
             }
             GunVo gunvo = GunModel.instance().GetVo( save3.id + string.Empty );
             save3.num = (short)gunvo.clip;
@@ -603,6 +603,9 @@ public class PrcController : Singleton<PrcController> {
         p_equip_info save4 = new p_equip_info();
         save4.id = 4001;
         save4.num = 1;
+        if(Singleton<GameController>.GetInstance().IsGuid()) {
+            equip_list.AddRange(new[] { save1, save2, save4 });
+        }
 
         role.equip_list = equip_list;
 
@@ -630,6 +633,7 @@ public class PrcController : Singleton<PrcController> {
         role.x = (int)pos.x * (int)GmDefine.posRate;
         role.y = (int)pos.y * (int)GmDefine.posRate;
         role.hp = 100;
+        role.lv = 1;
 
         List<p_equip_info> equip_list = new List<p_equip_info>();
         p_equip_info save1 = new p_equip_info();

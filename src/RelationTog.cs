@@ -53,8 +53,9 @@ public class RelationTog {
 	
 	public void hd(GameObject g){
 
-		// Clicking the tab already selected reloads strangers (count 10).
+		// Clicking the tab already selected reloads strangers (count 10) and leaves the search results.
 		if(type == RelationTitle.找朋友 && RelationView.Instance.type == RelationTitle.找朋友){
+			FriendCache.search = false;
 			SceneController.friendStranger(10);
 		}
 		if(type == RelationTitle.关注 && RelationView.Instance.type == RelationTitle.关注){

@@ -554,8 +554,8 @@ public class SceneController : Singleton<SceneController>
         Pro.operate = (byte)operate;
         NetMgr.Instance.send(Pro);
 		// The relation is updated locally right after sending, without waiting for the server
-		// reply. The follow type is used even when operate is not the default of 1.
-		SdkTool.updateRelation(id,ChatData.RelationType_FOLLOW); 
+		// reply.
+		SdkTool.updateRelation(id,operate == 2 ? ChatData.RelationType_UNFOLLOW : ChatData.RelationType_FOLLOW); 
     }
 
     public static void friendStranger(byte num = 10)
@@ -1053,6 +1053,7 @@ public class SceneController : Singleton<SceneController>
           {
               MailData.Instance.dic[Pro.mail.id].l.state = MailState.readed;
               MailData.Instance.dic[Pro.mail.id].p = Pro.mail;
+              loginView.newMail();
           }
           else
           {

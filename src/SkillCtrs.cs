@@ -247,13 +247,12 @@ public class SkillCtrs {
     {
         for (int i = 0; i < _skilList.Count; i++)
         {
-            bool isMpEnough = GetUseMpBySkill(_skilList[i].bulletVo);
-            if (!isMpEnough)
-            {
-                return 4;
-            }
             if (_skilList[i].id == id)
             {
+                if (!GetUseMpBySkill(_skilList[i].bulletVo))
+                {
+                    return 4;
+                }
                 // Config cd is divided by GmDefine.configPercent before the per-character change
                 // is added, e.g. cd 3000 with configPercent 1000 and change -0.5 gives 2.5
                 // seconds.

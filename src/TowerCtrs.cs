@@ -241,12 +241,12 @@ public class TowerCtrs : Singleton<TowerCtrs>
 
         // Model below 10 plays effect 9001 and above 10 plays 9002; model exactly 10 plays no
         // effect.
-        if (tower.towerData.monsterVo.model < 10)
+        if (tower.towerData.monsterVo != null && tower.towerData.monsterVo.model < 10)
         {
             Singleton<EffectCtrs>.GetInstance().CreateEffect(9001, SceneCtrs.effectObj, pos, 0, 0, true, 2f, 0f, 0f);
         }
 
-        if (tower.towerData.monsterVo.model > 10)
+        if (tower.towerData.monsterVo != null && tower.towerData.monsterVo.model > 10)
         {
             Singleton<EffectCtrs>.GetInstance().CreateEffect(9002, SceneCtrs.effectObj, pos, 0, 0, true, 2f, 0f, 0f);
         }

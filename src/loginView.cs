@@ -367,8 +367,16 @@ public class loginView : BasePanel
                 // below.
                 if (!filed.text.Equals(string.Empty))
                 {
-                    StartLink(1);
-                    SceneController.C2SMatch(filed.text, 1);
+                    // The first start runs the guide instead; goGuild marks it as seen.
+                    if (PlayerPrefs.GetInt("isMyFirst3", 0) == 0)
+                    {
+                        goGuild();
+                    }
+                    else
+                    {
+                        StartLink(1);
+                        SceneController.C2SMatch(filed.text, 1);
+                    }
                 }
             }
             else
@@ -660,7 +668,7 @@ public class loginView : BasePanel
     }
     public void SetHeadImg()
     {
-        IconTool.getIcon(headImg, "");
+        IconTool.getIcon(headImg, "", true);
     }
     #endregion
 

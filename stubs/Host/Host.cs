@@ -80,6 +80,7 @@ public static class Host {
             if (args[i] == "--server") { server = args[++i]; }
             if (args[i] == "--android") { android = true; }
         }
+        StandIn.SceneLoaded = BattleScene.Build;
         Boot(server, android);
         StandIn.Step(30);
         Console.WriteLine(Screen());

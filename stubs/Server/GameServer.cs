@@ -25,6 +25,10 @@ public partial class GameServer {
 
     public GameServer() {
         AddAccountHandlers();
+        AddSdkHandlers();
+        AddMatchHandlers();
+        AddBattleHandlers();
+        AddLobbyHandlers(); // after the match handler, which it wraps
     }
 
     // port 0 picks a free one; returns the port listened on
@@ -104,7 +108,12 @@ public partial class GameServer {
 
     public static void Main(string[] args) {
         GameServer server = new GameServer();
-        int port = server.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
+        int port = 0;
+        for (int i = 0; i < args.Length; i++) {
+            if (args[i] == "--start") server.StartKind = args[++i];
+            else port = int.Parse(args[i]);
+        }
+        port = server.Start(port);
         Console.WriteLine("stand-in server on 127.0.0.1:" + port);
         string line;
         while ((line = Console.ReadLine()) != null) server.Command(line);

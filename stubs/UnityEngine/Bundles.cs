@@ -238,6 +238,9 @@ namespace UnityEngine
         static Type Find(string name)
         {
             if (types.TryGetValue(name, out var t)) return t;
+            // Assemblies load lazily: those the loaded ones reference (e.g. Spine) are loaded first.
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (var r in asm.GetReferencedAssemblies()) try { Assembly.Load(r); } catch (Exception) { }
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] all;

@@ -1,0 +1,59 @@
+// Stand-in server (not the real server): the match request (11001) and the start it leads to; the exercise end (19002).
+using System.Collections.Generic;
+
+namespace StandInServer {
+
+public partial class GameServer {
+    // The start a match gets: "exercise" (19001, free practice against local bots), "game" (11003) or "team" (20001);
+    // --start on the command line.
+    public string StartKind = "exercise";
+    // free-practice rounds each account has finished: the next round's flag is one more
+    public readonly Dictionary<Account, int> Exercises = new Dictionary<Account, int>();
+
+    void AddMatchHandlers() {
+        // {name, flag}: flag 1 starts matching, 0 cancels; the answer 11002 {flag, role_id}
+        Handlers[11001] = (c, b) => {
+            b.Readstring();
+            byte flag = b.Readbyte();
+            c.Send(11002, o => { o.Writebyte(flag); o.WriteInt32(c.Account.Id); });
+            if (flag == 0) return;
+            switch (StartKind) {
+                case "exercise":
+                    int done;
+                    Exercises.TryGetValue(c.Account, out done);
+                    c.Send(19001, o => o.Writebyte((byte)(done + 1)));
+                    break;
+                case "game":
+                case "team":
+                    StartBattle(c, StartKind == "team");
+                    break;
+                default:
+                    Log("start " + StartKind + ": not served");
+                    break;
+            }
+        };
+        // {exp, champion, total_kill, multi_kill, constant_kill}: the round's result into the account, answered with the
+        // fight result 15026 the results panel reads (the local player's id in free practice is ModeType.prcmode)
+        Handlers[19002] = (c, b) => {
+            Account a = c.Account;
+            int exp = b.ReadInt32();
+            byte champion = b.Readbyte();
+            short kills = b.Readshort(), multi = b.Readshort(), constant = b.Readshort();
+            a.Exp += exp;
+            a.TotalChampion += champion;
+            a.TotalKill += kills;
+            if (kills > a.MostKill) a.MostKill = kills;
+            a.TotalGame++;
+            int done;
+            Exercises.TryGetValue(a, out done);
+            Exercises[a] = done + 1;
+            c.Send(15026, o => {
+                o.Writebyte(0); o.WriteInt32(champion == 1 ? (int)ModeType.prcmode : 0); o.Writeshort(a.Division); o.Writeshort(a.Lv);
+                o.WriteInt32(a.Exp);
+                WriteList(o, new List<p_fight_account> { new p_fight_account { role_id = (int)ModeType.prcmode, rank = (byte)(champion == 1 ? 1 : 2),
+                    gamename = a.GameName, icon = a.Icon, exp = exp, kill_num = kills, max_multi_kill = multi, max_constant_kill = constant } }, p => p.write(o));
+            });
+        };
+    }
+}
+}
