@@ -41,10 +41,11 @@ public static class Host {
             case "keyup": StandIn.KeyUp(Key(a[1])); break;
             case "type": StandIn.TypeText(Need(a[1]), a.Length > 2 ? a[2] : ""); break;
             case "choose": StandIn.Choose(Need(a[1]), int.Parse(a[2])); break;
+            case "slide": Need(a[1]).GetComponent<Slider>().value = float.Parse(a[2]); break;
             case "gui": StandIn.PressGUIButton(arg); break;
             case "sdk": StandIn.SendMessage(RootName, a[1], a.Length > 2 ? a[2] : ""); break;
             case "answer": StandIn.AndroidAnswers[a[1]] = a.Length > 2 ? a[2] : ""; return true;
-            default: Console.WriteLine("commands: wait N | click|down|up PATH | press|keydown|keyup KEY | hold KEY N | type PATH TEXT | choose PATH N | gui LABEL | sdk METHOD ARG | answer NAME VALUE | quit"); return true;
+            default: Console.WriteLine("commands: wait N | click|down|up PATH | press|keydown|keyup KEY | hold KEY N | type PATH TEXT | choose PATH N | slide PATH VALUE | gui LABEL | sdk METHOD ARG | answer NAME VALUE | quit"); return true;
         }
         StandIn.Step();
         return true;
