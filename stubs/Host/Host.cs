@@ -80,6 +80,7 @@ public static class Host {
         for (int i = 0; i < args.Length; i++) {
             if (args[i] == "--server") { server = args[++i]; }
             if (args[i] == "--android") { android = true; }
+            if (args[i] == "--prefs") { StandIn.PrefsFile = args[++i]; }
         }
         StandIn.SceneLoaded = BattleScene.Build;
         Boot(server, android);
