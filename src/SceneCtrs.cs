@@ -319,7 +319,8 @@ public class SceneCtrs : MonoBehaviour
             Singleton<PrcController>.GetInstance().PrcGoodInfo();
         }
 
-        if (Input.GetKeyDown(KeyCode.I))
+        // I is also the item key (KeyDefine.getGoods), so this test bot is kept out of the game like the other tests.
+        if (Input.GetKeyDown(KeyCode.I) && !ToolDefine.isInGame)
         {
             Singleton<PrcController>.GetInstance().PrcOneAiInfo(1, true);
         }

@@ -57,7 +57,7 @@ public class GuideTest : GameTest {
 
     static void Log(string s) { System.IO.File.AppendAllText("/tmp/guide7.txt", s + "\n"); }
 
-    static string P { get { return Guide.sceneState + " " + Me.baseObj.transform.position; } }
+    static string P { get { return Guide.sceneState + " " + Me.baseObj.transform.position + " hp " + Me.charaData.hp; } }
 
     [Fact]
     public void Probe() {
@@ -107,28 +107,37 @@ public class GuideTest : GameTest {
         }
         Log("after 15 " + P + " eq " + Me._equipMgr.GetIsEquip().itemId);
         Until(() => Guide.sceneState == LearnDefine.guid17 && Item(ItemDefine.packItem) != null);
-        for (int i = 0; i < 400 && Guide.sceneState == LearnDefine.guid17; i++) { StandIn.Step(); BaseItem b = Item(ItemDefine.packItem); if (i % 10 == 0) Log("17 " + P + " balloon " + (b == null || b.baseObj == null ? "-" : b.baseObj.transform.position.ToString())); }
-        Log("after 17 " + P + " eq " + Me._equipMgr.GetIsEquip().itemId);
+        for (int i = 0; i < 400 && Guide.sceneState == LearnDefine.guid17; i++) { StandIn.Step(); BaseItem b = Item(ItemDefine.packItem); if (i % 10 == 0) Log("17 " + P + " charas " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + c.charaData.isDead + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))) + " balloon " + (b == null || b.baseObj == null ? "-" : b.baseObj.transform.position.ToString())); }
+        Log("after 17 " + P + " eq " + Me._equipMgr.GetIsEquip().itemId + " kills " + string.Join(",", Singleton<BattleModel>.GetInstance().battleDataList.Select(b => b.killerid + ">" + b.deadId + " gun " + b.gunId)));
         Until(() => Guide.sceneState == LearnDefine.guid20);
         Log("20 " + P + " mon " + Mon.baseObj.transform.position);
-        StandIn.KeyDown(KeyCode.A);
-        for (int i = 0; i < 80; i++) { StandIn.Step(); if (i % 4 == 0) Log("w " + P + " g " + Me.m_InGrounded + " nc " + Me.GetNoControl() + Me.GetMoveControl()); }
-        StandIn.KeyUp(KeyCode.A);
-        WalkTo(3);
+        WalkTo(25.5f);
         StandIn.Step(30);
-        WalkTo(5);
+        WalkTo(20);
         Press(KeyCode.A);
         Log("20b " + P + " mon " + Mon.baseObj.transform.position + " rot " + Me.baseObj.transform.eulerAngles);
         for (int n = 0; n < 10 && Guide.sceneState == LearnDefine.guid20; n++) {
-            StandIn.KeyDown(KeyCode.J); StandIn.Step(70); StandIn.KeyUp(KeyCode.J); StandIn.Step(30);
+            StandIn.KeyDown(KeyCode.J); StandIn.Step(70); Log("charging can1401 " + Me._skillMgr.IsCanUse(1401) + " nc " + Me.GetNoControl() + Me.GetSkillControl() + Me.GetSkillCsControl() + " eq " + Me._equipMgr.GetIsEquip().itemId + " " + Me._equipMgr._isPower + " " + (Me._equipMgr._ispowerEquip == null ? "-" : Me._equipMgr._ispowerEquip.powerLastTime.ToString()) + " clip " + Me._equipMgr.GetIsEquip().clipHasNum + "/" + Me._equipMgr.GetIsEquip().itemNum); StandIn.KeyUp(KeyCode.J);
+            for (int k = 0; k < 30; k++) { StandIn.Step(); Log("fx " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.effectDefine).Values.Where(e => e.baseObj != null && e.baseObj.activeSelf).Select(e => e.baseObj.name + e.baseObj.transform.position))); }
             Log("charge " + P + " mon hp " + (Mon == null ? "-" : Mon.charaData.hp.ToString()));
         }
         Until(() => Guide.sceneState == LearnDefine.guid22);
-        WalkTo(20);
+        StandIn.KeyDown(KeyCode.D);
+        StepUntil(() => Guide.sceneState == LearnDefine.guid23);
+        StandIn.KeyUp(KeyCode.D);
         Log("22 " + P);
         Until(() => Guide.sceneState == LearnDefine.guid24);
         Log("24 " + P);
-        StandIn.Step(200);
+        var sw = System.Diagnostics.Stopwatch.StartNew();
+        for (int t = 0; t < 200 && SettleView.Instance == null; t++) {
+        StandIn.Step(100);
+        if (t % 20 != 0) continue;
+        Log("end " + sw.ElapsedMilliseconds + " settle " + (SettleView.Instance != null) + " exp " + Singleton<SelfModel>.GetInstance().getGuidExp + " kill " + Singleton<SelfModel>.GetInstance().getKillExp);
+        StandIn.Step(100);
+        Log("bots " + P + " time " + SelfModel.GetInstance().NowTime + " " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + c.charaData.hp + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))));
+        }
+        Log("end " + sw.ElapsedMilliseconds + " settle " + (SettleView.Instance != null) + " exp " + Singleton<SelfModel>.GetInstance().getGuidExp + " kill " + Singleton<SelfModel>.GetInstance().getKillExp);
+        StandIn.Step(100);
         Log("bots " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))));
         } finally {
         System.IO.File.AppendAllLines("/tmp/guide7.txt", StandIn.Log);

@@ -125,17 +125,25 @@ public class PracticeTest : GameTest {
         Assert.True(account.TotalKill >= 1);
     }
 
-    // A hit's damage is the bullet's, times the charge table's percent for a charged shot (1401: 40).
+    // With the charge rifle (1401, 40 damage, 1 s to full charge) held J fires on release, the damage scaled by the
+    // charge table: a tap 50%, 0.66 s 100%, full 200%.
     [Theory]
-    [InlineData(0, 40)]
-    [InlineData(30, 20)]
-    [InlineData(60, 40)]
-    [InlineData(100, 80)]
-    public void ChargeScalesTheDamage(int charge, int damage) {
+    [InlineData(1, 20)]
+    [InlineData(20, 40)]
+    [InlineData(40, 80)]
+    public void AChargedShotScalesTheDamage(int frames, int damage) {
         StartRound();
-        int hp = Bot.charaData.hp;
-        Singleton<PrcController>.GetInstance().Hurt(MyId, Bot.charaData.key, 1401, 2, charge);
-        Assert.Equal(hp - damage, Bot.charaData.hp);
+        BaseChara bot = Bot;
+        Singleton<CharaCtrs>.GetInstance().RefreshEquip(MyId, 1401, 30);
+        StepUntil(() => !bot.charaData.isWudi && Me._equipMgr.equipObj != null, 90);
+        Place(Me, 60);
+        Steer(1); StandIn.Step(); Steer(0);
+        int hp = bot.charaData.hp;
+        StandIn.KeyDown(KeyCode.J);
+        for (int i = 0; i <= frames; i++) { Place(bot, Pos(Me).x + 4); StandIn.Step(); }
+        StandIn.KeyUp(KeyCode.J);
+        for (int i = 0; i < 15 && bot.charaData.hp == hp; i++) { Place(bot, Pos(Me).x + 4); StandIn.Step(); }
+        Assert.Equal(hp - damage, bot.charaData.hp);
     }
 
     // The charge rifle's hit slows by 30% a stack for 2 s; a hit past the third stack turns it into a freeze; the knife's
@@ -196,7 +204,7 @@ public class PracticeTest : GameTest {
     }
 
     // map3's grid with the platforms' top edges: the next cell toward a target standing on a platform, -1 for a
-    // target in the air, the straight line (-2) when no path leaves a walled-in cell.
+    // target in the air, -2 (straight on) when already in the target's cell.
     [Fact]
     public void TheAStarMapRoutesToTargetsOnPlatforms() {
         StartRound();
@@ -208,14 +216,13 @@ public class PracticeTest : GameTest {
         Assert.Equal(-2, map.GetStartPosInfo(new Vector2(36.5f, 4.5f), new Vector2(36.5f, 4.5f)));
     }
 
-    // Kills rank the list; ties keep the earlier entry; the player's place decides the champion flag sent in 19002.
+    // Kills order the rank list (the player's place is the champion flag sent in 19002) and its FightView rows.
     [Fact]
     public void KillsOrderTheRankList() {
         StartRound();
         StepUntil(() => Bots().Count == 2, 200);
         int a = Bots()[0].charaData.key, b = Bots()[1].charaData.key;
         PrcController prc = Singleton<PrcController>.GetInstance();
-        Bots()[0].charaData.isWudi = false;
         prc.Dead(MyId, a, 1101);
         Assert.Equal(new[] { a }, Singleton<RankModel>.GetInstance().GetRankData().Where(r => r.killNum > 0).Select(r => r.id));
         StepUntil(() => Me != null && !Me.charaData.isDead, 200);
@@ -226,16 +233,18 @@ public class PracticeTest : GameTest {
         Assert.Equal("2", Find("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum").GetComponent<Text>().text);
     }
 
-    // Characters spawn at the map's spawn points (scene rows of type 12), each point resting 5 s before reuse.
+    // Characters spawn at the map's spawn points (scene rows of type 12): each new one takes a point that has rested
+    // 5 s while one is left, else one anyway.
     [Fact]
     public void SpawnsUseTheMapsRestedSpawnPoints() {
         StartRound();
         List<float> points = SceneModel.instance().GetListByScene("scene", 3).Where(r => r.plat_id == 2011).Select(r => r.birth_site[0] / 1000f).ToList();
         PrcController prc = Singleton<PrcController>.GetInstance();
+        for (int i = 0; i < 300; i++) { Me.charaData.isWudi = true; StandIn.Step(); }
         List<float> xs = Enumerable.Range(0, points.Count).Select(i => prc.GetNewRole().x / 1000f).ToList();
         Assert.Equal(points.OrderBy(x => x), xs.OrderBy(x => x));
-        StandIn.Step(160);
-        Assert.Contains(prc.GetNewRole().x / 1000f, points);
-        Assert.Equal(1000, prc.GetNewRole().y);
+        p_role_info again = prc.GetNewRole();
+        Assert.Contains(again.x / 1000f, points);
+        Assert.Equal(1000, again.y);
     }
 }

@@ -177,7 +177,7 @@ public class ServerBattleTest : GameTest {
         ShootUntil(() => red.towerData.isDead, -10);
         Assert.Equal(0, red.towerData.hp);
         Assert.Equal(ZhenyingDefine.red, bob.Wait<m__teambattle__bomb__s2c>().tower_id);
-        Assert.True(Find("TeamBatView/tipsPanel/winImg").activeSelf);
+        Assert.True(TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/winImg").gameObject.activeSelf);
         Run(() => StandIn.Find("SettleView") != null);
         Assert.Equal(ZhenyingDefine.blue, TeamBatModel.GetInstance().winTeamCamp);
 
