@@ -335,7 +335,8 @@ public class TouxiangPanel
     public void SetInfo()
     {
         TeamBatData data = Singleton<TeamBatModel>.GetInstance().GetMyData();
-        IconTool.getIcon(_icon, data.icon);
+        // The guide's own end comes before any fight result, so the player's icon stands in.
+        IconTool.getIcon(_icon, data != null ? data.icon : SceneController.user.icon);
         this._name.text = SceneController.user.roleName;
         this._level.text = Singleton<SelfInfoModel>.GetInstance().infoData.level + "级";
     }

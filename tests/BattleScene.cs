@@ -32,9 +32,9 @@ public static class BattleScene {
         Block(level, "ground", TagDefine.ground, 12, 0, 30);
         Block(Block(level, "platform 1", null, 0, 0, 0), "board", TagDefine.ground, 8, 2.75f, 8);
         Block(Block(level, "platform 2", null, 0, 0, 0), "board", TagDefine.ground, 18, 2.75f, 12);
-        Block(area, "ground", TagDefine.ground, 75, 8.45f, 52);
-        Block(area, "left", TagDefine.slider, 50, 10, 1, 4);
-        Block(area, "right", TagDefine.slider, 100, 10, 1, 4);
+        Block(area, "ground", TagDefine.ground, 75, 8.45f, 70);
+        Block(area, "slider left", TagDefine.slider, 50, 8.45f, 1);
+        Block(area, "slider right", TagDefine.slider, 100, 8.45f, 1);
     }
 
     // A ground block (top at y + h/2) or, without a tag, an empty part.

@@ -22,125 +22,168 @@ public class GuideTest : GameTest {
     }
 
     static LearnController Guide { get { return Singleton<LearnController>.GetInstance(); } }
+    static int State { get { return Guide.sceneState; } }
     static BaseChara Me { get { return Singleton<CharaCtrs>.GetInstance().GetChara(Singleton<SelfModel>.GetInstance().GetMyId()); } }
+    static BaseChara Monster { get { return Singleton<CharaCtrs>.GetInstance().GetOneCharaByType(SceneObjDefine.charaMonster); } }
+    static float X { get { return Me.baseObj.transform.position.x; } }
+    static BaseItem Item(int type) { return Singleton<ItemCtrs>.GetInstance().GetOneItemByType(type); }
+    static string Text(string path) { return Find(path).GetComponent<Text>().text; }
 
+    // frames with a little real time, so the server's replies come over the socket
     static void Until(Func<bool> done, int frames = 600) {
         StepUntil(() => { Thread.Sleep(1); return done(); }, frames);
     }
 
-    // The first start of a logged-in player runs the guide.
-    void StartGuide() {
+    // A or D held until the player is within 0.2 of x (or, with until, until that holds).
+    static void WalkTo(float x, Func<bool> until = null) {
+        KeyCode key = x > X ? KeyCode.D : KeyCode.A;
+        StandIn.KeyDown(key);
+        StepUntil(until ?? (() => Math.Abs(X - x) < 0.2f));
+        StandIn.KeyUp(key);
+        StandIn.Step(5);
+    }
+
+    static void Press(KeyCode key, int frames = 1) { StandIn.KeyDown(key); StandIn.Step(frames); StandIn.KeyUp(key); StandIn.Step(); }
+
+    // A new player logs in (PC) and presses start for the first time: the guide, up to its first task (step 2).
+    Account StartGuide() {
         BootToLogin("127.0.0.1:" + port);
         StandIn.TypeText(Find("login/InputField2"), "newbie");
         StandIn.Click(Find("login/loginBtn"));
         Until(() => StatisView.data != null);
         StandIn.TypeText(Find("login/InputField"), "tester");
         StandIn.Click(Find("login/waitBtn"));
-        Until(() => Guide.sceneState == LearnDefine.guid2 && Me != null && Me.baseObj != null);
+        StepUntil(() => GuidView.Instance != null);
+        Assert.Equal(LearnDefine.guid1Str, Text("guidView/DescPanel/descText"));
+        Assert.False(Find("guidView").transform.Find("overBtn").gameObject.activeSelf);
+        StepUntil(() => State == LearnDefine.guid2 && Me != null && Me.baseObj != null);
+        Assert.Equal(1, PlayerPrefs.GetInt("isMyFirst3"));
+        return server.Accounts["newbie"];
     }
-
-    static BaseChara Mon { get { return Singleton<CharaCtrs>.GetInstance().GetOneCharaByType(SceneObjDefine.charaMonster); } }
-    static float X { get { return Me.baseObj.transform.position.x; } }
-
-    // Holds A or D until the player is within 0.2 of x.
-    static void WalkTo(float x) {
-        KeyCode key = x > X ? KeyCode.D : KeyCode.A;
-        StandIn.KeyDown(key);
-        StepUntil(() => Math.Abs(X - x) < 0.2f, 600);
-        StandIn.KeyUp(key);
-        StandIn.Step(5);
-    }
-
-    static BaseItem Item(int type) { return Singleton<ItemCtrs>.GetInstance().GetOneItemByType(type); }
-
-    static void Press(KeyCode key) { StandIn.KeyDown(key); StandIn.Step(); StandIn.KeyUp(key); StandIn.Step(); }
-
-    static void Log(string s) { System.IO.File.AppendAllText("/tmp/guide7.txt", s + "\n"); }
-
-    static string P { get { return Guide.sceneState + " " + Me.baseObj.transform.position + " hp " + Me.charaData.hp; } }
 
     [Fact]
-    public void Probe() {
-        if (Environment.GetEnvironmentVariable("GUIDE_PROBE") == null) return;
-        System.IO.File.WriteAllText("/tmp/guide7.txt", "");
-        try {
-        StartGuide();
-        WalkTo(16);
-        Log("after walk " + P);
-        Until(() => Guide.sceneState == LearnDefine.guid4);
-        Log("4: " + P);
+    public void TheGuideRunsFromTheFirstStartThroughItsStepsAndTheBattleToTheResults() {
+        Account account = StartGuide();
+        // 2-5: walk to the marker, then jump onto platform 1 and walk to its marker
+        WalkTo(16, () => State == LearnDefine.guid3);
+        Assert.Equal("+100", Text("guidView/DescPanel/getTxt"));
+        StepUntil(() => State == LearnDefine.guid4);
         WalkTo(10);
-        StandIn.KeyDown(KeyCode.W);
-        StandIn.Step(40);
-        StandIn.KeyUp(KeyCode.W);
-        WalkTo(8);
-        Log("at 8: " + P);
-        Until(() => Guide.sceneState == LearnDefine.guid7);
+        Press(KeyCode.W, 40);
+        Assert.Equal(3, Me.baseObj.transform.position.y, 1);
+        WalkTo(8, () => State == LearnDefine.guid5);
+        // 6-9: the monster on platform 2; shot, it fires back and the scene stops until the down press
+        StepUntil(() => State == LearnDefine.guid7 && Monster != null);
         WalkTo(14);
-        Log("7: " + P + " mon " + Mon.baseObj.transform.position + " hp " + Mon.charaData.hp);
-        for (int i = 0; i < 30 && Guide.sceneState == LearnDefine.guid7; i++) { Press(KeyCode.J); Log("s " + P + " mon hp " + Mon.charaData.hp + " me hp " + Me.charaData.hp + " eq " + (Me._equipMgr.GetIsEquip() == null ? "none" : Me._equipMgr.GetIsEquip().itemId + " can " + Me._equipMgr.IsCanUse(Me._equipMgr.GetIsEquip())) + " nc " + Me.GetNoControl() + Me.GetSkillControl() + Me.GetSkillCsControl() + " can1101 " + Me._skillMgr.IsCanUse(1101) + " g " + Me.m_InGrounded + " mp " + Me.charaData.costNum + " key " + KeyCtrs.GetInstance().GetAttack() + " objs " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.effectDefine) == null ? new string[0] : new[]{ Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.effectDefine).Count.ToString()})); }
-        Log("after shoot " + P + " skills " + string.Join(",", ((System.Collections.IEnumerable)typeof(SkillCtrs).GetField("_skilList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Me._skillMgr)).Cast<SkillData>().Select(d => d.id + ":" + d.skillVo.skill_type)) + " equips " + string.Join(",", ((System.Collections.IEnumerable)typeof(EquipCtrs).GetField("_equipList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Me._equipMgr)).Cast<EquipData>().Select(d => d.itemId)));
+        for (int i = 0; i < 30 && State == LearnDefine.guid7; i++) { Press(KeyCode.J); }
+        Assert.Equal(LearnDefine.guid8, State);
+        Assert.True(Me.pauseUpdate && Monster.pauseUpdate);
         StandIn.SetMouse(Vector3.zero, true);
-        StandIn.Step(3);
+        StandIn.Step(2);
         StandIn.SetMouse(Vector3.zero, false);
-        Log("after down " + P);
-        Until(() => Guide.sceneState == LearnDefine.guid10);
-        Log("10: " + P + " mon hp " + Mon.charaData.hp);
-        Press(KeyCode.I);
-        StandIn.Step(60);
-        Log("after grenade " + P + " mon hp " + Mon.charaData.hp);
-        for (int i = 0; i < 30 && Guide.sceneState == LearnDefine.guid10; i++) { Press(KeyCode.J); }
-        Log("after kill " + P + " items " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.itemDefine).Values.Cast<BaseItem>().Select(i => i.itemData.itemId + "/" + i.itemData.itemType + "/" + i.itemData.noEat + "/" + (i.baseObj == null ? "-" : i.baseObj.transform.position.ToString()))));
+        Assert.False(Me.pauseUpdate);
+        // 10-11: the grenade (I), then shots finish the monster, which drops its gun
+        StepUntil(() => State == LearnDefine.guid10);
+        int hp = Monster.charaData.hp;
+        Press(KeyCode.I, 60);
+        Assert.True(Monster.charaData.hp < hp);
+        for (int i = 0; i < 30 && State == LearnDefine.guid10; i++) { Press(KeyCode.J); }
+        Assert.Equal(LearnDefine.guid11, State);
+        // 12-14: at the grenade marker, a balloon comes up; the scene stops, the shoot button brings it down
         WalkTo(13.5f);
-        for (int i = 0; i < 400 && Guide.sceneState != LearnDefine.guid14; i++) { StandIn.Step(); BaseItem b = Item(ItemDefine.packItem); if (i % 5 == 0) Log("13 " + P + " balloon " + (b == null || b.baseObj == null ? "-" : b.baseObj.transform.position.ToString())); }
-        Log("14 " + P + " balloon " + Item(ItemDefine.packItem).baseObj.transform.position);
+        StepUntil(() => State == LearnDefine.guid14);
+        Assert.True(Me.pauseUpdate);
         GameObject shoot = Find("fightCanvas/leftPanel/shootBtn");
         StandIn.PointerDown(shoot);
-        for (int i = 0; i < 20; i++) { StandIn.Step(); BaseItem b = Item(ItemDefine.packItem); Log("14s " + P + " balloon " + (b == null || b.baseObj == null ? "-" : b.baseObj.transform.position.ToString()) + " use " + Guide.isUsingToAttack); }
+        StepUntil(() => State == LearnDefine.guid15, 30);
         StandIn.PointerUp(shoot);
-        Log("after 13 " + P);
-        // 15: the guns on the ground
-        for (int n = 0; n < 3 && Item(ItemDefine.getItem) != null; n++) {
-            BaseItem it = Item(ItemDefine.getItem);
-            Log("15 item " + it.itemData.itemId + " at " + it.baseObj.transform.position + " me " + P);
-            WalkTo(it.baseObj.transform.position.x);
+        // 15-16: the monster's gun and the balloon's gun picked up
+        foreach (int id in new[] { 1101, 1401 }) {
+            StepUntil(() => Item(ItemDefine.getItem) != null && Item(ItemDefine.getItem).itemData.itemId == id);
+            WalkTo(Item(ItemDefine.getItem).baseObj.transform.position.x);
         }
-        Log("after 15 " + P + " eq " + Me._equipMgr.GetIsEquip().itemId);
-        Until(() => Guide.sceneState == LearnDefine.guid17 && Item(ItemDefine.packItem) != null);
-        for (int i = 0; i < 400 && Guide.sceneState == LearnDefine.guid17; i++) { StandIn.Step(); BaseItem b = Item(ItemDefine.packItem); if (i % 10 == 0) Log("17 " + P + " charas " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + c.charaData.isDead + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))) + " balloon " + (b == null || b.baseObj == null ? "-" : b.baseObj.transform.position.ToString())); }
-        Log("after 17 " + P + " eq " + Me._equipMgr.GetIsEquip().itemId + " kills " + string.Join(",", Singleton<BattleModel>.GetInstance().battleDataList.Select(b => b.killerid + ">" + b.deadId + " gun " + b.gunId)));
-        Until(() => Guide.sceneState == LearnDefine.guid20);
-        Log("20 " + P + " mon " + Mon.baseObj.transform.position);
+        Assert.True(State >= LearnDefine.guid16);
+        Assert.Equal(1401, Me._equipMgr.GetIsEquip().itemId);
+        // 17-18: the second balloon flies into the player
+        StepUntil(() => State == LearnDefine.guid19);
+        Assert.NotNull(Me._equipMgr.GetEquipByItemID(LearnDefine.flyGunId2));
+        // 19-21: the second monster shot from out of its reach with two charged shots
+        StepUntil(() => State == LearnDefine.guid20);
         WalkTo(25.5f);
         StandIn.Step(30);
-        WalkTo(20);
+        WalkTo(19.5f);
         Press(KeyCode.A);
-        Log("20b " + P + " mon " + Mon.baseObj.transform.position + " rot " + Me.baseObj.transform.eulerAngles);
-        for (int n = 0; n < 10 && Guide.sceneState == LearnDefine.guid20; n++) {
-            StandIn.KeyDown(KeyCode.J); StandIn.Step(70); Log("charging can1401 " + Me._skillMgr.IsCanUse(1401) + " nc " + Me.GetNoControl() + Me.GetSkillControl() + Me.GetSkillCsControl() + " eq " + Me._equipMgr.GetIsEquip().itemId + " " + Me._equipMgr._isPower + " " + (Me._equipMgr._ispowerEquip == null ? "-" : Me._equipMgr._ispowerEquip.powerLastTime.ToString()) + " clip " + Me._equipMgr.GetIsEquip().clipHasNum + "/" + Me._equipMgr.GetIsEquip().itemNum); StandIn.KeyUp(KeyCode.J);
-            for (int k = 0; k < 30; k++) { StandIn.Step(); Log("fx " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.effectDefine).Values.Where(e => e.baseObj != null && e.baseObj.activeSelf).Select(e => e.baseObj.name + e.baseObj.transform.position))); }
-            Log("charge " + P + " mon hp " + (Mon == null ? "-" : Mon.charaData.hp.ToString()));
+        for (int i = 0; i < 3 && State == LearnDefine.guid20; i++) { Press(KeyCode.J, 40); StandIn.Step(30); }
+        Assert.Equal(LearnDefine.guid21, State);
+        Assert.Equal(600, Singleton<SelfModel>.GetInstance().getGuidExp);
+        // 22-24: through the portal to the battle area, 4 bots
+        StepUntil(() => State == LearnDefine.guid22);
+        WalkTo(25, () => State == LearnDefine.guid23);
+        Assert.Equal(LearnDefine.guidPortalPos.x, X, 0);
+        StepUntil(() => State == LearnDefine.guid24, 5);
+        StandIn.Step();
+        Assert.Equal(4, Singleton<CharaCtrs>.GetInstance().GetCharaNumByType(SceneObjDefine.charaAi));
+        // the battle until the clock runs out: the results show the guide's exp and the kills'
+        for (int i = 0; i < 20000 && StandIn.Find("SettleView/bottomPanel/geExpNum") == null; i++) { Fight(i); }
+        int exp = 600 + Singleton<SelfModel>.GetInstance().getKillExp;
+        Assert.False(GuidView.Instance.gameObject.activeInHierarchy);
+        Until(() => Text("SettleView/bottomPanel/geExpNum") == exp.ToString(), 200);
+        Assert.Equal(exp, account.Exp);
+    }
+
+    // One frame of play: toward the nearest bot, J when level with it and facing it.
+    static void Fight(int frame) {
+        BaseChara bot = Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>()
+            .Where(c => c.charaData.charaType == SceneObjDefine.charaAi && !c.charaData.isDead && c.baseObj != null)
+            .OrderBy(c => Math.Abs(c.baseObj.transform.position.x - X)).FirstOrDefault();
+        StandIn.KeyUp(KeyCode.A); StandIn.KeyUp(KeyCode.D); StandIn.KeyUp(KeyCode.J);
+        if (bot != null && !Me.charaData.isDead) {
+            float dx = bot.baseObj.transform.position.x - X;
+            StandIn.KeyDown(dx > 0 ? KeyCode.D : KeyCode.A);
+            if (Math.Abs(dx) < 6 && frame % 2 == 0) { StandIn.KeyDown(KeyCode.J); }
         }
-        Until(() => Guide.sceneState == LearnDefine.guid22);
-        StandIn.KeyDown(KeyCode.D);
-        StepUntil(() => Guide.sceneState == LearnDefine.guid23);
-        StandIn.KeyUp(KeyCode.D);
-        Log("22 " + P);
-        Until(() => Guide.sceneState == LearnDefine.guid24);
-        Log("24 " + P);
-        var sw = System.Diagnostics.Stopwatch.StartNew();
-        for (int t = 0; t < 200 && SettleView.Instance == null; t++) {
-        StandIn.Step(100);
-        if (t % 20 != 0) continue;
-        Log("end " + sw.ElapsedMilliseconds + " settle " + (SettleView.Instance != null) + " exp " + Singleton<SelfModel>.GetInstance().getGuidExp + " kill " + Singleton<SelfModel>.GetInstance().getKillExp);
-        StandIn.Step(100);
-        Log("bots " + P + " time " + SelfModel.GetInstance().NowTime + " " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + c.charaData.hp + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))));
-        }
-        Log("end " + sw.ElapsedMilliseconds + " settle " + (SettleView.Instance != null) + " exp " + Singleton<SelfModel>.GetInstance().getGuidExp + " kill " + Singleton<SelfModel>.GetInstance().getKillExp);
-        StandIn.Step(100);
-        Log("bots " + string.Join(",", Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>().Select(c => c.charaData.key + ":" + c.charaData.charaType + ":" + (c.baseObj == null ? "-" : c.baseObj.transform.position.ToString()))));
-        } finally {
-        System.IO.File.AppendAllLines("/tmp/guide7.txt", StandIn.Log);
-        }
+        StandIn.Step();
+    }
+
+    [Fact]
+    public void TheSkipButtonEndsTheGuideWithTheExpSoFar() {
+        Account account = StartGuide();
+        WalkTo(16, () => State == LearnDefine.guid3);
+        StepUntil(() => State == LearnDefine.guid4);
+        Console.WriteLine("DBG0 last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp);
+        StandIn.Click(Find("guidView/overBtn"));
+        Console.WriteLine("DBG1 last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp);
+        Assert.Equal(0, State);
+        StandIn.Step(10);
+        Assert.Equal(0, State);
+        Assert.False(GuidView.Instance.gameObject.activeInHierarchy);
+        Until(() => StandIn.Find("SettleView/bottomPanel/geExpNum") != null, 200);
+        for (int i = 0; i < 100; i++) { Thread.Sleep(1); StandIn.Step(); Console.WriteLine("DBG " + Text("SettleView/bottomPanel/geExpNum") + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp + " last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " data " + (Singleton<TeamBatModel>.GetInstance().teamDataList.Count)); }
+        Assert.Equal(100, account.Exp);
+        Assert.Equal("100", Text("SettleView/bottomPanel/geExpNum"));
+        Assert.Equal(100, account.Exp);
+    }
+
+    // A reward step shows its text and +100, adds the exp once, and moves on when its time is up.
+    [Theory]
+    [InlineData(3, "真棒", 1f, 4)]
+    [InlineData(5, "非常好！", 1f, 6)]
+    [InlineData(9, "真棒！", 1f, 10)]
+    [InlineData(11, "手雷好厉害！", 1f, 12)]
+    [InlineData(16, "武器只可拿一把哦~", 1f, 17)]
+    [InlineData(21, "恭喜你，欢迎进入萌射击世界！", 2f, 22)]
+    public void ARewardStepShowsItsTextAddsTheExpOnceAndMovesOnAfterItsTime(int step, string text, float time, int next) {
+        StartGuide();
+        Guide.ResetAllLearnInfo(false);
+        Guide.sceneState = step;
+        int exp = Singleton<SelfModel>.GetInstance().getGuidExp;
+        Guide.SetState(0);
+        Assert.Equal(text, Text("guidView/DescPanel/descText"));
+        Assert.Equal("+100", Text("guidView/DescPanel/getTxt"));
+        Guide.SetState(time);
+        Assert.Equal(step, State);
+        Guide.SetState(0.01f);
+        Assert.Equal(next, State);
+        Assert.Equal(exp + 100, Singleton<SelfModel>.GetInstance().getGuidExp);
     }
 }

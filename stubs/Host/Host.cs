@@ -82,7 +82,6 @@ public static class Host {
             if (args[i] == "--android") { android = true; }
             if (args[i] == "--prefs") { StandIn.PrefsFile = args[++i]; }
         }
-        StandIn.SceneLoaded = BattleScene.Build;
         Boot(server, android);
         StandIn.Step(30);
         Console.WriteLine(Screen());
