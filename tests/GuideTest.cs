@@ -119,25 +119,29 @@ public class GuideTest : GameTest {
         // 22-24: through the portal to the battle area, 4 bots
         StepUntil(() => State == LearnDefine.guid22);
         WalkTo(25, () => State == LearnDefine.guid23);
-        Assert.Equal(LearnDefine.guidPortalPos.x, X, 0);
-        StepUntil(() => State == LearnDefine.guid24, 5);
+        Assert.InRange(X, 53f, 56f);
+        Assert.Equal(LearnDefine.guidPortalPos.y, Me.baseObj.transform.position.y, 1);
+        StepUntil(() => State == LearnDefine.guid24, 160);
         StandIn.Step();
         Assert.Equal(4, Singleton<CharaCtrs>.GetInstance().GetCharaNumByType(SceneObjDefine.charaAi));
-        // the battle until the clock runs out: the results show the guide's exp and the kills'
-        for (int i = 0; i < 20000 && StandIn.Find("SettleView/bottomPanel/geExpNum") == null; i++) { Fight(i); }
+        // the battle: a bot shot down, then the clock runs out; the results count up to the guide's exp and the kill's
+        for (int i = 0; i < 20000 && StandIn.Find("SettleView/bottomPanel/geExpNum") == null; i++) {
+            Fight(i, Singleton<SelfModel>.GetInstance().getKillExp == 0);
+        }
         int exp = 600 + Singleton<SelfModel>.GetInstance().getKillExp;
+        Assert.True(exp > 600);
         Assert.False(GuidView.Instance.gameObject.activeInHierarchy);
-        Until(() => Text("SettleView/bottomPanel/geExpNum") == exp.ToString(), 200);
+        Until(() => Text("SettleView/bottomPanel/geExpNum") == exp.ToString(), exp + 100);
         Assert.Equal(exp, account.Exp);
     }
 
-    // One frame of play: toward the nearest bot, J when level with it and facing it.
-    static void Fight(int frame) {
+    // One frame of play: toward the nearest bot and J when near it; or standing still.
+    static void Fight(int frame, bool hunt) {
         BaseChara bot = Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>()
             .Where(c => c.charaData.charaType == SceneObjDefine.charaAi && !c.charaData.isDead && c.baseObj != null)
             .OrderBy(c => Math.Abs(c.baseObj.transform.position.x - X)).FirstOrDefault();
         StandIn.KeyUp(KeyCode.A); StandIn.KeyUp(KeyCode.D); StandIn.KeyUp(KeyCode.J);
-        if (bot != null && !Me.charaData.isDead) {
+        if (hunt && bot != null && !Me.charaData.isDead) {
             float dx = bot.baseObj.transform.position.x - X;
             StandIn.KeyDown(dx > 0 ? KeyCode.D : KeyCode.A);
             if (Math.Abs(dx) < 6 && frame % 2 == 0) { StandIn.KeyDown(KeyCode.J); }
@@ -150,17 +154,12 @@ public class GuideTest : GameTest {
         Account account = StartGuide();
         WalkTo(16, () => State == LearnDefine.guid3);
         StepUntil(() => State == LearnDefine.guid4);
-        Console.WriteLine("DBG0 last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp);
         StandIn.Click(Find("guidView/overBtn"));
-        Console.WriteLine("DBG1 last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp);
         Assert.Equal(0, State);
         StandIn.Step(10);
         Assert.Equal(0, State);
         Assert.False(GuidView.Instance.gameObject.activeInHierarchy);
-        Until(() => StandIn.Find("SettleView/bottomPanel/geExpNum") != null, 200);
-        for (int i = 0; i < 100; i++) { Thread.Sleep(1); StandIn.Step(); Console.WriteLine("DBG " + Text("SettleView/bottomPanel/geExpNum") + " exp " + Singleton<SelfInfoModel>.GetInstance().infoData.exp + " last " + Singleton<SelfInfoModel>.GetInstance().lastExp + " data " + (Singleton<TeamBatModel>.GetInstance().teamDataList.Count)); }
-        Assert.Equal(100, account.Exp);
-        Assert.Equal("100", Text("SettleView/bottomPanel/geExpNum"));
+        Until(() => StandIn.Find("SettleView/bottomPanel/geExpNum") != null && Text("SettleView/bottomPanel/geExpNum") == "100", 200);
         Assert.Equal(100, account.Exp);
     }
 

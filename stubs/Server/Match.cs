@@ -47,7 +47,6 @@ public partial class GameServer {
             int done;
             Exercises.TryGetValue(a, out done);
             Exercises[a] = done + 1;
-            c.Send(10007, o => { o.Writeshort(a.Lv); o.WriteInt32(a.Exp); });  // the new exp, before the result panel reads it
             c.Send(15026, o => {
                 o.Writebyte(0); o.WriteInt32(champion == 1 ? (int)ModeType.prcmode : 0); o.Writeshort(a.Division); o.Writeshort(a.Lv);
                 o.WriteInt32(a.Exp);
