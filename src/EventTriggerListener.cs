@@ -11,7 +11,6 @@ public class EventTriggerListener : EventTrigger {
     public VoidDelegate onEnter;
     public VoidDelegate onExit;
     public VoidDelegate onUp;
-    public VoidDelegate onSelect;
     public VoidDelegate onUpdateSelect;
 
     public static EventTriggerListener Get(GameObject go) {
@@ -36,9 +35,6 @@ public class EventTriggerListener : EventTrigger {
     }
     public override void OnPointerUp(PointerEventData eventData) {
         if (onUp != null) onUp(gameObject);
-    }
-    public override void OnSelect(BaseEventData eventData) {
-        if (onSelect != null) onSelect(gameObject);
     }
     public override void OnUpdateSelected(BaseEventData eventData) {
         if (onUpdateSelect != null) onUpdateSelect(gameObject);

@@ -332,7 +332,7 @@ public class SceneCtrs : MonoBehaviour
     /// </summary>
     public void EndScene()
     {
-        // Setting END stops the camera easing in Update, which only runs during BATTLE.
+        // Setting end stops the camera easing in Update, which only runs during start.
         GameStatus.now = GameStatus.end;
         //公共界面显示：战斗结束后出现框
         BasePanel.showPanel(new LoadPanelVo(BackView.CLASS_NAME, BackView.CLASS_NAME, Vector3.one, false, true, true), null, true, null);

@@ -1,6 +1,6 @@
 /// <summary>
-/// One lazily built instance per type, reached as Singleton&lt;T&gt;.GetInstance(), Instance or instance(),
-/// also through the derived class name.
+/// One lazily built instance per type, reached as Singleton&lt;T&gt;.GetInstance() or Instance, also
+/// through the derived class name.
 /// </summary>
 public class Singleton<T> where T : new() {
     private static T _instance;
@@ -14,9 +14,5 @@ public class Singleton<T> where T : new() {
 
     public static T Instance {
         get { return GetInstance(); }
-    }
-
-    public static T instance() {
-        return GetInstance();
     }
 }

@@ -247,12 +247,13 @@ public class SkillCtrs {
     {
         for (int i = 0; i < _skilList.Count; i++)
         {
+            bool isMpEnough = GetUseMpBySkill(_skilList[i].bulletVo);
+            if (!isMpEnough && _skilList[i].id == id)
+            {
+                return 4;
+            }
             if (_skilList[i].id == id)
             {
-                if (!GetUseMpBySkill(_skilList[i].bulletVo))
-                {
-                    return 4;
-                }
                 // Config cd is divided by GmDefine.configPercent before the per-character change
                 // is added, e.g. cd 3000 with configPercent 1000 and change -0.5 gives 2.5
                 // seconds.

@@ -1,28 +1,19 @@
+using System;
 using System.IO;
 using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The Android path: the phone SDK is the bridge stand-in (calls in StandIn.AndroidCalls, callbacks by StandIn.SendMessage).
-public class AndroidTest : GameTest {
-    readonly GameServer server = new GameServer { Log = s => { } };
-    readonly int port;
-
+public class AndroidTest : ServerTest {
     public AndroidTest() {
-        port = server.Start(0);
         // as on a phone: the version check has not answered yet (the test reset ran before the platform was set)
         DriveSdkTool.checkAppUpdateResult = "-1";
     }
 
     public override void Dispose() {
-        server.Stop();
         StandIn.Platform = RuntimePlatform.LinuxPlayer; // the next test's statics start as on a PC
         base.Dispose();
-    }
-
-    void Boot() {
-        BootToLogin("127.0.0.1:" + port, android: true);
     }
 
     static void Sdk(string method, string arg) {
@@ -30,35 +21,45 @@ public class AndroidTest : GameTest {
         StandIn.Step();
     }
 
-    static string HeadName() {
-        return Find("headBg/headName").GetComponent<Text>().text;
+    static void Gui(string label) {
+        StandIn.PressGUIButton(label);
+        StandIn.Step();
+    }
+
+    static void Called(string call) { Assert.Contains("AndroidCall: " + call, StandIn.AndroidCalls); }
+
+    // act makes that SDK call and no other
+    static void OnlyCall(string call, Action act) {
+        StandIn.AndroidCalls.Clear();
+        act();
+        Assert.Equal("AndroidCall: " + call, Assert.Single(StandIn.AndroidCalls));
     }
 
     void Login(string user = "4399___alice___u1___e1") {
         Sdk("callback_checkAppVersion", "0");
         StepUntil(() => StandIn.AndroidCalls.Contains("AndroidCall: login()"));
         Sdk("callback_login", user);
-        StepUntil(() => HeadName() == user.Split("___")[1]);
+        StepUntil(() => Text("headBg/headName") == user.Split("___")[1]);
     }
 
     [Fact]
     public void SdkLoginAfterTheVersionCheckLogsInAndSwitchUserLogsInTheNewUser() {
         StandIn.AndroidAnswers["getDeviceID"] = "dev-1";
         StandIn.AndroidAnswers["getPhoneName"] = "phone-1";
-        Boot();
+        Boot(android: true);
         StandIn.Step(10);
         Assert.DoesNotContain("AndroidCall: login()", StandIn.AndroidCalls);
         Login();
         Assert.Equal(new[] { "2=Android", "1=dev-1", "3=phone-1" }, server.ClientInfo);
-        Assert.Contains("AndroidCall: severLoginBack(alice, u1, )", StandIn.AndroidCalls);
+        Called("severLoginBack(alice, u1, )");
         Sdk("callback_switchUser", "bob___u2___e2");
-        StepUntil(() => HeadName() == "bob");
+        StepUntil(() => Text("headBg/headName") == "bob");
         Assert.True(server.Accounts.ContainsKey("bob"));
     }
 
     [Fact]
     public void ForcedUpdateBlocksTheLogin() {
-        Boot();
+        Boot(android: true);
         Sdk("callback_checkAppVersion", DriveSdkTool.CHECK_APP_VERSION_ON_FORCE_UPDATE_LOADING);
         StandIn.Step(30);
         Assert.DoesNotContain("AndroidCall: login()", StandIn.AndroidCalls);
@@ -67,10 +68,10 @@ public class AndroidTest : GameTest {
 
     [Fact]
     public void BackKeyAsksTheSdk() {
-        Boot();
+        Boot(android: true);
         StandIn.KeyDown(KeyCode.Escape);
         StandIn.Step();
-        Assert.Contains("AndroidCall: onKeycodeBack()", StandIn.AndroidCalls);
+        Called("onKeycodeBack()");
     }
 
     // alice follows bob (id 2001) on the server; logs in as alice
@@ -78,16 +79,22 @@ public class AndroidTest : GameTest {
         server.Accounts["bob"] = new Account { Id = 2001, Name = "bob", Nickname = "bob" };
         server.Accounts["alice"] = new Account { Id = 2002, Name = "alice", Nickname = "alice", Follows = { 2001 } };
         server.Accounts["bob"].Fans.Add(2002);
-        Boot();
+        Boot(android: true);
         Login();
     }
 
-    // the parent of the active text that reads text (a button by its label, a friend card by its name), or null
-    static GameObject Labelled(string text, GameObject under = null) {
-        foreach (Text t in (under ?? Host.Root).GetComponentsInChildren<Text>()) {
-            if (t.text == text) { return t.transform.parent.gameObject; }
-        }
-        return null;
+    // bob's friend card
+    static GameObject Bob() { return Label("bob").transform.parent.gameObject; }
+
+    static void OpenFriends() {
+        StandIn.Click(Find("b2"));
+        StepUntil(() => Label("bob") != null);
+    }
+
+    // bob's profile, from his card's icon, until that button is up
+    static void OpenBobsProfile(string button) {
+        StandIn.Click(Bob().transform.Find("icon").gameObject);
+        StepUntil(() => StandIn.Find(button) != null);
     }
 
     [Fact]
@@ -96,31 +103,23 @@ public class AndroidTest : GameTest {
         Sdk("CALLBACK_chat_event", ChatData.showRed);
         Assert.True(Find("chatBtn/red").activeSelf);
         StandIn.Click(Find("chatBtn"));
-        Assert.Contains("AndroidCall: callChatSdk(show, )", StandIn.AndroidCalls);
+        Called("callChatSdk(show, )");
         Assert.Null(StandIn.Find("chatBtn/red"));
-        StandIn.Click(Find("b2"));
-        StepUntil(() => Labelled("bob") != null);
-        StandIn.AndroidCalls.Clear();
-        StandIn.Click(Labelled("聊天", Labelled("bob")));
-        Assert.Equal("AndroidCall: callChatSdk(chatTo, 2001)", Assert.Single(StandIn.AndroidCalls));
-        StandIn.Click(Labelled("bob").transform.Find("icon").gameObject);
-        StepUntil(() => StandIn.Find("shareBtn3") != null);
-        StandIn.AndroidCalls.Clear();
-        StandIn.Click(Find("shareBtn3"));
-        Assert.Equal("AndroidCall: callChatSdk(chatTo, 2001)", Assert.Single(StandIn.AndroidCalls));
+        OpenFriends();
+        OnlyCall("callChatSdk(chatTo, 2001)", () => Click("聊天", Bob()));
+        OpenBobsProfile("shareBtn3");
+        OnlyCall("callChatSdk(chatTo, 2001)", () => StandIn.Click(Find("shareBtn3")));
     }
 
     [Fact]
     public void FollowAndUnfollowTellTheChatSdk() {
         LoginFollowingBob();
-        StandIn.Click(Find("b2"));
-        StepUntil(() => Labelled("bob") != null);
-        StandIn.Click(Labelled("取消关注", Labelled("bob")));
-        Assert.Contains("AndroidCall: callChatSdk(updateRelation, 2001___2)", StandIn.AndroidCalls);
-        StandIn.Click(Labelled("bob").transform.Find("icon").gameObject);
-        StepUntil(() => StandIn.Find("shareBtn1") != null);
+        OpenFriends();
+        Click("取消关注", Bob());
+        Called("callChatSdk(updateRelation, 2001___2)");
+        OpenBobsProfile("shareBtn1");
         StandIn.Click(Find("shareBtn1"));
-        Assert.Contains("AndroidCall: callChatSdk(updateRelation, 2001___1)", StandIn.AndroidCalls);
+        Called("callChatSdk(updateRelation, 2001___1)");
     }
 
     [Theory]
@@ -128,13 +127,13 @@ public class AndroidTest : GameTest {
     [InlineData("1", true)]
     public void BindingButtonIsHiddenForTheFnChannel(string channel, bool shown) {
         StandIn.AndroidAnswers["getSYChannel"] = channel;
-        Boot();
+        Boot(android: true);
         StandIn.Click(Find("b4"));
         StepUntil(() => StandIn.Find("setPanel") != null);
         Assert.Equal(shown, StandIn.Find("setPanel/phoneBtn") != null);
         if (shown) {
             StandIn.Click(Find("setPanel/phoneBtn"));
-            Assert.Contains("AndroidCall: API_4399SenselessAccountSetFunc()", StandIn.AndroidCalls);
+            Called("API_4399SenselessAccountSetFunc()");
         }
     }
 
@@ -143,16 +142,14 @@ public class AndroidTest : GameTest {
         Drive.isInnerPlayer = true; // nothing in the code sets it: a tester's build
         string icon = Global.getSDCardURL(SdkShare.ShareIcon), png = Path.Combine(StandIn.DataPath, "assistRes/icon/1.png");
         File.Delete(icon);
-        Boot();
+        Boot(android: true);
         Sdk("getShareUrl", "u___q___full___file://" + png + "___title___desc");
         StepUntil(() => File.Exists(icon));
         Assert.Equal(File.ReadAllBytes(png), File.ReadAllBytes(icon));
-        StandIn.PressGUIButton("1----------------------");
-        StandIn.Step();
-        Assert.Contains("AndroidCall: callShareSdk(share3, title___desc___full___" + icon + ")", StandIn.AndroidCalls);
-        StandIn.PressGUIButton("4----------------------");
-        StandIn.Step();
-        Assert.Contains("AndroidCall: callShareSdk(createShareImage, action___msj_game___head___" + icon + "___name___1___rank_number___2___points___3___best_rank___)", StandIn.AndroidCalls);
+        Gui("1----------------------");
+        Called("callShareSdk(share3, title___desc___full___" + icon + ")");
+        Gui("4----------------------");
+        Called("callShareSdk(createShareImage, action___msj_game___head___" + icon + "___name___1___rank_number___2___points___3___best_rank___)");
     }
 
     [Theory]
@@ -160,30 +157,24 @@ public class AndroidTest : GameTest {
     [InlineData("1", true)]
     public void GroupLinkIsHiddenForTheHeziChannel(string fnpid, bool shown) {
         StandIn.AndroidAnswers["getRawFNPid"] = fnpid;
-        Boot();
+        Boot(android: true);
         Assert.Equal(shown, StandIn.Find("login/addqqTxt") != null);
     }
 
     [Fact]
     public void InnerPlayersMenuButtonsCallTheSdk() {
         Drive.isInnerPlayer = true;
-        Boot();
+        Boot(android: true);
         Login();
-        StandIn.PressGUIButton("ver." + Global.serverVersion + "\n\nopen");
-        StandIn.Step();
-        string[][] rows = {
-            new[] { "login", "callChatSdk(login, u1___1___roleName___1______1___nick___0___1)" },
-            new[] { "high", "callChatSdk(setConfig, showTitleMenuButton___false)" },
-            new[] { "hide", "callChatSdk(hide, )" },
-            new[] { "chatTo", "callShareSdk(share1, title___描述___www.hao123.com___)" },
-            new[] { "takePhoto", "takePhoto(takePhoto22223, /mnt/sdcard/Android/data/com.ralsalia.union)" },
-            new[] { "uploadImage", "uploadImage(/sdcard/test/icon.png)" },
-        };
-        foreach (string[] r in rows) {
-            StandIn.AndroidCalls.Clear();
-            StandIn.PressGUIButton(r[0]);
-            StandIn.Step();
-            Assert.Equal("AndroidCall: " + r[1], Assert.Single(StandIn.AndroidCalls));
+        Gui("ver." + Global.serverVersion + "\n\nopen");
+        foreach (var (button, call) in new[] {
+            ("login", "callChatSdk(login, u1___1___roleName___1______1___nick___0___1)"),
+            ("high", "callChatSdk(setConfig, showTitleMenuButton___false)"),
+            ("hide", "callChatSdk(hide, )"),
+            ("chatTo", "callShareSdk(share1, title___描述___www.hao123.com___)"),
+            ("takePhoto", "takePhoto(takePhoto22223, /mnt/sdcard/Android/data/com.ralsalia.union)"),
+            ("uploadImage", "uploadImage(/sdcard/test/icon.png)") }) {
+            OnlyCall(call, () => Gui(button));
         }
     }
 }

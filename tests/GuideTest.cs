@@ -1,38 +1,15 @@
 using System;
 using System.Linq;
-using System.Threading;
 using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class GuideTest : GameTest {
-    readonly GameServer server = new GameServer();
-    readonly int port;
-
-    public GuideTest() {
-        server.Log = s => { };
-        port = server.Start(0);
-        StandIn.SceneLoaded = BattleScene.Build;
-    }
-
-    public override void Dispose() {
-        server.Stop();
-        base.Dispose();
-    }
-
+public class GuideTest : ServerTest {
     static LearnController Guide { get { return Singleton<LearnController>.GetInstance(); } }
     static int State { get { return Guide.sceneState; } }
-    static BaseChara Me { get { return Singleton<CharaCtrs>.GetInstance().GetChara(Singleton<SelfModel>.GetInstance().GetMyId()); } }
     static BaseChara Monster { get { return Singleton<CharaCtrs>.GetInstance().GetOneCharaByType(SceneObjDefine.charaMonster); } }
-    static float X { get { return Me.baseObj.transform.position.x; } }
+    static float X { get { return Pos(Me).x; } }
     static BaseItem Item(int type) { return Singleton<ItemCtrs>.GetInstance().GetOneItemByType(type); }
-    static string Text(string path) { return Find(path).GetComponent<Text>().text; }
-
-    // frames with a little real time, so the server's replies come over the socket
-    static void Until(Func<bool> done, int frames = 600) {
-        StepUntil(() => { Thread.Sleep(1); return done(); }, frames);
-    }
 
     // A or D held until the player is within 0.2 of x (or, with until, until that holds).
     static void WalkTo(float x, Func<bool> until = null) {
@@ -47,12 +24,8 @@ public class GuideTest : GameTest {
 
     // A new player logs in (PC) and presses start for the first time: the guide, up to its first task (step 2).
     Account StartGuide() {
-        BootToLogin("127.0.0.1:" + port);
-        StandIn.TypeText(Find("login/InputField2"), "newbie");
-        StandIn.Click(Find("login/loginBtn"));
-        Until(() => StatisView.data != null);
-        StandIn.TypeText(Find("login/InputField"), "tester");
-        StandIn.Click(Find("login/waitBtn"));
+        LogIn("newbie");
+        PressStart("tester");
         StepUntil(() => GuidView.Instance != null);
         Assert.Equal(LearnDefine.guid1Str, Text("guidView/DescPanel/descText"));
         Assert.False(Find("guidView").transform.Find("overBtn").gameObject.activeSelf);
@@ -70,7 +43,7 @@ public class GuideTest : GameTest {
         StepUntil(() => State == LearnDefine.guid4);
         WalkTo(10);
         Press(KeyCode.W, 40);
-        Assert.Equal(3, Me.baseObj.transform.position.y, 1);
+        Assert.Equal(3, Pos(Me).y, 1);
         WalkTo(8, () => State == LearnDefine.guid5);
         // 6-9: the monster on platform 2; shot, it fires back and the scene stops until the down press
         StepUntil(() => State == LearnDefine.guid7 && Monster != null);
@@ -100,7 +73,7 @@ public class GuideTest : GameTest {
         // 15-16: the monster's gun and the balloon's gun picked up
         foreach (int id in new[] { 1101, 1401 }) {
             StepUntil(() => Item(ItemDefine.getItem) != null && Item(ItemDefine.getItem).itemData.itemId == id);
-            WalkTo(Item(ItemDefine.getItem).baseObj.transform.position.x);
+            WalkTo(Pos(Item(ItemDefine.getItem)).x);
         }
         Assert.True(State >= LearnDefine.guid16);
         Assert.Equal(1401, Me._equipMgr.GetIsEquip().itemId);
@@ -120,7 +93,7 @@ public class GuideTest : GameTest {
         StepUntil(() => State == LearnDefine.guid22);
         WalkTo(25, () => State == LearnDefine.guid23);
         Assert.InRange(X, 53f, 56f);
-        Assert.Equal(LearnDefine.guidPortalPos.y, Me.baseObj.transform.position.y, 1);
+        Assert.Equal(LearnDefine.guidPortalPos.y, Pos(Me).y, 1);
         StepUntil(() => State == LearnDefine.guid24, 160);
         StandIn.Step();
         Assert.Equal(4, Singleton<CharaCtrs>.GetInstance().GetCharaNumByType(SceneObjDefine.charaAi));
@@ -137,12 +110,10 @@ public class GuideTest : GameTest {
 
     // One frame of play: toward the nearest bot and J when near it; or standing still.
     static void Fight(int frame, bool hunt) {
-        BaseChara bot = Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>()
-            .Where(c => c.charaData.charaType == SceneObjDefine.charaAi && !c.charaData.isDead && c.baseObj != null)
-            .OrderBy(c => Math.Abs(c.baseObj.transform.position.x - X)).FirstOrDefault();
+        BaseChara bot = Bots().OrderBy(c => Math.Abs(Pos(c).x - X)).FirstOrDefault();
         StandIn.KeyUp(KeyCode.A); StandIn.KeyUp(KeyCode.D); StandIn.KeyUp(KeyCode.J);
         if (hunt && bot != null && !Me.charaData.isDead) {
-            float dx = bot.baseObj.transform.position.x - X;
+            float dx = Pos(bot).x - X;
             StandIn.KeyDown(dx > 0 ? KeyCode.D : KeyCode.A);
             if (Math.Abs(dx) < 6 && frame % 2 == 0) { StandIn.KeyDown(KeyCode.J); }
         }

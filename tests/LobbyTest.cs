@@ -1,70 +1,39 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using StandInServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The lobby panels against the server stand-in; a second player is a second connection with the game's own NetSocket.
-public class LobbyTest : GameTest {
-    readonly GameServer server = new GameServer { Log = s => { } };
-    readonly List<Player> players = new List<Player>();
-    readonly int port;
-
-    public LobbyTest() { port = server.Start(0); }
-
-    public override void Dispose() {
-        base.Dispose();
-        foreach (Player p in players) { p.sock.close(); }
-        server.Stop();
-    }
-
-    void Login(string name = "alice") {
-        BootToLogin("127.0.0.1:" + port);
-        StandIn.TypeText(Find("login/InputField2"), name);
-        StandIn.Click(Find("login/loginBtn"));
-        StepUntil(() => StatisView.data != null && server.Accounts.ContainsKey(name));
-    }
-
-    Player Other(string name) {
-        Player p = new Player(port, name);
-        players.Add(p);
-        return p;
-    }
-
-    static Text Txt(string path) { return Find(path).GetComponent<Text>(); }
-
-    // the active text with that label, e.g. a card's button
-    static Text Label(string label) {
-        return Array.Find(Host.Root.GetComponentsInChildren<Text>(), t => t.text == label);
-    }
-
-    static void Click(string label) {
-        Assert.True(Label(label) != null, "no label " + label);
-        StandIn.Click(Label(label).gameObject);
-    }
-
+// The lobby panels against the server stand-in.
+public class LobbyTest : ServerTest {
     static string[] ButtonsOf(string name) {
         return Array.ConvertAll(Label(name).transform.parent.GetComponentsInChildren<Text>(), t => t.text)[2..];
     }
 
     static bool Tip(string text) {
-        return StandIn.Find("tipsView/Panel/descText") != null && Txt("tipsView/Panel/descText").text == text;
+        return StandIn.Find("tipsView/Panel/descText") != null && Text("tipsView/Panel/descText") == text;
+    }
+
+    // the name in the profile (StatisView) that the control opens
+    static string ProfileFrom(string control) {
+        StandIn.Click(Find(control));
+        StepUntil(() => StandIn.Find("statisCanvas") != null);
+        return Find("statisCanvas/backPanel/leftPanel/InputField").GetComponent<InputField>().text;
     }
 
     [Fact]
     public void MailListReadDeleteAndFeedback() {
-        Login();
+        LogIn("alice");
         Account me = server.Accounts["alice"];
         server.Command("mail alice Hello Welcome to the game");
         StepUntil(() => loginView.Instance.mailRed.activeSelf);
         StandIn.Click(Find("login/mailBtn"));
-        StepUntil(() => StandIn.Find("mailView/list/txt2") != null && Txt("mailView/list/txt2").text == "Welcome to the game");
-        Assert.Equal("Hello", Txt("item(Clone)/t1").text);
+        StepUntil(() => StandIn.Find("mailView/list/txt2") != null && Text("mailView/list/txt2") == "Welcome to the game");
+        Assert.Equal("Hello", Text("item(Clone)/t1"));
         Assert.False(loginView.Instance.mailRed.activeSelf);
         StandIn.Click(Find("mailView/list/b2"));
-        StepUntil(() => me.Mails.Count == 0 && Txt("mailView/list/txt2").text == "无邮件");
+        StepUntil(() => me.Mails.Count == 0 && Text("mailView/list/txt2") == "无邮件");
         StandIn.Click(Find("mailView/b1"));
         StandIn.TypeText(Find("mailView/send/InputField"), "more maps please");
         StandIn.Click(Find("mailView/send/b3"));
@@ -75,11 +44,11 @@ public class LobbyTest : GameTest {
 
     [Fact]
     public void FriendsFollowNewFanAndUnfollow() {
-        Login();
-        Player bob = Other("bob");
+        LogIn("alice");
+        SecondPlayer bob = Other("bob");
         StandIn.Click(Find("loginView/b2"));
         StepUntil(() => Label("bob") != null);
-        Assert.Equal("当前没有关注,可以关注下面玩家哦", Txt("relationView/info/title").text);
+        Assert.Equal("当前没有关注,可以关注下面玩家哦", Text("relationView/info/title"));
         Click("关注");
         Assert.Equal(2, bob.Wait<m__friend__add__s2c>().type);
         StepUntil(() => Label("取消关注") != null && Tip("关注成功"));
@@ -93,37 +62,35 @@ public class LobbyTest : GameTest {
         StandIn.Step();
         Click("取消关注");
         Assert.Equal(2, bob.Wait<m__friend__del__s2c>().type);
-        StepUntil(() => Tip("取消关注成功") && Txt("relationView/info/title").text == "当前没有关注,可以关注下面玩家哦");
+        StepUntil(() => Tip("取消关注成功") && Text("relationView/info/title") == "当前没有关注,可以关注下面玩家哦");
         StandIn.Click(Find("relationView/btnClose"));
         Assert.Null(StandIn.Find("loginView/b2/f_red"));
     }
 
     [Fact]
     public void FriendsSearchJoinAndProfile() {
-        Login();
+        LogIn("alice");
         Other("bob");
         StandIn.Click(Find("loginView/b2"));
         StepUntil(() => Label("bob") != null);
         StandIn.Click(Find("B2"));
         StandIn.TypeText(Find("relationView/InputField"), "BO");
         StandIn.Click(Find("relationView/InputField/btnFind"));
-        StepUntil(() => Txt("relationView/info/title").text == "查找结果");
+        StepUntil(() => Text("relationView/info/title") == "查找结果");
         StandIn.Click(Find("B2"));
-        StepUntil(() => Txt("relationView/info/title").text == "推荐关注");
+        StepUntil(() => Text("relationView/info/title") == "推荐关注");
         Click("关注");
         StepUntil(() => Tip("关注成功"));
         StandIn.Click(Find("B0"));
         StandIn.Step();
         Click("加入游戏");
         StepUntil(() => Tip("没在房间"));
-        StandIn.Click(Find("item(Clone)/icon"));
-        StepUntil(() => StandIn.Find("statisCanvas") != null);
-        Assert.Equal("bob", Find("statisCanvas/backPanel/leftPanel/InputField").GetComponent<InputField>().text);
+        Assert.Equal("bob", ProfileFrom("item(Clone)/icon"));
     }
 
     [Fact]
     public void RankRowsWithDivisionBadgesOpenTheProfile() {
-        Login();
+        LogIn("alice");
         Other("bob");
         server.Command("score bob 5 900");
         StandIn.Click(Find("loginView/b3"));
@@ -132,19 +99,17 @@ public class LobbyTest : GameTest {
         StandIn.Click(Find("rankView/btnClose"));
         server.Command("score alice 10 0");
         StandIn.Click(Find("loginView/b3"));
-        StepUntil(() => Txt("item(Clone)/t2").text == "alice" && Label("王者") != null && Label("白银") != null);
-        StandIn.Click(Find("item(Clone)/btn"));
-        StepUntil(() => StandIn.Find("statisCanvas") != null);
-        Assert.Equal("alice", Find("statisCanvas/backPanel/leftPanel/InputField").GetComponent<InputField>().text);
+        StepUntil(() => Text("item(Clone)/t2") == "alice" && Label("王者") != null && Label("白银") != null);
+        Assert.Equal("alice", ProfileFrom("item(Clone)/btn"));
     }
 
     // bob invites alice (this client), who accepts in InviteTipsView and sees bob's team
-    Player JoinBobsTeam() {
-        Login();
-        Player bob = Other("bob");
+    SecondPlayer JoinBobsTeam() {
+        LogIn("alice");
+        SecondPlayer bob = Other("bob");
         bob.Send(new m__team__invite__c2s { target_ids = { server.Accounts["alice"].Id } });
         Assert.Equal(1, bob.Wait<m__team__invite_reply__s2c>().result);
-        StepUntil(() => StandIn.Find("inviteTipsPanel/inviteName") != null && Txt("inviteTipsPanel/inviteName").text == "bob");
+        StepUntil(() => StandIn.Find("inviteTipsPanel/inviteName") != null && Text("inviteTipsPanel/inviteName") == "bob");
         StandIn.Click(Find("inviteTipsPanel/btn1"));
         StepUntil(() => Label("bob的队伍(2/5)") != null && Label("alice") != null && Tip("bob加入队伍"));
         Assert.Null(StandIn.Find("inviteTipsPanel"));
@@ -153,7 +118,7 @@ public class LobbyTest : GameTest {
 
     [Fact]
     public void TeamAcceptedInviteAndTheLeadersMatch() {
-        Player bob = JoinBobsTeam();
+        SecondPlayer bob = JoinBobsTeam();
         Assert.Equal(bob.Id, bob.Wait<m__team__info__s2c>(t => t.member.Count == 2).leader);
         Assert.True(loginView.Instance._waitBtnObj2.activeSelf);
         bob.Send(new m__game__match__c2s { name = "b", flag = 1 });
@@ -164,8 +129,8 @@ public class LobbyTest : GameTest {
 
     [Fact]
     public void TeamInviteRecommendedFollowAMemberAndLeave() {
-        Player bob = JoinBobsTeam();
-        Player carol = Other("carol");
+        SecondPlayer bob = JoinBobsTeam();
+        SecondPlayer carol = Other("carol");
         StandIn.Click(Find("panel/scorebg/Content/inviteBtn"));
         StepUntil(() => Label("carol") != null && Label("邀请队友") != null);
         Click("邀请");
@@ -181,11 +146,11 @@ public class LobbyTest : GameTest {
 
     [Fact]
     public void AnnouncementsRunAcrossTheTickerInTurn() {
-        Login();
+        LogIn("alice");
         server.Command("notice Maintenance at ten");
         StepUntil(() => StandIn.Find("scrolView/Panel/Scroll View/scrolDesc") != null);
         server.Command("notice Double exp tonight");
-        Text desc = Txt("scrolView/Panel/Scroll View/scrolDesc");
+        Text desc = Find("scrolView/Panel/Scroll View/scrolDesc").GetComponent<Text>();
         Assert.Equal("Maintenance at ten", desc.text);
         float x = desc.transform.localPosition.x;
         StandIn.Step(10);
@@ -220,10 +185,10 @@ public class LobbyTest : GameTest {
         Assert.False(loginView.Instance.guideRed.activeSelf);
         StandIn.Click(Find("guideView/b2"));
         Assert.True(StandIn.Find("guideView/img2") != null && StandIn.Find("guideView/img1") == null);
-        Assert.Equal("达到最大速度以后，可以按攻击键释放大招", Txt("guideView/tt").text);
+        Assert.Equal("达到最大速度以后，可以按攻击键释放大招", Text("guideView/tt"));
         StandIn.Click(Find("guideView/b1"));
         StandIn.Click(Find("guideView/b1"));
-        Assert.Equal("盾可以使攻击你的敌人眩晕", Txt("guideView/tt").text);
+        Assert.Equal("盾可以使攻击你的敌人眩晕", Text("guideView/tt"));
         StandIn.Click(Find("guideView/mask"));
         Assert.Null(StandIn.Find("guideView"));
     }
@@ -296,35 +261,5 @@ public class LobbyTest : GameTest {
         m.RemoveInviteById(2);
         Assert.Empty(m.inviteMeList);
         Assert.Null(m.GetInviteByData(2));
-    }
-}
-
-// A second player: its own connection to the server stand-in, speaking with the game's protos.
-class Player {
-    public readonly NetSocket sock = new NetSocket((s, b) => { });
-    public readonly List<ProtoBase> got = new List<ProtoBase>();
-    public readonly int Id;
-
-    public Player(int port, string name) {
-        sock.connect("127.0.0.1", port);
-        sock.send(new m__account__login__c2s { plat_id = "", uid = "", uname = name, ext = "" });
-        Id = int.Parse(Wait<m__account__info__s2c>().role_id);
-    }
-
-    public void Send(ProtoBase p) { sock.send(p); }
-
-    // the first message of that type not taken yet, waiting up to 5 s
-    public T Wait<T>(Func<T, bool> cond = null) where T : ProtoBase {
-        for (int i = 0; i < 500; i++) {
-            ByteArray b;
-            while ((b = sock.ReadFromQueue()) != null) {
-                ProtoBase p = Singleton<ProtoMap>.Instance.GetProto(b.ReadInt32());
-                if (p != null) { p.read(b); got.Add(p); }
-            }
-            T t = (T)got.Find(x => x is T && (cond == null || cond((T)x)));
-            if (t != null) { got.Remove(t); return t; }
-            Thread.Sleep(10);
-        }
-        throw new TimeoutException("no " + typeof(T).Name);
     }
 }

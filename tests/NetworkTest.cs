@@ -10,19 +10,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class NetworkTest : GameTest {
-    readonly GameServer server = new GameServer();
+public class NetworkTest : ServerTest {
     readonly List<string> got = new List<string>();
-    readonly int port;
 
     public NetworkTest() {
         server.Log = l => { lock (got) got.Add(l); };
-        port = server.Start(0);
-    }
-
-    public override void Dispose() {
-        base.Dispose();
-        server.Stop();
     }
 
     // requests of that id the server received
@@ -30,23 +22,13 @@ public class NetworkTest : GameTest {
         lock (got) return got.Count(l => l.EndsWith("<- " + id));
     }
 
-    // frames with a little real time, so the replies come over the socket
-    static void Until(Func<bool> done) {
-        StepUntil(() => { Thread.Sleep(1); return done(); }, 600);
-    }
-
-    static string Text(string path) {
-        return Find(path).GetComponent<Text>().text;
-    }
-
-    Account LogIn(string name, string button = "login/loginBtn") {
+    // logs in as an account the server already holds, with its statistics
+    Account LogInKnown(string name, string button = "login/loginBtn") {
         Account a = new Account { Id = server.NextId++, Name = name, Nickname = name.ToUpper(), Icon = "6", Lv = 3, Exp = 150, Division = 4, TotalGame = 7 };
         server.Accounts[name] = a;
         PlayerPrefs.SetInt("isMyFirst3", 1);  // the guide seen, so a start button matches
-        BootToLogin("127.0.0.1:" + port);
-        StandIn.TypeText(Find("login/InputField2"), name);
-        StandIn.Click(Find(button));
-        Until(() => StatisView.data != null && TipsView.Instance != null);
+        LogIn(name, button);
+        Until(() => TipsView.Instance != null);
         return a;
     }
 
@@ -54,7 +36,7 @@ public class NetworkTest : GameTest {
     [InlineData("login/loginBtn")]
     [InlineData("login/waitBtn")]
     public void PcLoginShowsTipFillsHeaderAndAsksForTheLists(string button) {
-        LogIn("alice", button);
+        LogInKnown("alice", button);
         Until(() => Got(22003) == 1 && Got(18001) == 1 && Text("headBg/headLevel") == "3级");
         Assert.Equal("登录成功！！", TipsView.Instance.transform.Find("tipsView/Panel/descText").GetComponent<Text>().text);
         Assert.Equal("ALICE", Text("headBg/headName"));
@@ -67,7 +49,7 @@ public class NetworkTest : GameTest {
     [InlineData("myInfo/headIcon")]
     [InlineData("myInfo/headImg")]
     public void HeaderOpensStatisticsAndSendsTheChangedNameAndIcon(string control) {
-        Account a = LogIn("bob");
+        Account a = LogInKnown("bob");
         StandIn.Click(Find(control));
         Until(() => StatisView.Instance != null && StatisView.Instance.gameObject.activeSelf);
         Assert.EndsWith("总轮数：</color>7", Text("rightPanel/allNum"));
@@ -82,7 +64,7 @@ public class NetworkTest : GameTest {
 
     [Fact]
     public void GameNameIsSentOnLosingFocusAndFromTheRandomButton() {
-        Account a = LogIn("carol");
+        Account a = LogInKnown("carol");
         StandIn.TypeText(Find("login/InputField"), "小明");
         Until(() => a.GameName == "小明");
         StandIn.Click(Find("login/randomBtn"));
@@ -92,7 +74,7 @@ public class NetworkTest : GameTest {
 
     [Fact]
     public void HeartbeatEveryFiveSecondsGivesServerTimeAndPing() {
-        BootToLogin("127.0.0.1:" + port);
+        Boot();
         Until(() => SelfInfoModel.GetInstance().serveTime != 0);
         Assert.InRange(SelfInfoModel.GetInstance().serveTime, GameServer.Now() - 5, GameServer.Now());
         Assert.InRange(NetMgr.pingTime, 0, 1000);  // 0 when the reply comes in the frame of the send

@@ -3,40 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Free practice (issue 6): the server's 19001 starts a local round against bots; the client plays it and reports 19002.
-public class PracticeTest : GameTest {
-    readonly GameServer server = new GameServer();
-    readonly int port;
-
-    public PracticeTest() {
-        server.Log = s => { };
-        port = server.Start(0);
-        StandIn.SceneLoaded = BattleScene.Build;
-    }
-
-    public override void Dispose() {
-        server.Stop();
-        base.Dispose();
-    }
-
-    static int MyId { get { return Singleton<SelfModel>.GetInstance().GetMyId(); } }
-    static BaseChara Me { get { return Singleton<CharaCtrs>.GetInstance().GetChara(MyId); } }
+public class PracticeTest : ServerTest {
     static BaseChara Bot { get { return Bots().First(); } }
-    static Vector3 Pos(BaseObj o) { return o.baseObj.transform.position; }
-    static List<BaseChara> Bots() {
-        return Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.charaDefine).Values.Cast<BaseChara>()
-            .Where(c => c.charaData != null && !c.charaData.isDead && c.baseObj != null && c.charaData.charaType == SceneObjDefine.charaAi).ToList();
-    }
 
     // Login, the start button, the server's 19001: frames until the player stands on the map with a bot.
     void StartRound() {
         PlayerPrefs.SetInt("isMyFirst3", 1);
-        BootToLogin("127.0.0.1:" + port);
-        StandIn.TypeText(Find("login/InputField"), "tester");
-        StandIn.Click(Find("login/waitBtn"));
+        Boot();
+        PressStart("tester");
         StepUntil(() => Me != null && Me.m_InGrounded && Bots().Count > 0, 300);
     }
 
@@ -89,8 +66,8 @@ public class PracticeTest : GameTest {
         Assert.Contains(Singleton<BattleModel>.GetInstance().battleDataList, b => b.killerid == MyId && b.deadId == victim && b.killerName == "tester");
         Assert.Equal(MyId, Singleton<RankModel>.GetInstance().GetRankData()[0].id);
         Assert.Equal(1, Singleton<RankModel>.GetInstance().GetRankDataById(MyId).killNum);
-        Assert.Equal("tester", Find("fightCanvas/rightTopPanel/infos/rankInfo0/TextName").GetComponent<Text>().text);
-        Assert.Equal("1", Find("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum").GetComponent<Text>().text);
+        Assert.Equal("tester", Text("fightCanvas/rightTopPanel/infos/rankInfo0/TextName"));
+        Assert.Equal("1", Text("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum"));
 
         // a dead one's gun lies where it fell; walking over one picks it up
         EquipData gun = Me._equipMgr.GetEquipByItemID(1101);
@@ -120,7 +97,7 @@ public class PracticeTest : GameTest {
         Assert.True(BackView.Instance.gameObject.activeInHierarchy);
         Assert.False(FightView.Instance.gameObject.activeInHierarchy);
         Account account = server.Accounts.Values.Single();
-        Assert.Equal(account.Nickname, Find("SettleView/touxiangObj/name").GetComponent<Text>().text);
+        Assert.Equal(account.Nickname, Text("SettleView/touxiangObj/name"));
         Assert.Equal(1, account.TotalGame);
         Assert.True(account.TotalKill >= 1);
     }
@@ -230,7 +207,7 @@ public class PracticeTest : GameTest {
         prc.Dead(b, MyId, 1101);
         Assert.Equal(1, Singleton<RankModel>.GetInstance().GetRankById(MyId));
         Assert.Equal(2, Singleton<RankModel>.GetInstance().GetRankById(a));
-        Assert.Equal("2", Find("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum").GetComponent<Text>().text);
+        Assert.Equal("2", Text("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum"));
     }
 
     // Characters spawn at the map's spawn points (scene rows of type 12): each new one takes a point that has rested

@@ -1,94 +1,37 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
-using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class ServerBattleTest : GameTest {
-    readonly GameServer server = new GameServer();
-    readonly int port;
-    Peer bob;
+public class ServerBattleTest : ServerTest {
+    SecondPlayer bob;
 
     public ServerBattleTest() {
-        server.Log = s => { };
         server.RespawnSeconds = 0.5f;
         server.SelectTenths = 10;
-        port = server.Start(0);
-        StandIn.SceneLoaded = BattleScene.Build;
     }
 
-    public override void Dispose() {
-        if (bob != null) { bob.net.close(); }
-        server.Stop();
-        base.Dispose();
-    }
-
-    // The second player: a connection of the test's own, with the project's NetSocket and protos.
-    class Peer {
-        public readonly NetSocket net = new NetSocket((s, d) => { });
-        readonly List<ProtoBase> got = new List<ProtoBase>();
-        public readonly int Id;
-
-        public Peer(int port, string name) {
-            net.connect("127.0.0.1", port);
-            Send<m__account__login__c2s>(p => { p.plat_id = p.uid = p.ext = ""; p.uname = name; });
-            Id = int.Parse(Wait<m__account__info__s2c>().role_id);
-            Send<m__game__match__c2s>(p => { p.name = name; p.flag = 1; });
-            if (Wait<ProtoBase>(p => p is m__game__start__s2c || p is m__teambattle__start__s2c) is m__game__start__s2c) {
-                Send<m__game__init__c2s>(p => { });
-            } else {
-                Send<m__teambattle__init__c2s>(p => { });
-            }
-        }
-
-        public void Send<T>(Action<T> fill) where T : ProtoBase {
-            T p = (T)Activator.CreateInstance(typeof(T));
-            fill(p);
-            net.send(p);
-        }
-
-        // the first such message not yet taken, while the game runs
-        public T Wait<T>(Func<T, bool> ok = null) where T : ProtoBase {
-            for (int i = 0; i < 2000; i++) {
-                for (ByteArray b; (b = net.ReadFromQueue()) != null;) {
-                    ProtoBase p = Singleton<ProtoMap>.Instance.GetProto(b.ReadInt32());
-                    if (p != null) { p.read(b); got.Add(p); }
-                }
-                T t = got.OfType<T>().FirstOrDefault(x => ok == null || ok(x));
-                if (t != null) { got.RemoveRange(0, got.IndexOf(t) + 1); return t; }
-                StandIn.Step();
-                Thread.Sleep(1);
-            }
-            throw new Exception("bob got no " + typeof(T).Name);
-        }
-
-        public void MoveTo(float x, float y) {
-            Send<m__scene__update_pos__c2s>(p => { p.role_id = Id; p.x = (int)(x * 1000); p.y = (int)(y * 1000); p.dir = 1; p.state = (byte)UpDownType.posXY; });
-        }
-    }
-
-    static int MyId { get { return SelfModel.GetInstance().GetMyId(); } }
     static BaseChara Chara(int id) { return CharaCtrs.GetInstance().GetChara(id); }
-    static Vector3 At(int id) { return Chara(id).baseObj.transform.position; }
+    static Vector3 At(int id) { return Pos(Chara(id)); }
     static bool Alive(int id) { BaseChara c = Chara(id); return c != null && c.baseObj != null && c.charaData != null && !c.charaData.isDead; }
 
-    // frames with a little real time for the network
-    static void Run(Func<bool> done, int frames = 600) {
-        StepUntil(() => { Thread.Sleep(1); return done(); }, frames);
-    }
-
+    // ann starts and stands on the map; then bob logs in on his own connection, matches and joins the battle.
     void EnterBattle(string start) {
         server.StartKind = start;
         PlayerPrefs.SetInt("isMyFirst3", 1);
-        BootToLogin("127.0.0.1:" + port);
-        StandIn.TypeText(Find("login/InputField"), "ann");
-        StandIn.Click(Find("login/waitBtn"));
-        Run(() => Alive(MyId));
-        bob = new Peer(port, "bob");
-        Run(() => Alive(bob.Id));
+        Boot();
+        PressStart("ann");
+        Until(() => Alive(MyId));
+        bob = Other("bob");
+        bob.Send(new m__game__match__c2s { name = "bob", flag = 1 });
+        bob.Send(bob.Wait<ProtoBase>(p => p is m__game__start__s2c || p is m__teambattle__start__s2c) is m__game__start__s2c
+            ? new m__game__init__c2s() : new m__teambattle__init__c2s());
+        Until(() => Alive(bob.Id));
+    }
+
+    void BobTo(float x, float y) {
+        bob.Send(new m__scene__update_pos__c2s { role_id = bob.Id, x = (int)(x * 1000), y = (int)(y * 1000), dir = 1, state = (byte)UpDownType.posXY });
     }
 
     static void Frames(int n) {
@@ -102,8 +45,8 @@ public class ServerBattleTest : GameTest {
         StandIn.KeyUp(KeyCode.D);
         for (int i = 0; i < 40 && !done(); i++) {
             Vector3 at = At(MyId);
-            bob.MoveTo(at.x + bobX, at.y);
-            Run(() => Math.Abs(At(bob.Id).x - (at.x + bobX)) < GmDefine.posDistanceX);
+            BobTo(at.x + bobX, at.y);
+            Until(() => Math.Abs(At(bob.Id).x - (at.x + bobX)) < GmDefine.posDistanceX);
             StandIn.KeyDown(KeyCode.J);
             Frames(2);
             StandIn.KeyUp(KeyCode.J);
@@ -124,7 +67,7 @@ public class ServerBattleTest : GameTest {
         StandIn.KeyDown(KeyCode.D);
         m__scene__update_pos__s2c echo = bob.Wait<m__scene__update_pos__s2c>(p => p.role_id == MyId);
         Assert.Equal(2, echo.dir);
-        Run(() => At(MyId).x > x0 + 1);
+        Until(() => At(MyId).x > x0 + 1);
         StandIn.KeyUp(KeyCode.D);
 
         // Shots come back to both; the hits bring bob's hp down to a kill, and bob comes back.
@@ -135,19 +78,19 @@ public class ServerBattleTest : GameTest {
         Assert.Equal(100 - BulletModel.instance().GetVo(shot.skill_id + "").damage, hit.attr_list[0].num);
         m__role__dead__s2c dead = bob.Wait<m__role__dead__s2c>();
         Assert.Equal(new[] { bob.Id, MyId }, new[] { dead.role_id, dead.killer_id });
-        Run(() => Alive(bob.Id) && Chara(bob.Id).charaData.hp == 100);
+        Until(() => Alive(bob.Id) && Chara(bob.Id).charaData.hp == 100);
 
         // The end: the results in SettleView, then EndView, whose again button goes back to the login.
         server.Command("end");
-        Run(() => StandIn.Find("SettleView") != null);
+        Until(() => StandIn.Find("SettleView") != null);
         TeamBatData mine = TeamBatModel.GetInstance().GetMyData();
         Assert.Equal(new[] { 1, 1 }, new[] { mine.kill_num, mine.rankId });
-        Assert.Equal("1级", Find("SettleView/touxiangObj/level").GetComponent<Text>().text);
+        Assert.Equal("1级", Text("SettleView/touxiangObj/level"));
         StandIn.Click(Find("SettleView/btnObj/hideBtn"));
-        Run(() => EndView.Instance != null && EndView.Instance.gameObject.activeInHierarchy);
-        Assert.Equal("bob", Find("rankInfo1/tabelText2").GetComponent<Text>().text);
+        Until(() => EndView.Instance != null && EndView.Instance.gameObject.activeInHierarchy);
+        Assert.Equal("bob", Text("rankInfo1/tabelText2"));
         StandIn.Click(Find("endView/againBtn"));
-        Run(() => loginView.Instance != null && loginView.Instance.gameObject.activeInHierarchy && SceneCtrs.instace == null);
+        Until(() => loginView.Instance != null && loginView.Instance.gameObject.activeInHierarchy && SceneCtrs.instace == null);
     }
 
     [Fact]
@@ -158,19 +101,19 @@ public class ServerBattleTest : GameTest {
         Assert.Equal(2, SceneMgr.GetInstance().GetList(SceneObjDefine.towerDefine).Count);
 
         // The gun choice: a card and OK send 20005; the reply waits for bob, whose choice ends it for both.
-        Run(() => SelectGunView.Instance != null && StandIn.Find("gunvo1") != null);
+        Until(() => SelectGunView.Instance != null && StandIn.Find("gunvo1") != null);
         StandIn.Click(Find("gunvo1"));
         StandIn.Click(Find("selectGunView/selectGun/Button"));
-        Run(() => Find("selectGun/timeObj/lastTimeDesc").GetComponent<Text>().text == "选枪完成");
-        bob.Send<m__teambattle__select_gun__c2s>(p => p.gun_id = 1101);
-        Run(() => !SelectGunView.Instance.gameObject.activeInHierarchy);
+        Until(() => Text("selectGun/timeObj/lastTimeDesc") == "选枪完成");
+        bob.Send(new m__teambattle__select_gun__c2s { gun_id = 1101 });
+        Until(() => !SelectGunView.Instance.gameObject.activeInHierarchy);
         Assert.True(SelfModel.GetInstance().isSelectTeamGun);
 
         // A kill counts in the team HUD (20011), and bob comes back after the choice time.
         ShootUntil(() => !Alive(bob.Id), 4);
         Assert.Equal(MyId, bob.Wait<m__teambattle__dead__s2c>(p => p.role_id == bob.Id).last_killer);
-        Assert.Equal("1", Find("rightTopPanel/teamTipsImg/killObj/killNum").GetComponent<Text>().text);
-        Run(() => Alive(bob.Id));
+        Assert.Equal("1", Text("rightTopPanel/teamTipsImg/killObj/killNum"));
+        Until(() => Alive(bob.Id));
 
         // Bob out of the way, the red base falls: its hp (20009), the bomb, the win, and the end.
         BaseTowerObj red = (BaseTowerObj)SceneMgr.GetInstance().GetObj(SceneObjDefine.towerDefine, ZhenyingDefine.red);
@@ -178,13 +121,13 @@ public class ServerBattleTest : GameTest {
         Assert.Equal(0, red.towerData.hp);
         Assert.Equal(ZhenyingDefine.red, bob.Wait<m__teambattle__bomb__s2c>().tower_id);
         Assert.True(TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/winImg").gameObject.activeSelf);
-        Run(() => StandIn.Find("SettleView") != null);
+        Until(() => StandIn.Find("SettleView") != null);
         Assert.Equal(ZhenyingDefine.blue, TeamBatModel.GetInstance().winTeamCamp);
 
         // A like for bob (20017) comes back to both as 20018.
         SceneController.SendPraise(bob.Id, new List<int> { MyId, bob.Id });
         Assert.Equal(bob.Id, bob.Wait<m__teambattle__like__s2c>().role_id);
-        Run(() => TeamBatModel.GetInstance().teamDataList.Find(d => d.role_id == bob.Id).evlueNum == 1);
+        Until(() => TeamBatModel.GetInstance().teamDataList.Find(d => d.role_id == bob.Id).evlueNum == 1);
     }
 
     // The rules the battles rest on: positions go out ×posRate (truncated), directions +1.
@@ -196,10 +139,10 @@ public class ServerBattleTest : GameTest {
         server.Anonymous.UnionWith(new[] { 14003, 14005 });
         server.Handlers[14003] = (c, b) => pos = new[] { b.ReadInt32(), b.ReadInt32(), b.ReadInt32(), b.Readbyte() };
         server.Handlers[14005] = (c, b) => turn = new[] { b.ReadInt32(), b.Readbyte() };
-        BootToLogin("127.0.0.1:" + port);
+        Boot();
         GameController.GetInstance().sendPos(7, x, y, rotate, UpDownType.stop);
         GameController.GetInstance().SendRotate(7, rotate);
-        Run(() => pos != null && turn != null);
+        Until(() => pos != null && turn != null);
         Assert.Equal(new[] { 7, wx, wy, wdir }, pos);
         Assert.Equal(new[] { 7, wdir }, turn);
     }
@@ -211,10 +154,10 @@ public class ServerBattleTest : GameTest {
     [InlineData(20004, 2)]
     [InlineData(20006, 2)]
     public void EachBattleMessageReachesItsModel(int id, int value) {
-        BootToLogin("127.0.0.1:" + port);
-        Run(() => server.Conns.Count > 0);
+        Boot();
+        Until(() => server.Conns.Count > 0);
         server.Conns[0].Send(id, o => { if (id == 11007) { o.WriteInt32(value); } else { o.Writebyte((byte)value); } });
         SelfModel m = SelfModel.GetInstance();
-        Run(() => id == 11007 ? m.NowTime == value : id == 14012 ? m.sceneId == value : id == 20004 ? m.PlayerData.zhenying == value : m.isSelectTeamGun);
+        Until(() => id == 11007 ? m.NowTime == value : id == 14012 ? m.sceneId == value : id == 20004 ? m.PlayerData.zhenying == value : m.isSelectTeamGun);
     }
 }

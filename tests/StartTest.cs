@@ -7,7 +7,7 @@ public class StartTest : GameTest {
     public void BootShowsLoadingThenLoginAndRandomNameComesFromTheTable() {
         Host.Boot("127.0.0.1:1");
         StepUntil(() => LoadingView.Instance != null, 10);
-        BootToLogin();
+        StepUntil(() => loginView.Instance != null && !LoadingView.Instance.gameObject.activeInHierarchy);
         Assert.True(Find("login/loginBtn").activeInHierarchy);
         InputField name = Find("login/InputField").GetComponent<InputField>();
         StandIn.Click(Find("login/randomBtn"));

@@ -5,10 +5,7 @@ using UnityEngine;
 public class EasyJoystick : MonoBehaviour
 {
     public enum JoystickAnchor { None, LowerLeft }
-    public delegate void JoystickMoveHandler(MovingJoystick move);
-    public delegate void JoystickMoveEndHandler(MovingJoystick move);
-    public static event JoystickMoveHandler On_JoystickMove;
-    public static event JoystickMoveEndHandler On_JoystickMoveEnd;
+    public static event System.Action<MovingJoystick> On_JoystickMove, On_JoystickMoveEnd;
 
     const float zoneRadius = 100;
     public JoystickAnchor JoyAnchor { get; set; } = JoystickAnchor.LowerLeft;
@@ -45,8 +42,8 @@ public class EasyJoystick : MonoBehaviour
         }
         else held = false;
         bool moving = axis.x != 0 || axis.y != 0;
-        if (moving && On_JoystickMove != null) On_JoystickMove(new MovingJoystick { joystickName = name, joystickAxis = axis });
-        else if (!moving && moved && On_JoystickMoveEnd != null) On_JoystickMoveEnd(new MovingJoystick { joystickName = name });
+        if (moving) On_JoystickMove?.Invoke(new MovingJoystick { joystickName = name, joystickAxis = axis });
+        else if (moved) On_JoystickMoveEnd?.Invoke(new MovingJoystick { joystickName = name });
         moved = moving;
     }
 }
@@ -60,7 +57,7 @@ public class MovingJoystick
 // A 1024 x 768 virtual screen stretched over the real one.
 public static class VirtualScreen
 {
-    public static float width = 1024, height = 768;
+    public const float width = 1024, height = 768;
     public static float xRatio { get { return Screen.width / width; } }
     public static float yRatio { get { return Screen.height / height; } }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity player and the game's first scene (the engine is not rebuilt): it builds the root
 // object that scene holds (AudioSource, UIMgr, SdkTool), runs frames, and takes typed commands from a person.
 using System;
-using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,12 +11,11 @@ public static class Host {
 
     // What Unity does on start with the first scene: the scene's objects, then frames.
     // The game's own addresses are never called: the connection always goes to the server stand-in.
-    public static void Boot(string server = "127.0.0.1:10001", bool android = false) {
+    public static void Boot(string server, bool android = false) {
         StandIn.Platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
         PlayerPrefs.SetString(loginView.ServerSetting, server);
         new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
-        Camera cam = new GameObject("Main Camera").AddComponent<Camera>();
-        cam.tag = "MainCamera";
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         Root = new GameObject(RootName);
         Root.AddComponent<AudioSource>();
         Root.AddComponent<UIMgr>();
@@ -28,23 +26,22 @@ public static class Host {
     public static bool Run(string line) {
         string[] a = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0) { StandIn.Step(); return true; }
-        string arg = a.Length > 1 ? (a.Length > 2 ? a[1] + " " + a[2] : a[1]) : "";
+        string arg = string.Join(" ", a, 1, a.Length - 1), last = a.Length > 2 ? a[2] : "";
         switch (a[0]) {
             case "quit": return false;
             case "wait": StandIn.Step(a.Length > 1 ? int.Parse(a[1]) : 1); return true;
             case "click": StandIn.Click(Need(arg)); break;
             case "down": StandIn.PointerDown(Need(arg)); break;
             case "up": StandIn.PointerUp(Need(arg)); break;
-            case "press": StandIn.KeyDown(Key(a[1])); StandIn.Step(); StandIn.KeyUp(Key(a[1])); break;
-            case "hold": StandIn.KeyDown(Key(a[1])); StandIn.Step(a.Length > 2 ? int.Parse(a[2]) : 1); StandIn.KeyUp(Key(a[1])); break;
+            case "press": case "hold": StandIn.KeyDown(Key(a[1])); StandIn.Step(a.Length > 2 ? int.Parse(a[2]) : 1); StandIn.KeyUp(Key(a[1])); break;
             case "keydown": StandIn.KeyDown(Key(a[1])); break;
             case "keyup": StandIn.KeyUp(Key(a[1])); break;
-            case "type": StandIn.TypeText(Need(a[1]), a.Length > 2 ? a[2] : ""); break;
+            case "type": StandIn.TypeText(Need(a[1]), last); break;
             case "choose": StandIn.Choose(Need(a[1]), int.Parse(a[2])); break;
             case "slide": Need(a[1]).GetComponent<Slider>().value = float.Parse(a[2]); break;
-            case "gui": StandIn.PressGUIButton(arg); break;
-            case "sdk": StandIn.SendMessage(RootName, a[1], a.Length > 2 ? a[2] : ""); break;
-            case "answer": StandIn.AndroidAnswers[a[1]] = a.Length > 2 ? a[2] : ""; return true;
+            case "gui": StandIn.PressGUIButton(arg.Replace("\\n", "\n")); break;
+            case "sdk": StandIn.SendMessage(RootName, a[1], last); break;
+            case "answer": StandIn.AndroidAnswers[a[1]] = last; return true;
             default: Console.WriteLine("commands: wait N | click|down|up PATH | press|keydown|keyup KEY | hold KEY N | type PATH TEXT | choose PATH N | slide PATH VALUE | gui LABEL | sdk METHOD ARG | answer NAME VALUE | quit"); return true;
         }
         StandIn.Step();
@@ -52,9 +49,7 @@ public static class Host {
     }
 
     static GameObject Need(string path) {
-        GameObject go = StandIn.Find(path);
-        if (go == null) { throw new ArgumentException("no active object " + path); }
-        return go;
+        return StandIn.Find(path) ?? throw new ArgumentException("no active object " + path);
     }
 
     static KeyCode Key(string name) {
@@ -62,9 +57,8 @@ public static class Host {
     }
 
     // The texts of the active panels, one "name: text" a line.
-    public static string Screen() {
+    static string Screen() {
         StringBuilder sb = new StringBuilder();
-        if (Root == null) { return ""; }
         foreach (Text t in Root.GetComponentsInChildren<Text>()) {
             if (t.text.Length > 0) { sb.Append(t.name).Append(": ").Append(t.text.Replace("\n", " / ")).Append('\n'); }
         }
@@ -81,6 +75,8 @@ public static class Host {
             if (args[i] == "--server") { server = args[++i]; }
             if (args[i] == "--android") { android = true; }
             if (args[i] == "--prefs") { StandIn.PrefsFile = args[++i]; }
+            // An inner players' (testers') build: Test.OnGUI draws its menu.
+            if (args[i] == "--inner") { Drive.isInnerPlayer = true; }
         }
         Boot(server, android);
         StandIn.Step(30);

@@ -1,6 +1,7 @@
 // Stand-in server (not the real server): accounts, login, header, statistics, name, heartbeat; friend and mail lists.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace StandInServer {
 
@@ -30,8 +31,14 @@ public partial class GameServer {
         return new p_mail_list { id = m.id, state = m.state, type = m.type, title = m.title, name = m.name, time = m.time };
     }
 
-    void WriteFriends(ByteArray o, List<int> ids) {
-        WriteList(o, ids, id => ById(id).Friend().write(o));
+    void WritePlayers(ByteArray o, IEnumerable<Account> list) {
+        WriteList(o, list.ToList(), a => a.Friend().write(o));
+    }
+
+    // a new mail into the account's box, pushed to it
+    void Deliver(Account to, p_mail m) {
+        to.Mails.Add(m);
+        Push(to, 18003, o => Summary(m).write(o));
     }
 
     void AddAccountHandlers() {
@@ -58,7 +65,7 @@ public partial class GameServer {
         Handlers[12009] = (c, b) => { c.Account.GameName = b.Readstring(); c.Send(12010, o => o.Writestring(c.Account.GameName)); };
         Handlers[22003] = (c, b) => c.Send(22004, o => {
             Account a = c.Account;
-            WriteFriends(o, a.Friends); WriteFriends(o, a.Follows); WriteFriends(o, a.Fans);
+            WritePlayers(o, a.Friends.Select(ById)); WritePlayers(o, a.Follows.Select(ById)); WritePlayers(o, a.Fans.Select(ById));
             WriteList(o, a.NewFans, o.WriteInt32);
         });
         Handlers[18001] = (c, b) => c.Send(18002, o => WriteList(o, c.Account.Mails, m => Summary(m).write(o)));
@@ -66,9 +73,7 @@ public partial class GameServer {
         Commands["mail"] = args => {
             Account to;
             if (args.Length < 4 || !Accounts.TryGetValue(args[1], out to)) { Log("usage: mail <account> <title> <body>"); return; }
-            p_mail m = new p_mail { id = NextMailId++, name = "系统", title = args[2], content = string.Join(" ", args, 3, args.Length - 3), time = Now() };
-            to.Mails.Add(m);
-            Push(to, 18003, o => Summary(m).write(o));
+            Deliver(to, new p_mail { id = NextMailId++, name = "系统", title = args[2], content = string.Join(" ", args, 3, args.Length - 3), time = Now() });
         };
         Commands["notice"] = args => {
             string text = string.Join(" ", args, 1, args.Length - 1);

@@ -47,8 +47,10 @@ public partial class GameServer {
         return JArray.Parse(text.Substring(text.IndexOf('\n') + 1));
     }
 
-    static JToken Row(string table, object key) {
-        return Table(table).FirstOrDefault(r => (string)r["key"] == key.ToString());
+    // a number of a table's row, 0 when there is no such row
+    static int Value(string table, object key, string field) {
+        JToken r = Table(table).FirstOrDefault(x => (string)x["key"] == key.ToString());
+        return r != null ? (int)r[field] : 0;
     }
 
     void AddBattleHandlers() {
@@ -76,12 +78,11 @@ public partial class GameServer {
             b.Position = pos;
             if (a == null || t == null || t.Role.hp <= 0) return;
             ToAll(15006, Rest(b));
-            JToken bullet = Row("bullet", skill);
-            int damage = Math.Min(t.Role.hp, bullet != null ? (int)bullet["damage"] : 0);
+            int damage = Math.Min(t.Role.hp, Value("bullet", skill, "damage"));
             t.Role.hp -= (short)damage;
             a.Damage += damage;
             ToAll(12003, o => { o.WriteInt32(t.Role.role_id); o.WriteInt32(a.Role.role_id); o.Writeshort(1); o.Writebyte(1); o.WriteInt32(t.Role.hp); });
-            if (t.Role.hp == 0) Kill(t, a, (short)(bullet != null ? (int)bullet["equip_id"] : 0));
+            if (t.Role.hp == 0) Kill(t, a, (short)Value("bullet", skill, "equip_id"));
         };
         Handlers[13002] = (c, b) => Take(c, b, 13003, id => Fight.Items.RemoveAll(i => i.id == id) > 0);
         Handlers[15008] = (c, b) => Take(c, b, 15009, id => Fight.Energys.RemoveAll(i => i.id == id) > 0);
@@ -119,10 +120,10 @@ public partial class GameServer {
         Handlers[20008] = (c, b) => {
             Fighter a = Find(b.ReadInt32());
             byte id = b.Readbyte();
-            JToken bullet = Row("bullet", b.Readshort());
+            short skill = b.Readshort();
             p_tb_tower t = Fight == null ? null : Fight.Towers.Find(x => x.tower_id == id);
             if (a == null || t == null || t.hp <= 0) return;
-            int damage = Math.Min(t.hp, bullet != null ? (int)bullet["damage"] : 0);
+            int damage = Math.Min(t.hp, Value("bullet", skill, "damage"));
             t.hp -= (short)damage;
             a.BaseDamage += damage;
             ToAll(20009, o => { o.WriteInt32(a.Role.role_id); o.Writebyte(id); o.Writeshort(t.hp); });
@@ -196,11 +197,11 @@ public partial class GameServer {
     }
 
     p_role_info Role(Account a, byte camp) {
-        JToken role = Row("role", a.Lv), gun = Table("gun").First;
+        JToken gun = Table("gun").First;
         int[] at = Spawn(camp);
         p_role_info r = new p_role_info {
             role_id = a.Id, name = a.GameName != "" ? a.GameName : a.Nickname, job = 1, camp = camp, lv = (byte)a.Lv,
-            hp = (short)(int)role["hp"], mp = (short)(int)role["mp"], x = at[0], y = at[1], dir = 2
+            hp = (short)Value("role", a.Lv, "hp"), mp = (short)Value("role", a.Lv, "mp"), x = at[0], y = at[1], dir = 2
         };
         if (gun != null) r.equip_list.Add(new p_equip_info { id = (short)(int)gun["id"], num = (short)(int)gun["clip"] });
         return r;
@@ -247,7 +248,7 @@ public partial class GameServer {
     }
 
     void Give(Fighter f) {
-        p_equip_info gun = new p_equip_info { id = f.Gun, num = (short)(int)Row("gun", f.Gun)["clip"] };
+        p_equip_info gun = new p_equip_info { id = f.Gun, num = (short)Value("gun", f.Gun, "clip") };
         ToAll(13001, o => { o.WriteInt32(f.Role.role_id); gun.write(o); });
     }
 
@@ -263,7 +264,7 @@ public partial class GameServer {
         After(bt.Team ? SelectTenths / 10f : RespawnSeconds, () => {
             if (bt != Fight || bt.Over) return;
             int[] at = Spawn(t.Role.camp);
-            t.Role.hp = (short)(int)Row("role", t.Role.lv)["hp"];
+            t.Role.hp = (short)Value("role", t.Role.lv, "hp");
             t.Role.x = at[0]; t.Role.y = at[1];
             ToAll(12001, o => t.Role.write(o));
         });
@@ -294,18 +295,7 @@ public partial class GameServer {
             energy = f.Energy, exp = 10 + 10 * f.Kills, kill_num = (short)f.Kills, dead_num = (short)f.Deaths,
             human_damage = f.Damage, base_damage = (short)f.BaseDamage, max_multi_kill = (short)Math.Min(f.Kills, 1)
         }).ToList();
-        foreach (Fighter f in bt.Fighters) {
-            Account a = f.Conn.Account;
-            a.Exp += 10 + 10 * f.Kills;
-            a.TotalGame++;
-            a.TotalKill += f.Kills;
-            if (ranked[0] == f) a.TotalChampion++;
-            if (f.Kills > a.MostKill) a.MostKill = (short)f.Kills;
-            f.Conn.Send(15026, o => {
-                o.Writebyte((byte)winner); o.WriteInt32(ranked[0].Role.role_id); o.Writeshort(a.Division); o.Writeshort(a.Lv); o.WriteInt32(a.Exp);
-                WriteList(o, list, e => e.write(o));
-            });
-        }
+        foreach (Fighter f in bt.Fighters) Result(f.Conn, 10 + 10 * f.Kills, ranked[0] == f ? 1 : 0, f.Kills, winner, ranked[0].Role.role_id, list);
         Log("battle over");
     }
 

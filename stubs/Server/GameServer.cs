@@ -28,7 +28,7 @@ public partial class GameServer {
         AddSdkHandlers();
         AddMatchHandlers();
         AddBattleHandlers();
-        AddLobbyHandlers(); // after the match handler, which it wraps
+        AddLobbyHandlers();
     }
 
     // port 0 picks a free one; returns the port listened on
@@ -76,13 +76,11 @@ public partial class GameServer {
         return null;
     }
 
-    // sends to each connection logged in as the account; false when it is offline
-    public bool Push(Account a, int id, Action<ByteArray> body) {
-        bool sent = false;
+    // sends to each connection logged in as the account
+    public void Push(Account a, int id, Action<ByteArray> body) {
         lock (this) {
-            foreach (Conn c in Conns.ToArray()) if (c.Account == a) { c.Send(id, body); sent = true; }
+            foreach (Conn c in Conns.ToArray()) if (c.Account == a) c.Send(id, body);
         }
-        return sent;
     }
 
     public void Broadcast(int id, Action<ByteArray> body) {

@@ -1,4 +1,4 @@
-// Stand-in server (not the real server): the lobby — mail, friends, joining a friend, rank, teams, the team's match.
+// Stand-in server (not the real server): the lobby — mail, friends, joining a friend, rank, teams.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,8 +51,8 @@ public partial class GameServer {
         else Push(owner, 22008, o => { o.Writebyte((byte)type); o.WriteInt32(other.Id); });
     }
 
-    void WritePlayers(ByteArray o, IEnumerable<Account> list) {
-        WriteList(o, list.Select(a => a.Friend()).ToList(), p => p.write(o));
+    void Invite(Account from, Account to) {
+        Push(to, 21007, o => { o.WriteInt32(from.Id); o.Writestring(from.Nickname); });
     }
 
     void AddLobbyHandlers() {
@@ -72,7 +72,7 @@ public partial class GameServer {
             }
             m.id = NextMailId++;
             if (r == null) { Feedback.Add(m); Log("feedback from " + m.name + ": " + m.content); }
-            else { r.Mails.Add(m); Push(r, 18003, o => Summary(m).write(o)); }
+            else Deliver(r, m);
             c.Send(18007, o => { o.Writebyte(1); o.Writestring(""); });
         };
         Handlers[18008] = (c, b) => {
@@ -133,7 +133,7 @@ public partial class GameServer {
                 int id = b.ReadInt32();
                 Account t = ById(id);
                 byte r = t == null || !Online(t) ? (byte)4 : TeamOf(t) != null ? (byte)2 : (byte)1;
-                if (r == 1) Push(t, 21007, o => { o.WriteInt32(a.Id); o.Writestring(a.Nickname); });
+                if (r == 1) Invite(a, t);
                 c.Send(21006, o => { o.WriteInt32(id); o.Writebyte(r); });
             }
         };
@@ -171,27 +171,11 @@ public partial class GameServer {
             c.Send(21017, o => WritePlayers(o, Conns.Select(x => x.Account).Where(x => x != null && x != c.Account && TeamOf(x) == null).Distinct().Take(num)));
         };
 
-        // match {name, flag}: a leader's start or cancel also goes to the members (11002 {flag, their id});
-        // wraps a match handler registered before this one, else answers the sender the same way
-        Action<Conn, ByteArray> match;
-        Handlers.TryGetValue(11001, out match);
-        Handlers[11001] = (c, b) => {
-            int at = b.Position;
-            b.Readstring();
-            byte flag = b.Readbyte();
-            b.Position = at;
-            if (match != null) match(c, b);
-            else c.Send(11002, o => { o.Writebyte(flag); o.WriteInt32(c.Account.Id); });
-            Team t = TeamOf(c.Account);
-            if (t != null && t.Leader == c.Account)
-                foreach (Account m in t.Members) if (m != c.Account) Push(m, 11002, o => { o.Writebyte(flag); o.WriteInt32(m.Id); });
-        };
-
         // a team invite as if the first account had sent it from its team page
         Commands["invite"] = args => {
             Account from, to;
             if (args.Length < 3 || !Accounts.TryGetValue(args[1], out from) || !Accounts.TryGetValue(args[2], out to)) { Log("usage: invite <from account> <to account>"); return; }
-            Push(to, 21007, o => { o.WriteInt32(from.Id); o.Writestring(from.Nickname); });
+            Invite(from, to);
         };
         Commands["score"] = args => {
             Account a;

@@ -11,17 +11,17 @@ public partial class GameServer {
     public readonly Dictionary<Account, int> Exercises = new Dictionary<Account, int>();
 
     void AddMatchHandlers() {
-        // {name, flag}: flag 1 starts matching, 0 cancels; the answer 11002 {flag, role_id}
+        // {name, flag}: flag 1 starts matching, 0 cancels; the answer 11002 {flag, role_id}, a team leader's to each member
         Handlers[11001] = (c, b) => {
             b.Readstring();
             byte flag = b.Readbyte();
-            c.Send(11002, o => { o.Writebyte(flag); o.WriteInt32(c.Account.Id); });
+            Team t = TeamOf(c.Account);
+            foreach (Account m in t != null && t.Leader == c.Account ? t.Members : new List<Account> { c.Account })
+                Push(m, 11002, o => { o.Writebyte(flag); o.WriteInt32(m.Id); });
             if (flag == 0) return;
             switch (StartKind) {
                 case "exercise":
-                    int done;
-                    Exercises.TryGetValue(c.Account, out done);
-                    c.Send(19001, o => o.Writebyte((byte)(done + 1)));
+                    c.Send(19001, o => o.Writebyte((byte)(Exercises.GetValueOrDefault(c.Account) + 1)));
                     break;
                 case "game":
                 case "team":
@@ -32,28 +32,31 @@ public partial class GameServer {
                     break;
             }
         };
-        // {exp, champion, total_kill, multi_kill, constant_kill}: the round's result into the account, answered with the
-        // fight result 15026 the results panel reads (the local player's id in free practice is ModeType.prcmode)
+        // {exp, champion, total_kill, multi_kill, constant_kill}: the local player's id in free practice is ModeType.prcmode
         Handlers[19002] = (c, b) => {
             Account a = c.Account;
             int exp = b.ReadInt32();
             byte champion = b.Readbyte();
             short kills = b.Readshort(), multi = b.Readshort(), constant = b.Readshort();
-            a.Exp += exp;
-            a.TotalChampion += champion;
-            a.TotalKill += kills;
-            if (kills > a.MostKill) a.MostKill = kills;
-            a.TotalGame++;
-            int done;
-            Exercises.TryGetValue(a, out done);
-            Exercises[a] = done + 1;
-            c.Send(15026, o => {
-                o.Writebyte(0); o.WriteInt32(champion == 1 ? (int)ModeType.prcmode : 0); o.Writeshort(a.Division); o.Writeshort(a.Lv);
-                o.WriteInt32(a.Exp);
-                WriteList(o, new List<p_fight_account> { new p_fight_account { role_id = (int)ModeType.prcmode, rank = (byte)(champion == 1 ? 1 : 2),
-                    gamename = a.GameName, icon = a.Icon, exp = exp, kill_num = kills, max_multi_kill = multi, max_constant_kill = constant } }, p => p.write(o));
-            });
+            Exercises[a] = Exercises.GetValueOrDefault(a) + 1;
+            Result(c, exp, champion, kills, 0, champion == 1 ? (int)ModeType.prcmode : 0, new List<p_fight_account> { new p_fight_account {
+                role_id = (int)ModeType.prcmode, rank = (byte)(champion == 1 ? 1 : 2), gamename = a.GameName, icon = a.Icon, exp = exp,
+                kill_num = kills, max_multi_kill = multi, max_constant_kill = constant } });
         };
+    }
+
+    // a round's result into the account, answered with the fight result 15026 the results panel reads
+    void Result(Conn c, int exp, int champion, int kills, int winner, int championId, List<p_fight_account> list) {
+        Account a = c.Account;
+        a.Exp += exp;
+        a.TotalChampion += champion;
+        a.TotalKill += kills;
+        if (kills > a.MostKill) a.MostKill = (short)kills;
+        a.TotalGame++;
+        c.Send(15026, o => {
+            o.Writebyte((byte)winner); o.WriteInt32(championId); o.Writeshort(a.Division); o.Writeshort(a.Lv); o.WriteInt32(a.Exp);
+            WriteList(o, list, e => e.write(o));
+        });
     }
 }
 }

@@ -1,13 +1,13 @@
 // Stand-in for Unity's Application, Time, Debug, Random and PlayerPrefs (engine not rebuilt): deterministic clock and random, prefs in a key=value file.
-using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum UserAuthorization { WebCam = 1 }
-    public class AsyncOperation { public bool isDone { get { return true; } } }
+    public enum RuntimePlatform { LinuxPlayer, Android }
+    public enum UserAuthorization { WebCam }
 
     public static class Application
     {
@@ -20,7 +20,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return StandIn.Platform; } }
         public static int targetFrameRate { get; set; }
         public static void OpenURL(string url) { StandIn.AddLog("OpenURL: " + url); }
-        public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) { return new AsyncOperation(); }
+        public static void RequestUserAuthorization(UserAuthorization mode) { }
     }
 
     // Fixed frame time 1/targetFrameRate (30 when unset), so every run repeats exactly.
@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         internal static double now;
         public static float deltaTime { get { return 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30); } }
-        public static float time { get { return (float)now; } }
         public static float realtimeSinceStartup { get { return (float)now; } }
     }
 
@@ -50,52 +49,29 @@ namespace UnityEngine
     {
         static Dictionary<string, string> data;
 
+        // Read from the file on first use; backslash, line breaks and '=' are written as \\, \n, \r, \x3D.
         static Dictionary<string, string> Data
         {
             get
             {
-                if (data != null) return data;
-                data = new Dictionary<string, string>();
-                if (File.Exists(StandIn.PrefsFile))
-                    foreach (var line in File.ReadAllLines(StandIn.PrefsFile))
-                    {
-                        int i = line.IndexOf('=');
-                        if (i > 0) data[Unescape(line.Substring(0, i))] = Unescape(line.Substring(i + 1));
-                    }
-                return data;
+                return data ?? (data = (File.Exists(StandIn.PrefsFile) ? File.ReadAllLines(StandIn.PrefsFile) : new string[0])
+                    .Select(l => l.Split('=', 2)).Where(kv => kv.Length == 2 && kv[0].Length > 0)
+                    .ToDictionary(kv => Regex.Unescape(kv[0]), kv => Regex.Unescape(kv[1])));
             }
         }
         internal static void Reload() { data = null; }
 
-        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("=", "\\e"); }
-        static string Unescape(string s)
-        {
-            var b = new System.Text.StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] != '\\' || i + 1 == s.Length) { b.Append(s[i]); continue; }
-                char c = s[++i];
-                b.Append(c == 'n' ? '\n' : c == 'r' ? '\r' : c == 'e' ? '=' : c);
-            }
-            return b.ToString();
-        }
+        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("=", "\\x3D"); }
 
         static void Set(string key, string value)
         {
             Data[key] = value;
-            var lines = new List<string>();
-            foreach (var kv in data) lines.Add(Escape(kv.Key) + "=" + Escape(kv.Value));
-            File.WriteAllLines(StandIn.PrefsFile, lines);
+            File.WriteAllLines(StandIn.PrefsFile, data.Select(kv => Escape(kv.Key) + "=" + Escape(kv.Value)));
         }
 
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Data.TryGetValue(key, out var v) && int.TryParse(v, out int r) ? r : defaultValue;
-        }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out var v) && int.TryParse(v, out int r) ? r : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
     }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's WWW, AssetBundle, AssetBundleManifest and Resources (engine not rebuilt): file:// URLs and the plain-text bundle format.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         readonly byte[] data;
         AssetBundle bundle;
@@ -26,16 +25,14 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get; }
-        public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
         public byte[] bytes { get { return data ?? new byte[0]; } }
-        public string text { get { return data == null ? "" : new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); } }
         public Texture2D texture { get { return Texture2D.FromBytes(Path.GetFileNameWithoutExtension(url), bytes); } }
-        public AssetBundle assetBundle { get { return bundle ?? (data == null ? null : bundle = AssetBundle.Parse(text)); } }
+        public AssetBundle assetBundle { get { return bundle ?? (data == null ? null : bundle = AssetBundle.Parse(Encoding.UTF8.GetString(data).TrimStart('\uFEFF'))); } }
         public void Dispose() { }
 
         // The exact path, else resolved segment by segment ignoring case (the loader lower-cases whole URLs).
-        internal static string Resolve(string path)
+        static string Resolve(string path)
         {
             if (File.Exists(path)) return path;
             string full = Path.GetFullPath(path), cur = Path.GetPathRoot(full);
@@ -64,7 +61,7 @@ namespace UnityEngine
             string head = (nl < 0 ? text : text.Substring(0, nl)).Trim();
             int sp = head.IndexOf(' ');
             if (sp < 0) return null;
-            return new AssetBundle { kind = head.Substring(0, sp), asset = head.Substring(sp + 1).Trim(), name = head.Substring(sp + 1).Trim(), body = nl < 0 ? "" : text.Substring(nl + 1) };
+            return new AssetBundle { kind = head.Substring(0, sp), asset = head.Substring(sp + 1).Trim(), body = nl < 0 ? "" : text.Substring(nl + 1) };
         }
 
         public string[] GetAllAssetNames() { return new[] { asset }; }
@@ -79,7 +76,7 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object
         {
             Object o = LoadAsset(name);
-            if (typeof(T) == typeof(Sprite) && o is Texture2D t) return (T)(object)(sprite ?? (sprite = Sprite.Create(t, new Rect(0, 0, 0, 0), Vector2.zero)));
+            if (typeof(T) == typeof(Sprite) && o is Texture2D t) return (T)(object)(sprite ?? (sprite = new Sprite { name = t.name }));
             return o as T;
         }
 
@@ -99,7 +96,7 @@ namespace UnityEngine
         {
             switch (kind)
             {
-                case "text": return new TextAsset { name = asset, body = body };
+                case "text": return new TextAsset { name = asset, text = body };
                 case "texture": return new Texture2D { name = asset };
                 case "sprite": return new Sprite { name = asset };
                 case "material": return new Material { name = asset };
@@ -139,17 +136,8 @@ namespace UnityEngine
         }
     }
 
-    public static class Resources
-    {
-        // A bundle-format file under <dataPath>/Resources named by the path (any extension), else null.
-        public static Object Load(string path)
-        {
-            string dir = WWW.Resolve(Path.Combine(Application.dataPath, "Resources", path) + ".txt");
-            if (dir == null) return null;
-            var b = AssetBundle.Parse(File.ReadAllText(dir));
-            return b == null ? null : b.LoadAsset(b.GetAllAssetNames()[0]);
-        }
-    }
+    // The project ships no Resources folder: nothing is found.
+    public static class Resources { public static Object Load(string path) { return null; } }
 
     // Builds a prefab (an asset: outside the scene, no messages) from the bundle's "<path> | <keys> | <components>" lines.
     static class Prefab
@@ -183,12 +171,10 @@ namespace UnityEngine
                     {
                         int eq = kv.IndexOf('=');
                         string k = eq < 0 ? kv : kv.Substring(0, eq), v = eq < 0 ? "" : kv.Substring(eq + 1);
-                        if (k == "active") g.activeSelf_ = bool.Parse(v);
+                        if (k == "active") g.activeSelf = bool.Parse(v);
                         else if (k == "tag") g.tag = v;
                         else if (k == "layer") g.layer = int.TryParse(v, out int l) ? l : LayerMask.NameToLayer(v);
                         else if (k == "pos") g.transform.localPosition = (Vector3)Convert(v, typeof(Vector3));
-                        else if (k == "scale") g.transform.localScale = (Vector3)Convert(v, typeof(Vector3));
-                        else if (k == "rot") g.transform.localRotation = Quaternion.Euler((Vector3)Convert(v, typeof(Vector3)));
                     }
                 foreach (var c in comps)
                 {
@@ -270,13 +256,10 @@ namespace UnityEngine
         {
             var ci = CultureInfo.InvariantCulture;
             if (t == typeof(string)) return v;
-            if (t.IsEnum) return Enum.Parse(t, v.Trim(), true);
             string[] l = v.Split(',');
             float F(int i) { return i < l.Length ? float.Parse(l[i].Trim(), ci) : 0f; }
             if (t == typeof(Vector2)) return new Vector2(F(0), F(1));
             if (t == typeof(Vector3)) return new Vector3(F(0), F(1), F(2));
-            if (t == typeof(Color)) return new Color(F(0), F(1), F(2), l.Length > 3 ? F(3) : 1f);
-            if (t == typeof(string[])) return l;
             if (t == typeof(List<string>)) return new List<string>(l);
             return System.Convert.ChangeType(v.Trim(), t, ci);
         }

@@ -3,11 +3,7 @@
 
 namespace UnityEngine
 {
-    public static class Screen
-    {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
-    }
+    public static class Screen { public const int width = 1280, height = 720; }
 
     public sealed class Canvas : Behaviour { public Camera worldCamera { get; set; } }
 
@@ -20,8 +16,8 @@ namespace UnityEngine
             get
             {
                 foreach (var g in StandIn.AllObjects)
-                    if (g.inScene && g.tag == "MainCamera")
-                        foreach (var c in g.comps) if (c is Camera cam && cam.enabled && !cam.destroyed) return cam;
+                    if (g.tag == "MainCamera")
+                        foreach (var c in g.comps) if (c is Camera cam && cam.Live) return cam;
                 return null;
             }
         }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Component, Behaviour, MonoBehaviour and Coroutine (engine not rebuilt).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,10 +7,12 @@ namespace UnityEngine
     {
         internal GameObject go;
         internal bool awoken, started, onEnabled;
+        // Not destroyed, on an active scene object (and, for a Behaviour, enabled).
+        internal virtual bool Live { get { return !destroyed && go.inScene; } }
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -25,45 +26,30 @@ namespace UnityEngine
             get { return m_enabled; }
             set { if (m_enabled == value) return; m_enabled = value; if (go != null) StandIn.Sync(go); }
         }
+        internal override bool Live { get { return m_enabled && base.Live; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var co = new Coroutine { owner = this };
-            co.stack.Push(routine);
-            co.Advance();
-            if (!co.done) StandIn.coroutines.Add(co);
+            var co = new Coroutine { owner = this, routine = routine };
+            if (co.Advance()) StandIn.coroutines.Add(co);
             return co;
         }
     }
 
-    // A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
+    // A running coroutine: one step a frame, whatever it yields (a yielded WWW is always done).
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
-        internal bool done;
+        internal IEnumerator routine;
 
-        internal bool Ready { get { return !(wait is WWW w && !w.isDone) && !(wait is Coroutine c && !c.done); } }
-
-        internal void Advance()
+        // False once the routine has ended or thrown.
+        internal bool Advance()
         {
-            wait = null;
-            while (stack.Count > 0)
-            {
-                var top = stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (System.Exception e) { StandIn.LogException(e); break; }
-                if (!more) { stack.Pop(); continue; }
-                if (top.Current is IEnumerator inner) { stack.Push(inner); continue; }
-                wait = top.Current;
-                return;
-            }
-            done = true;
+            try { return routine.MoveNext(); }
+            catch (System.Exception e) { StandIn.LogException(e); return false; }
         }
     }
 }

@@ -3,20 +3,13 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour { }
 
-    public class BaseEventData { public GameObject selectedObject { get; set; } }
-
-    public class PointerEventData : BaseEventData
-    {
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public Vector2 position { get; set; }
-    }
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData { }
 
     // Pointer events come from StandIn.Click/PointerDown/PointerUp; the selected object gets OnUpdateSelected each frame.
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get { return StandIn.uiSelected; } }
+        public static EventSystem current { get; private set; }
         // True while a StandIn pointer press is held on a UI object.
         public bool IsPointerOverGameObject() { return StandIn.uiPressed && StandIn.uiPressed.inScene; }
 
@@ -26,9 +19,7 @@ namespace UnityEngine.EventSystems
         {
             var g = StandIn.uiSelected;
             if (current != this || !g || !g.inScene) return;
-            var data = new BaseEventData { selectedObject = g };
-            foreach (var c in g.comps.ToArray())
-                if (c is EventTrigger t && t.enabled && !t.destroyed) StandIn.Guard(() => t.OnUpdateSelected(data));
+            StandIn.Trigger(g, t => t.OnUpdateSelected(new BaseEventData()));
         }
     }
 

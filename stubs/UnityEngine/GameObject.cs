@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
-        internal bool activeSelf_ = true;
+        internal bool keep;
         internal readonly bool isAsset;
         Transform t;
 
@@ -27,14 +27,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool activeSelf { get { return activeSelf_; } }
-        public bool activeInHierarchy { get { return activeSelf_ && (t.p == null || t.p.go.activeInHierarchy); } }
+        public bool activeSelf { get; internal set; } = true;
+        public bool activeInHierarchy { get { return activeSelf && (t.p == null || t.p.go.activeInHierarchy); } }
         internal bool inScene { get { return !isAsset && !destroyed && activeInHierarchy; } }
 
         public void SetActive(bool value)
         {
-            if (activeSelf_ == value) return;
-            activeSelf_ = value;
+            if (activeSelf == value) return;
+            activeSelf = value;
             StandIn.Sync(this);
         }
 
@@ -68,18 +68,12 @@ namespace UnityEngine
         {
             if (componentType == typeof(RectTransform)) return t is RectTransform ? t : (t = t.ToRect());
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                if (FindComponent(rc.type) == null) AddComponent(rc.type);
+                if (!comps.Exists(rc.type.IsInstanceOfType)) AddComponent(rc.type);
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.go = this;
             comps.Add(c);
             StandIn.Sync(this);
             return c;
-        }
-
-        internal Component FindComponent(Type type)
-        {
-            foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
-            return null;
         }
 
         // A name, or a path ("a/b", "/root/b"), among active objects.

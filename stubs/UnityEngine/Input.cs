@@ -21,7 +21,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static bool mouse, mouseDown, mouseUp;
-        internal static Vector3 mousePos;
         internal static Touch[] touchList = new Touch[0];
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -30,10 +29,10 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && mouse; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static Vector3 mousePosition { get { return mousePos; } }
+        public static Vector3 mousePosition { get; internal set; }
         public static float GetAxis(string axisName) { return 0f; }
         public static int touchCount { get { return touchList.Length; } }
-        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+        public static Touch[] touches { get { return touchList; } }
 
         // End of frame: edges clear; a new touch becomes stationary, an ended one goes away.
         internal static void EndFrame()
@@ -46,6 +45,6 @@ namespace UnityEngine
             touchList = next.ToArray();
         }
 
-        internal static void Reset() { held.Clear(); mouse = false; mousePos = Vector3.zero; touchList = new Touch[0]; EndFrame(); }
+        internal static void Reset() { held.Clear(); mouse = false; mousePosition = Vector3.zero; touchList = new Touch[0]; EndFrame(); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's math value types (engine not rebuilt): Vector2, Vector3, Quaternion, Color, Mathf, Rect, Bounds, LayerMask.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -23,8 +22,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public override string ToString() { return "(" + F(x) + ", " + F(y) + ")"; }
-        internal static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
     }
 
     public struct Vector3
@@ -45,8 +42,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { Vector3 d = a - b; return d.x * d.x + d.y * d.y + d.z * d.z < 9.99999944E-11f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         // Unity's critically damped spring (Game Programming Gems 4), per axis.
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
@@ -61,7 +56,6 @@ namespace UnityEngine
             if (a.x * b.x + a.y * b.y + a.z * b.z > 0) { result = target; currentVelocity = (result - target) / dt; }
             return result;
         }
-        public override string ToString() { return "(" + Vector2.F(x) + ", " + Vector2.F(y) + ", " + Vector2.F(z) + ")"; }
     }
 
     public struct Quaternion
@@ -87,7 +81,6 @@ namespace UnityEngine
                 else { ay = Math.Atan2(-2.0 * (x * z - w * y), 1 - 2.0 * (y * y + z * z)); az = 0; }
                 return new Vector3(Deg(ax), Deg(ay), Deg(az));
             }
-            set { this = Euler(value); }
         }
         static float Deg(double rad) { double d = Math.Round(rad * 180 / Math.PI, 4) % 360; return (float)(d < 0 ? d + 360 : d); }
         internal static Quaternion Mul(Quaternion a, Quaternion b)
@@ -101,7 +94,6 @@ namespace UnityEngine
             float tx = 2 * (q.y * v.z - q.z * v.y), ty = 2 * (q.z * v.x - q.x * v.z), tz = 2 * (q.x * v.y - q.y * v.x);
             return new Vector3(v.x + q.w * tx + q.y * tz - q.z * ty, v.y + q.w * ty + q.z * tx - q.x * tz, v.z + q.w * tz + q.x * ty - q.y * tx);
         }
-        public override string ToString() { return eulerAngles.ToString(); }
     }
 
     public struct Color
@@ -112,7 +104,6 @@ namespace UnityEngine
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public static class Mathf
@@ -129,11 +120,7 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-    }
+    public struct Rect { public Rect(float x, float y, float width, float height) { } }
 
     public struct Bounds
     {
@@ -149,8 +136,7 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-        // Built-in layers plus the project's (LayerDefine: role = 9, lider = 11); "ground" is put at 8.
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "ground", "role", null, "lider" };
-        public static int NameToLayer(string layerName) { return layerName == null ? -1 : Array.IndexOf(names, layerName); }
+        // The project's layers (LayerDefine: role = 9, lider = 11); "ground" is put at 8.
+        public static int NameToLayer(string layerName) { return layerName == "ground" ? 8 : layerName == "role" ? 9 : layerName == "lider" ? 11 : -1; }
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -10,11 +11,10 @@ namespace UnityEngine
     {
         string m_name;
         internal bool destroyed;
-        internal bool keep;
 
         public string name
         {
-            get { return this is Component c ? (c.go == null ? null : c.go.name) : m_name; }
+            get { return this is Component c ? c.go?.name : m_name; }
             set { if (this is Component c) c.go.name = value; else m_name = value; }
         }
 
@@ -26,41 +26,34 @@ namespace UnityEngine
         }
         public static bool operator !=(Object x, Object y) { return !(x == y); }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && !this; }
-        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object obj) { if (obj && !StandIn.destroyQueue.Contains(obj)) StandIn.destroyQueue.Add(obj); }
         public static void DestroyImmediate(Object obj) { if (obj) DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject g = target as GameObject ?? (target as Component)?.go;
-            if (g && g.transform.p == null) g.keep = true;
+            var g = (GameObject)target;
+            if (g.transform.p == null) g.keep = true;
             else StandIn.AddLog("Warning: DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
         }
 
+        // OnDisable, then OnDestroy, on the component or on every component of the object and its children.
         internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
-            if (o is GameObject g)
+            if (o is Transform) throw new InvalidOperationException("Destroying the transform component is not allowed.");
+            var all = new List<GameObject>();
+            if (o is GameObject g) g.Collect(all, true);
+            var comps = o is Component one ? new List<Component> { one } : all.SelectMany(x => x.comps).ToList();
+            foreach (var c in comps) if (c.onEnabled) { c.onEnabled = false; StandIn.Send(c, "OnDisable"); }
+            foreach (var c in comps) { if (c.awoken) StandIn.Send(c, "OnDestroy"); c.destroyed = true; }
+            o.destroyed = true;
+            if (o is Component k) RemoveRef(k.go.comps, k);
+            else if (o is GameObject r)
             {
-                var all = new List<GameObject>();
-                g.Collect(all, true);
-                foreach (var x in all)
-                    foreach (var c in x.comps.ToArray()) { if (c.onEnabled) { c.onEnabled = false; StandIn.Send(c, "OnDisable"); } }
-                foreach (var x in all)
-                    foreach (var c in x.comps.ToArray()) { if (c.awoken) StandIn.Send(c, "OnDestroy"); c.destroyed = true; }
-                if (g.transform.p != null) RemoveRef(g.transform.p.kids, g.transform);
+                if (r.transform.p != null) RemoveRef(r.transform.p.kids, r.transform);
                 foreach (var x in all) { x.destroyed = true; RemoveRef(StandIn.live, x); }
             }
-            else if (o is Component c)
-            {
-                if (c is Transform) throw new InvalidOperationException("Destroying the transform component is not allowed.");
-                if (c.onEnabled) { c.onEnabled = false; StandIn.Send(c, "OnDisable"); }
-                if (c.awoken) StandIn.Send(c, "OnDestroy");
-                c.destroyed = true;
-                RemoveRef(c.go.comps, c);
-            }
-            else o.destroyed = true;
         }
 
         // List.Remove would match by Equals, and every destroyed object equals null.
@@ -70,32 +63,28 @@ namespace UnityEngine
             if (i >= 0) list.RemoveAt(i);
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, t => { t.position = position; t.rotation = rotation; });
-        }
+        public static Object Instantiate(Object original) { return Clone(original, Vector3.zero, Quaternion.identity, false); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, Vector3.zero, Quaternion.identity, false); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, true); }
 
-        // Copies the whole hierarchy; references into it are remapped to the copies; Awake runs on the active copy.
-        static Object Clone(Object original, Action<Transform> place)
+        // Copies the whole hierarchy of a GameObject (the code copies no other kind); references into it are remapped to
+        // the copies; Awake runs on the active copy.
+        static Object Clone(Object original, Vector3 position, Quaternion rotation, bool place)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.go;
-            if (src == null) { var o = (Object)original.MemberwiseClone(); o.name = original.name + "(Clone)"; return o; }
             var map = new Dictionary<Object, Object>();
-            GameObject root = CloneObject(src, null, map);
-            root.name = src.name + "(Clone)";
-            foreach (var pair in new List<KeyValuePair<Object, Object>>(map))
+            GameObject root = CloneObject((GameObject)original, null, map);
+            root.name += "(Clone)";
+            foreach (var pair in map)
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
-            if (place != null) place(root.transform);
+            if (place) { root.transform.position = position; root.transform.rotation = rotation; }
             StandIn.Sync(root);
-            return map[original];
+            return root;
         }
 
         static GameObject CloneObject(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name, src.transform is RectTransform, false) { activeSelf_ = src.activeSelf, tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, src.transform is RectTransform, false) { activeSelf = src.activeSelf, tag = src.tag, layer = src.layer };
             map[src] = g;
             map[src.transform] = g.transform;
             g.transform.CopyFrom(src.transform);

@@ -5,10 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public class Collider : Behaviour
     {
-        public bool enabled { get; set; } = true;
-        internal bool Live { get { return enabled && !destroyed && go.inScene; } }
         internal virtual Bounds Local { get { return new Bounds(); } }
         // World axis-aligned box of the local box; empty when disabled or inactive, as in Unity.
         public Bounds bounds { get { return Live ? World(transform, Local) : new Bounds(); } }
@@ -29,25 +27,13 @@ namespace UnityEngine
         internal override Bounds Local { get { return new Bounds(center, size); } }
     }
 
+    // The code makes only circles, of Unity's default radius 0.5.
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
-        internal bool Live { get { return enabled && !destroyed && go.inScene; } }
-        internal virtual Vector2 Size { get { return Vector2.zero; } }
-        public Bounds bounds { get { return Live ? Collider.World(transform, new Bounds(offset, Size)) : new Bounds(); } }
+        public Bounds bounds { get { return Live ? Collider.World(transform, new Bounds(Vector3.zero, new Vector3(1, 1))) : new Bounds(); } }
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size { get; set; } = new Vector2(1, 1);
-        internal override Vector2 Size { get { return size; } }
-    }
-
-    public sealed class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-        internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
-    }
+    public sealed class CircleCollider2D : Collider2D { }
 
     public sealed class Rigidbody2D : Component { public Vector2 velocity { get; set; } }
 
@@ -57,25 +43,18 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction / direction.magnitude; }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point { get; internal set; }
-        internal Collider hit;
-    }
+    public struct RaycastHit { public Vector3 point { get; internal set; } }
 
     public static class Physics
     {
         // Ignores layer 2 (Ignore Raycast) like Unity's default mask.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
             float best = float.PositiveInfinity;
-            foreach (var c in All<Collider>(~4, c => c.Live))
-            {
-                float t = Enter(ray, c.bounds);
-                if (t < best) { best = t; hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, hit = c }; }
-            }
-            return hitInfo.hit != null;
+            foreach (var c in All<Collider>(~4, c => c.Live)) best = Math.Min(best, Enter(ray, c.bounds));
+            bool hit = best < float.PositiveInfinity;
+            hitInfo = new RaycastHit { point = hit ? ray.origin + ray.direction * best : Vector3.zero };
+            return hit;
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -105,7 +84,7 @@ namespace UnityEngine
             return r;
         }
 
-        internal static float Dist2(Vector3 p, Bounds b)
+        static float Dist2(Vector3 p, Bounds b)
         {
             Vector3 lo = b.min, hi = b.max;
             float dx = Math.Max(Math.Max(lo.x - p.x, p.x - hi.x), 0), dy = Math.Max(Math.Max(lo.y - p.y, p.y - hi.y), 0), dz = Math.Max(Math.Max(lo.z - p.z, p.z - hi.z), 0);
@@ -137,16 +116,10 @@ namespace UnityEngine
             return a.Length > 0 ? a[0] : null;
         }
 
-        // Circles against circle colliders by centre distance, against box colliders by their world bounds (x, y).
+        // Circles against circle colliders by centre distance.
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
-            return Physics.All<Collider2D>(layerMask, c =>
-            {
-                if (!c.Live) return false;
-                Bounds b = c.bounds;
-                if (c is CircleCollider2D) return Vector2.Distance(point, b.center) <= radius + Math.Max(b.extents.x, b.extents.y);
-                return Physics.Dist2(new Vector3(point.x, point.y, b.center.z), b) <= radius * radius;
-            }).ToArray();
+            return Physics.All<Collider2D>(layerMask, c => c.Live && Vector2.Distance(point, c.bounds.center) <= radius + Math.Max(c.bounds.extents.x, c.bounds.extents.y)).ToArray();
         }
     }
 }

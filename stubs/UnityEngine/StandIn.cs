@@ -35,8 +35,6 @@ namespace UnityEngine
             return Directory.GetCurrentDirectory();
         }
 
-        static partial void ResetUI();
-
         public static void Reset()
         {
             foreach (var g in live) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
@@ -49,7 +47,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.pending = null;
             GUILayout.pressed = null;
             Log.Clear(); AndroidCalls.Clear(); AndroidAnswers.Clear();
-            ResetUI();
+            uiSelected = uiPressed = null;
         }
 
         public static void Step(int frames = 1)
@@ -62,12 +60,7 @@ namespace UnityEngine
                 Each(list, "FixedUpdate");
                 Each(list, "Update");
                 foreach (var co in coroutines.ToArray())
-                {
-                    if (co.done || !co.owner || !co.owner.go.inScene) { co.done = true; coroutines.Remove(co); continue; }
-                    if (!co.Ready) continue;
-                    co.Advance();
-                    if (co.done) coroutines.Remove(co);
-                }
+                    if (!co.owner || !co.owner.go.inScene || !co.Advance()) coroutines.Remove(co);
                 Each(list, "LateUpdate");
                 Each(list, "OnGUI");
                 while (destroyQueue.Count > 0) { var o = destroyQueue[0]; destroyQueue.RemoveAt(0); Object.DestroyNow(o); }
@@ -77,7 +70,7 @@ namespace UnityEngine
             }
         }
 
-        static bool Runs(Component c) { return !c.destroyed && c.awoken && c.go.inScene && (!(c is Behaviour b) || b.enabled); }
+        static bool Runs(Component c) { return c.awoken && c.Live; }
         static void Each(List<Component> list, string msg) { foreach (var c in list) if (c.started && Runs(c)) Send(c, msg); }
 
         // Runs Awake on newly active components and OnEnable/OnDisable where the enabled state changed, over the subtree.
@@ -88,7 +81,7 @@ namespace UnityEngine
             {
                 if (c.destroyed) continue;
                 if (!c.awoken && g.inScene) { c.awoken = true; Send(c, "Awake"); }
-                bool on = c.awoken && !c.destroyed && g.inScene && (!(c is Behaviour b) || b.enabled);
+                bool on = c.awoken && c.Live;
                 if (on != c.onEnabled) { c.onEnabled = on; Send(c, on ? "OnEnable" : "OnDisable"); }
             }
             foreach (var k in g.transform.kids.ToArray()) Sync(k.go);
@@ -121,7 +114,7 @@ namespace UnityEngine
         public static void KeyUp(KeyCode key) { if (Input.held.Remove(key)) Input.up.Add(key); }
         public static void SetMouse(Vector3 pos, bool? leftDown = null)
         {
-            Input.mousePos = pos;
+            Input.mousePosition = pos;
             if (leftDown == null || leftDown == Input.mouse) return;
             Input.mouse = leftDown.Value;
             if (Input.mouse) Input.mouseDown = true; else Input.mouseUp = true;

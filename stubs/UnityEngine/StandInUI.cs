@@ -8,7 +8,6 @@ namespace UnityEngine
     public static partial class StandIn
     {
         internal static GameObject uiSelected, uiPressed;
-        static partial void ResetUI() { uiSelected = uiPressed = null; }
 
         // A press and a release on the object: enter, down, up, click (EventTrigger, Button.onClick, Toggle flip), exit.
         public static void Click(GameObject go) { PointerDown(go); PointerUp(go); }
@@ -18,14 +17,13 @@ namespace UnityEngine
         public static void PointerDown(GameObject go)
         {
             if (!go || !go.inScene) return;
-            var data = Data(go);
+            var data = new PointerEventData();
             for (var t = go.transform; t != null; t = t.parent) Trigger(t.gameObject, e => e.OnPointerEnter(data));
-            var h = Handler(go);
-            uiPressed = data.pointerPress = h;
+            var h = uiPressed = Handler(go);
             if (h != uiSelected) Select(null);
             if (h == null) return;
             Trigger(h, e => e.OnPointerDown(data));
-            foreach (var c in h.comps) if (c is Selectable s && s.Usable) { Select(h); break; }
+            foreach (var c in h.comps) if (c is Selectable s && s.Live) { Select(h); break; }
         }
 
         // Up to the pressed object (or the handler under the release when nothing is pressed); a release on the pressed
@@ -36,49 +34,44 @@ namespace UnityEngine
             bool click = p && p == h;
             uiPressed = null;
             if (!go) return;
-            var data = Data(go);
-            data.pointerPress = p = p ? p : h;
+            var data = new PointerEventData();
+            if (!p) p = h;
             if (p && p.inScene)
             {
                 Trigger(p, e => e.OnPointerUp(data));
                 if (click)
                     foreach (var c in p.comps.ToArray())
-                    {
-                        if (c.destroyed || !p.inScene) continue;
-                        if (c is EventTrigger e && e.enabled) Guard(() => e.OnPointerClick(data));
-                        else if (c is Button b && b.Usable) Guard(b.onClick.Invoke);
-                        else if (c is Toggle tg && tg.Usable) tg.isOn = !tg.isOn;
-                    }
+                        if (c is EventTrigger e && e.Live) Guard(() => e.OnPointerClick(data));
+                        else if (c is Button b && b.Live) Guard(b.onClick.Invoke);
+                        else if (c is Toggle tg && tg.Live) tg.isOn = !tg.isOn;
             }
             for (var t = go.transform; t != null; t = t.parent) Trigger(t.gameObject, e => e.OnPointerExit(data));
         }
 
-        // Focuses an active, enabled, interactable InputField and sets its text (onValueChanged); the focus ends with
-        // onEndEdit at the end of the next frame, so code that polls isFocused sees it.
+        // Focuses an active, enabled InputField and sets its text; the focus ends at the end of the next frame, so code
+        // that polls isFocused sees it.
         public static void TypeText(GameObject go, string text)
         {
             var f = go ? go.GetComponent<InputField>() : null;
-            if (f == null || !f.Usable) return;
+            if (f == null || !f.Live) return;
             Select(go);
             f.isFocused = true;
-            Guard(() => f.text = text);
+            f.text = text;
         }
 
-        // Sets the value of an active, enabled, interactable Dropdown (onValueChanged fires when it changes).
+        // Sets the value of an active, enabled Dropdown (onValueChanged fires when it changes).
         public static void Choose(GameObject go, int index)
         {
             var d = go ? go.GetComponent<Dropdown>() : null;
-            if (d != null && d.Usable) Guard(() => d.value = index);
+            if (d != null && d.Live) Guard(() => d.value = index);
         }
 
         internal static void Select(GameObject g)
         {
             if (g == uiSelected) return;
             uiSelected = g;
-            if (g) Trigger(g, e => e.OnSelect(new BaseEventData { selectedObject = g }));
+            if (g) Trigger(g, e => e.OnSelect(new BaseEventData()));
         }
-
-        static PointerEventData Data(GameObject go) { return new PointerEventData { pointerEnter = go, position = go.transform.position }; }
 
         static GameObject Handler(GameObject go)
         {
@@ -87,9 +80,9 @@ namespace UnityEngine
             return null;
         }
 
-        static void Trigger(GameObject g, Action<EventTrigger> send)
+        internal static void Trigger(GameObject g, Action<EventTrigger> send)
         {
-            foreach (var c in g.comps.ToArray()) if (c is EventTrigger e && e.enabled && !e.destroyed && g.inScene) Guard(() => send(e));
+            foreach (var c in g.comps.ToArray()) if (c is EventTrigger e && e.Live) Guard(() => send(e));
         }
 
         // As Unity's event system, an exception in a handler is logged and the others still run.

@@ -9,53 +9,43 @@ namespace UnityEngine
     {
         internal Transform p;
         internal readonly List<Transform> kids = new List<Transform>();
-        Vector3 lp, ls = Vector3.one;
-        Quaternion lr = Quaternion.identity;
 
-        public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
-        public Vector3 localScale { get { return ls; } set { ls = value; } }
-        internal Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
+        public Vector3 localPosition { get; set; }
+        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public Vector3 localScale { get; set; } = Vector3.one;
+        internal Vector3 lossyScale { get { return p == null ? localScale : Vector3.Scale(p.lossyScale, localScale); } }
 
         public Vector3 position
         {
-            get { return p == null ? lp : p.ToWorld(lp); }
-            set { lp = p == null ? value : p.ToLocal(value); }
+            get { return p == null ? localPosition : p.ToWorld(localPosition); }
+            set { localPosition = p == null ? value : p.ToLocal(value); }
         }
         public Quaternion rotation
         {
-            get { return p == null ? lr : Quaternion.Mul(p.rotation, lr); }
-            set { lr = p == null ? value : Quaternion.Mul(Quaternion.Inverse(p.rotation), value); }
+            get { return p == null ? localRotation : Quaternion.Mul(p.rotation, localRotation); }
+            set { localRotation = p == null ? value : Quaternion.Mul(Quaternion.Inverse(p.rotation), value); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 forward { get { return Quaternion.Rotate(rotation, new Vector3(0, 0, 1)); } }
 
         Vector3 ToWorld(Vector3 v)
         {
-            Vector3 w = lp + Quaternion.Rotate(lr, Vector3.Scale(ls, v));
+            Vector3 w = localPosition + Quaternion.Rotate(localRotation, Vector3.Scale(localScale, v));
             return p == null ? w : p.ToWorld(w);
         }
         Vector3 ToLocal(Vector3 w)
         {
             if (p != null) w = p.ToLocal(w);
-            return Vector3.Div(Quaternion.Rotate(Quaternion.Inverse(lr), w - lp), ls);
+            return Vector3.Div(Quaternion.Rotate(Quaternion.Inverse(localRotation), w - localPosition), localScale);
         }
 
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 f = worldPosition - position;
             if (f.magnitude < 1e-6f) return;
-            f = f / f.magnitude;
-            Vector3 r = new Vector3(f.z, 0, -f.x);                       // up x forward, up = (0,1,0)
-            r = r.magnitude < 1e-6f ? new Vector3(1, 0, 0) : r / r.magnitude;
-            Vector3 u = new Vector3(f.y * r.z - f.z * r.y, f.z * r.x - f.x * r.z, f.x * r.y - f.y * r.x);
-            float m00 = r.x, m11 = u.y, m22 = f.z, tr = m00 + m11 + m22;
-            Quaternion q;
-            if (tr > 0) { float s = (float)Math.Sqrt(tr + 1) * 2; q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4); }
-            else if (m00 > m11 && m00 > m22) { float s = (float)Math.Sqrt(1 + m00 - m11 - m22) * 2; q = new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s); }
-            else if (m11 > m22) { float s = (float)Math.Sqrt(1 + m11 - m00 - m22) * 2; q = new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s); }
-            else { float s = (float)Math.Sqrt(1 + m22 - m00 - m11) * 2; q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s); }
-            rotation = q;
+            // World up kept up (no roll): the pitch, then the yaw, of the direction.
+            double deg = 180 / Math.PI;
+            rotation = Quaternion.Euler(new Vector3((float)(Math.Asin(Math.Clamp(-f.y / f.magnitude, -1, 1)) * deg), (float)(Math.Atan2(f.x, f.z) * deg), 0));
         }
 
         public Transform parent { get { return p; } set { SetParent(value); } }
@@ -71,7 +61,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = wp; rotation = wr;
-                ls = p == null ? ws : Vector3.Div(ws, p.lossyScale);
+                localScale = p == null ? ws : Vector3.Div(ws, p.lossyScale);
             }
             StandIn.Sync(go);
         }
@@ -96,7 +86,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 
-        internal virtual void CopyFrom(Transform s) { lp = s.lp; lr = s.lr; ls = s.ls; }
+        internal virtual void CopyFrom(Transform s) { localPosition = s.localPosition; localRotation = s.localRotation; localScale = s.localScale; }
 
         // AddComponent<RectTransform> on a plain object: the RectTransform takes the Transform's place.
         internal RectTransform ToRect()

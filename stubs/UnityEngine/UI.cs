@@ -5,23 +5,21 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour { public virtual Color color { get; set; } = Color.white; }
-    public abstract class MaskableGraphic : Graphic { }
+    public abstract class Graphic : UIBehaviour { public Color color { get; set; } = Color.white; }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get { return fill; } set { fill = System.Math.Clamp(value, 0f, 1f); } }
-        float fill = 1;
+        public float fillAmount { get; set; }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_text = "";
-        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
+        public string text { get { return m_text; } set { m_text = value ?? ""; } }
         public int fontSize { get; set; } = 14;
         // Widest line, at half the font size per narrow character and the full size per wide (CJK) one.
-        public virtual float preferredWidth
+        public float preferredWidth
         {
             get
             {
@@ -37,21 +35,16 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class BaseMeshEffect : UIBehaviour { }
-    public class Shadow : BaseMeshEffect { public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f); }
+    public class Shadow : UIBehaviour { public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f); }
     public class Outline : Shadow { }
     public class ScrollRect : UIBehaviour { }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable { get; set; } = true;
-        internal bool Usable { get { return gameObject.inScene && enabled && interactable; } }
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Toggle : Selectable { public bool isOn { get; set; } }
@@ -62,15 +55,11 @@ namespace UnityEngine.UI
         public float minValue { get { return min; } set { min = value; this.value = v; } }
         public float maxValue { get { return max; } set { max = value; this.value = v; } }
         // Clamped to the range, as Unity's Mathf.Clamp does (min first).
-        public virtual float value { get { return v; } set { v = value < min ? min : value > max ? max : value; } }
+        public float value { get { return v; } set { v = value < min ? min : value > max ? max : value; } }
     }
 
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public bool isFocused { get; internal set; }
         string m_text = "";
         public string text
@@ -78,21 +67,14 @@ namespace UnityEngine.UI
             get { return m_text; }
             set
             {
-                value = value ?? ""; if (m_text == value) return; m_text = value;
+                m_text = value ?? "";
                 // the child Text stands for the field's textComponent, which shows the text
-                var shown = GetComponentInChildren<Text>(); if (shown != null) shown.text = value;
-                onValueChanged.Invoke(value);
+                var shown = GetComponentInChildren<Text>(); if (shown != null) shown.text = m_text;
             }
         }
-        // Focus given by StandIn.TypeText lasts until the end of the next frame; losing it ends the edit.
-        void LateUpdate() { if (isFocused) EndEdit(); }
-        void OnDisable() { if (isFocused) EndEdit(); }
-        void EndEdit()
-        {
-            isFocused = false;
-            if (StandIn.uiSelected == gameObject) StandIn.Select(null);
-            onEndEdit.Invoke(m_text);
-        }
+        // Focus given by StandIn.TypeText lasts until the end of the next frame, then the field is no longer selected.
+        void LateUpdate() { OnDisable(); }
+        void OnDisable() { if (isFocused && StandIn.uiSelected == gameObject) StandIn.Select(null); isFocused = false; }
     }
 
     public class Dropdown : Selectable
