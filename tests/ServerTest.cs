@@ -45,9 +45,8 @@ public abstract class ServerTest : GameTest {
         return p;
     }
 
-    // frames with a little real time, so the server's replies come over the socket
     protected static void Until(Func<bool> done, int frames = 600) {
-        StepUntil(() => { Thread.Sleep(1); return done(); }, frames);
+        StepUntil(done, frames);
     }
 
     protected static string Text(string path) { return Find(path).GetComponent<Text>().text; }
