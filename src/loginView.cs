@@ -370,6 +370,7 @@ public class loginView : BasePanel
                     // The first start runs the guide instead; goGuild marks it as seen.
                     if (PlayerPrefs.GetInt("isMyFirst3", 0) == 0)
                     {
+                        loginHd(null);
                         goGuild();
                     }
                     else

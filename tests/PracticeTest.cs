@@ -170,10 +170,10 @@ public class PracticeTest : ServerTest {
         int move = (int)typeof(AiState).GetField(moveName).GetValue(null), battle = (int)typeof(AiState).GetField(battleName).GetValue(null);
         StartRound();
         AiChara bot = (AiChara)Bot;
-        bot.charaData.hp = hp;
         AiData ai = bot._aiCtrs.aiData;
         for (int i = 0; i < 600 && !(ai.moveState == move && ai.battleState == battle); i++) {
             Place(Me, 60); Place(bot, 60 + dx);
+            bot.charaData.hp = hp;
             StandIn.Step();
         }
         Assert.Equal(move, ai.moveState);
