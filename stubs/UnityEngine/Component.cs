@@ -44,11 +44,24 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        readonly System.Collections.Generic.Stack<IEnumerator> outer = new System.Collections.Generic.Stack<IEnumerator>();
 
-        // False once the routine has ended or thrown.
+        // One step a frame (a WWW is done at once, null waits a frame); a yielded enumerator runs to its end before
+        // the routine goes on. False once the routine has ended or thrown.
         internal bool Advance()
         {
-            try { return routine.MoveNext(); }
+            try
+            {
+                while (!routine.MoveNext())
+                {
+                    if (outer.Count == 0) return false;
+                    routine = outer.Pop();
+                }
+                if (!(routine.Current is IEnumerator inner)) return true;
+                outer.Push(routine);
+                routine = inner;
+                return Advance();
+            }
             catch (System.Exception e) { StandIn.LogException(e); return false; }
         }
     }
