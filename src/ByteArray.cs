@@ -77,6 +77,14 @@ public class ByteArray : ILockedPoolElement {
         WriteBytes(bytes, 0, bytes.Length);
     }
 
+    // 发送用的帧: 4 字节大端长度 + 数据
+    public byte[] Frame() {
+        byte[] frame = new byte[4 + length];
+        BinaryPrimitives.WriteInt32BigEndian(frame, length);
+        System.Buffer.BlockCopy(buffer, 0, frame, 4, length);
+        return frame;
+    }
+
     public void WriteBytes(byte[] src, int offset, int count) {
         src.AsSpan(offset, count).CopyTo(Put(count));
     }

@@ -84,11 +84,8 @@ public class NetSocket {
         if (s == null) {
             return;
         }
-        byte[] frame = new byte[4 + data.Length];
-        BinaryPrimitives.WriteInt32BigEndian(frame, data.Length);
-        System.Buffer.BlockCopy(data.Buffer, 0, frame, 4, data.Length);
         try {
-            s.Send(frame);
+            s.Send(data.Frame());
         } catch (Exception) {
             Lost(s);
         }

@@ -42,9 +42,17 @@ public partial class GameServer {
     public readonly List<int[]> Born = new List<int[]>();
     public Battle Fight;
 
+    // each shipped table read once
+    static readonly Dictionary<string, JArray> tables = new Dictionary<string, JArray>();
     static JArray Table(string name) {
-        string text = File.ReadAllText(Path.Combine(StandIn.DataPath, "StreamingAssets/abres/configs", name + "vo.ab"));
-        return JArray.Parse(text.Substring(text.IndexOf('\n') + 1));
+        lock (tables) {
+            JArray t;
+            if (!tables.TryGetValue(name, out t)) {
+                string text = File.ReadAllText(Path.Combine(StandIn.DataPath, "StreamingAssets/abres/configs", name + "vo.ab"));
+                tables[name] = t = JArray.Parse(text.Substring(text.IndexOf('\n') + 1));
+            }
+            return t;
+        }
     }
 
     // a number of a table's row, 0 when there is no such row

@@ -138,12 +138,9 @@ public class Conn {
         ByteArray b = new ByteArray();
         b.WriteInt32(id);
         if (body != null) body(b);
-        byte[] frame = new byte[4 + b.Length];
-        BinaryPrimitives.WriteInt32BigEndian(frame, b.Length);
-        Buffer.BlockCopy(b.Buffer, 0, frame, 4, b.Length);
         server.Log("[" + Id + "] -> " + id);
         try {
-            lock (stream) stream.Write(frame);
+            lock (stream) stream.Write(b.Frame());
         } catch (Exception) { Close(); }
     }
 
