@@ -949,6 +949,7 @@ public class LearnController : Singleton<LearnController>
         // battle. isBattle records that this happened.
         Singleton<PrcController>.GetInstance().ResetAllPrcInfo(true);
         isBattle = true;
+        FightView.Instance.RefreshTime(LearnDefine.learnBattleTime);
     }
 
     public void SetMyLearnInfo()

@@ -89,11 +89,12 @@ public class GuideTest : ServerTest {
         for (int i = 0; i < 3 && State == LearnDefine.guid20; i++) { Press(KeyCode.J, 40); StandIn.Step(30); }
         Assert.Equal(LearnDefine.guid21, State);
         Assert.Equal(600, Singleton<SelfModel>.GetInstance().getGuidExp);
-        // 22-24: through the portal to the battle area, 4 bots
+        // 22-24: through the portal to the battle area, its clock from learnBattleTime, 4 bots
         StepUntil(() => State == LearnDefine.guid22);
         WalkTo(25, () => State == LearnDefine.guid23);
         Assert.InRange(X, 53f, 56f);
         Assert.Equal(LearnDefine.guidPortalPos.y, Pos(Me).y, 1);
+        Assert.Equal(ChangeMath.GetMinuteTime(LearnDefine.learnBattleTime), Text("fightCanvas/topPanel/leftTime"));
         StepUntil(() => State == LearnDefine.guid24, 160);
         StandIn.Step();
         Assert.Equal(4, Singleton<CharaCtrs>.GetInstance().GetCharaNumByType(SceneObjDefine.charaAi));

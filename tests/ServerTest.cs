@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// A test against the server stand-in, started in-process on a free port; battle scenes are built as they would be held.
+// A test against the server stand-in, started in-process on a free port.
 public abstract class ServerTest : GameTest {
     protected readonly GameServer server = new GameServer { Log = s => { } };
     protected readonly int port;
@@ -15,7 +15,6 @@ public abstract class ServerTest : GameTest {
 
     protected ServerTest() {
         port = server.Start(0);
-        StandIn.SceneLoaded = BattleScene.Build;
     }
 
     public override void Dispose() {

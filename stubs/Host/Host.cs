@@ -1,5 +1,6 @@
 // Stand-in for the Unity player and the game's first scene (the engine is not rebuilt): it builds the root
-// object that scene holds (AudioSource, UIMgr, SdkTool), runs frames, and takes typed commands from a person.
+// object that scene holds (AudioSource, UIMgr, SdkTool), runs frames, and takes typed commands from a person; on
+// each scene load it builds what a battle scene holds (BattleScene).
 using System;
 using System.Text;
 using UnityEngine;
@@ -14,6 +15,7 @@ public static class Host {
     public static void Boot(string server, bool android = false) {
         StandIn.Platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
         PlayerPrefs.SetString(loginView.ServerSetting, server);
+        StandIn.SceneLoaded = BattleScene.Build;
         new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         Root = new GameObject(RootName);
@@ -29,23 +31,29 @@ public static class Host {
         string arg = string.Join(" ", a, 1, a.Length - 1), last = a.Length > 2 ? a[2] : "";
         switch (a[0]) {
             case "quit": return false;
-            case "wait": StandIn.Step(a.Length > 1 ? int.Parse(a[1]) : 1); return true;
+            case "wait": Frames(a.Length > 1 ? int.Parse(a[1]) : 1); return true;
             case "click": StandIn.Click(Need(arg)); break;
             case "down": StandIn.PointerDown(Need(arg)); break;
             case "up": StandIn.PointerUp(Need(arg)); break;
-            case "press": case "hold": StandIn.KeyDown(Key(a[1])); StandIn.Step(a.Length > 2 ? int.Parse(a[2]) : 1); StandIn.KeyUp(Key(a[1])); break;
+            case "press": case "hold": StandIn.KeyDown(Key(a[1])); Frames(a.Length > 2 ? int.Parse(a[2]) : 1); StandIn.KeyUp(Key(a[1])); break;
             case "keydown": StandIn.KeyDown(Key(a[1])); break;
             case "keyup": StandIn.KeyUp(Key(a[1])); break;
+            case "mouse": StandIn.SetMouse(Input.mousePosition, a[1] == "down"); break;
             case "type": StandIn.TypeText(Need(a[1]), last); break;
             case "choose": StandIn.Choose(Need(a[1]), int.Parse(a[2])); break;
             case "slide": Need(a[1]).GetComponent<Slider>().value = float.Parse(a[2]); break;
             case "gui": StandIn.PressGUIButton(arg.Replace("\\n", "\n")); break;
             case "sdk": StandIn.SendMessage(RootName, a[1], last); break;
             case "answer": StandIn.AndroidAnswers[a[1]] = last; return true;
-            default: Console.WriteLine("commands: wait N | click|down|up PATH | press|keydown|keyup KEY | hold KEY N | type PATH TEXT | choose PATH N | slide PATH VALUE | gui LABEL | sdk METHOD ARG | answer NAME VALUE | quit"); return true;
+            default: Console.WriteLine("commands: wait N | click|down|up PATH | press|keydown|keyup KEY | hold KEY N | mouse down|up | type PATH TEXT | choose PATH N | slide PATH VALUE | gui LABEL | sdk METHOD ARG | answer NAME VALUE | quit"); return true;
         }
         StandIn.Step();
         return true;
+    }
+
+    // Frames with a little real time each, so that the server's replies come between them as in a running player.
+    static void Frames(int n) {
+        for (int i = 0; i < n; i++) { StandIn.Step(); System.Threading.Thread.Sleep(1); }
     }
 
     static GameObject Need(string path) {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-// What a battle scene holds (engine scenes are not written): the objects the battle code finds by name, the camera
-// rig with the main camera, and last the root with SceneCtrs, whose Awake finds the others.
-// Hook: StandIn.SceneLoaded = BattleScene.Build;
+// Part of the stand-in for the Unity player and its scenes: what a battle scene holds (engine scenes are not written):
+// the objects the battle code finds by name, the camera rig with the main camera, and last the root with SceneCtrs,
+// whose Awake finds the others. Host.Boot hooks it on each scene load.
 public static class BattleScene {
     public static void Build(string sceneName) {
         if (sceneName != SceneDefine.scene && sceneName != SceneDefine.guid2d) { return; }
