@@ -571,6 +571,7 @@ public class loginView : BasePanel
 
         guideBtn.onClick.AddListener(aga111);
         chatBtn.onClick.AddListener(aga222);
+        GoTool.getChildByName(_loginCanvas, "b1").GetComponent<Button>().onClick.AddListener(agaTeam);
 
         setBtn = GoTool.getChildByName(_loginCanvas, "b4").GetComponent<Button>();
         UnityAction aga111222 = () =>

@@ -116,8 +116,33 @@ public class LobbyTest : ServerTest {
         return bob;
     }
 
+    // the team job from the lobby's team button: alice (this client) invites bob from her team page, bob accepts
     [Fact]
-    public void TeamAcceptedInviteAndTheLeadersMatch() {
+    public void TeamFromTheTeamButtonInviteReopenFollowAndStart() {
+        PlayerPrefs.SetInt("isMyFirst3", 1);
+        LogIn("alice");
+        SecondPlayer bob = Other("bob");
+        StandIn.Click(Find("loginView/b1"));
+        StepUntil(() => Label("alice的队伍(1/5)") != null);
+        StandIn.Click(Find("panel/scorebg/Content/inviteBtn"));
+        StepUntil(() => Label("bob") != null && Label("邀请队友") != null);
+        Click("邀请");
+        Assert.Equal("alice", bob.Wait<m__team__push_invite__s2c>().nickname);
+        bob.Send(new m__team__accept__c2s { is_accept = 1, inviter_id = server.Accounts["alice"].Id });
+        StandIn.Click(Find("panel/scorebg/inviteBackBtn"));
+        StepUntil(() => Label("alice的队伍(2/5)") != null && Label("bob") != null);
+        StandIn.Click(Find("panel/scorebg/backBtn"));
+        Assert.Null(StandIn.Find("panel/scorebg"));
+        StandIn.Click(Find("loginView/b1"));
+        StepUntil(() => Label("alice的队伍(2/5)") != null);
+        Click("关注");
+        StepUntil(() => Tip("关注成功") && Label("关注") == null);
+        StandIn.Click(Find("panel/scorebg/waitBtn"));
+        Assert.Equal(1, bob.Wait<m__game__match__s2c>().flag);
+    }
+
+    [Fact]
+    public void TeamAcceptedInviteTheLeadersMatchAndLeave() {
         SecondPlayer bob = JoinBobsTeam();
         Assert.Equal(bob.Id, bob.Wait<m__team__info__s2c>(t => t.member.Count == 2).leader);
         Assert.True(loginView.Instance._waitBtnObj2.activeSelf);
@@ -125,20 +150,6 @@ public class LobbyTest : ServerTest {
         StepUntil(() => Tip("队长开始匹配乱斗") && loginView.Instance.isLink);
         bob.Send(new m__game__match__c2s { name = "b", flag = 0 });
         StepUntil(() => !loginView.Instance.isLink);
-    }
-
-    [Fact]
-    public void TeamInviteRecommendedFollowAMemberAndLeave() {
-        SecondPlayer bob = JoinBobsTeam();
-        SecondPlayer carol = Other("carol");
-        StandIn.Click(Find("panel/scorebg/Content/inviteBtn"));
-        StepUntil(() => Label("carol") != null && Label("邀请队友") != null);
-        Click("邀请");
-        Assert.Equal("alice", carol.Wait<m__team__push_invite__s2c>().nickname);
-        StepUntil(() => Tip("邀请成功"));
-        StandIn.Click(Find("panel/scorebg/inviteBackBtn"));
-        Click("关注");
-        StepUntil(() => Tip("关注成功") && Label("关注") == null);
         StandIn.Click(Find("panel/scorebg/leaveBtn"));
         bob.Wait<m__team__dismiss__s2c>();
         StepUntil(() => Singleton<TeamModel>.Instance.GetMyTeamState() == TeamStateDefine.NotTeamState && Find("login/waitBtn").activeSelf);
