@@ -22,7 +22,7 @@ public abstract class GameTest : IDisposable {
         File.Delete(prefs);
     }
 
-    void ResetAll() {
+    protected void ResetAll() {
         NetMgr net = (NetMgr)typeof(NetMgr).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         if (net != null && net.net != null) { net.net.close(); }
         StandIn.EchoLog = false;

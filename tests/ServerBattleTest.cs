@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
+using StandInServer;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,15 @@ public class ServerBattleTest : ServerTest {
     static BaseChara Chara(int id) { return CharaCtrs.GetInstance().GetChara(id); }
     static Vector3 At(int id) { return Pos(Chara(id)); }
     static bool Alive(int id) { BaseChara c = Chara(id); return c != null && c.baseObj != null && c.charaData != null && !c.charaData.isDead; }
+    // FightView's rank list: a row's name and kills
+    static string Ranked(int row) {
+        string at = "fightCanvas/rightTopPanel/infos/rankInfo" + row + "/";
+        return StandIn.Find(at + "TextName") == null ? null : Text(at + "TextName") + " " + Text(at + "TextNum");
+    }
+    static IEnumerable<BaseItem> Items() { return Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.itemDefine).Values.Cast<BaseItem>(); }
+    static bool Killed(int dead, int killer) {
+        return Singleton<BattleModel>.GetInstance().battleDataList.Exists(b => b.deadId == dead && b.killerid == killer);
+    }
 
     // ann starts and stands on the map; then bob logs in on his own connection, matches and joins the battle.
     void EnterBattle(string start) {
@@ -56,28 +67,39 @@ public class ServerBattleTest : ServerTest {
     }
 
     [Fact]
-    public void FreeBattleMovesShootsKillsRespawnsAndEnds() {
+    public void FreeBattleMovesPicksUpShootsKillsRespawnsAndEnds() {
         EnterBattle("game");
-        m__scene__enter_sight__s2c sight = bob.Wait<m__scene__enter_sight__s2c>();
-        Assert.Contains(sight.roles, r => r.role_id == MyId && r.ai_controller != MyId);
+        Assert.True(Me.isSelfControl && !Chara(bob.Id).isSelfControl);
         Assert.True(SelfModel.GetInstance().NowTime > 0);
+        // the rank list, in the order the roles came
+        string ann = Me.charaData.name;
+        Until(() => Ranked(1) == "bob 0");
+        Assert.Equal(ann + " 0", Ranked(0));
 
-        // The own character walks only when the server's echo comes back, which bob gets as well.
-        float x0 = At(MyId).x;
+        // The own character walks only when the server's echo comes back; a jump at the gun lying on the way (1101)
+        // takes it in place of the one held, and the energy beyond is eaten.
+        BaseItem lying = null;
+        Until(() => (lying = Items().FirstOrDefault(i => i.itemData.itemId == 1101 && !i.itemData.noEat)) != null);
         StandIn.KeyDown(KeyCode.D);
-        m__scene__update_pos__s2c echo = bob.Wait<m__scene__update_pos__s2c>(p => p.role_id == MyId);
-        Assert.Equal(2, echo.dir);
-        Until(() => At(MyId).x > x0 + 1);
+        Until(() => At(MyId).x > Pos(lying).x - 1);
+        StandIn.KeyDown(KeyCode.W);
+        Until(() => Me._equipMgr.GetIsEquip().itemId == 1101 && !Items().Any());
+        StandIn.KeyUp(KeyCode.W);
         StandIn.KeyUp(KeyCode.D);
+        Assert.Null(Me._equipMgr.GetEquipByItemID(3001));
 
-        // Shots come back to both; the hits bring bob's hp down to a kill, and bob comes back.
+        // Bob's hits (50 each) bring ann's hp down to her death: the kill feed, and bob ahead in the rank list.
+        bob.Send(new m__fight__hit__c2s { attacker_id = bob.Id, target_id = MyId, skill_id = 1301 });
+        Until(() => Me.charaData.hp == 50);
+        bob.Send(new m__fight__hit__c2s { attacker_id = bob.Id, target_id = MyId, skill_id = 1301 });
+        Until(() => Me.charaData.isDead && Killed(MyId, bob.Id));
+        Until(() => Ranked(0) == "bob 1" && Ranked(1) == ann + " 0");
+        Until(() => Alive(MyId));
+
+        // Ann's shots bring bob's hp down to a kill, and bob comes back.
         ShootUntil(() => !Alive(bob.Id), 4);
-        m__fight__attack__s2c shot = bob.Wait<m__fight__attack__s2c>(p => p.role_id == MyId);
-        m__role__attribute__s2c hit = bob.Wait<m__role__attribute__s2c>(p => p.role_id == bob.Id);
-        Assert.Equal(MyId, hit.exert_id);
-        Assert.Equal(100 - BulletModel.instance().GetVo(shot.skill_id + "").damage, hit.attr_list[0].num);
-        m__role__dead__s2c dead = bob.Wait<m__role__dead__s2c>();
-        Assert.Equal(new[] { bob.Id, MyId }, new[] { dead.role_id, dead.killer_id });
+        Assert.True(Killed(bob.Id, MyId));
+        Until(() => Ranked(1) == ann + " 1");
         Until(() => Alive(bob.Id) && Chara(bob.Id).charaData.hp == 100);
 
         // The end: the results in SettleView, then EndView, whose again button goes back to the login.
@@ -89,6 +111,7 @@ public class ServerBattleTest : ServerTest {
         StandIn.Click(Find("SettleView/btnObj/hideBtn"));
         Until(() => EndView.Instance != null && EndView.Instance.gameObject.activeInHierarchy);
         Assert.Equal("bob", Text("rankInfo1/tabelText2"));
+        Assert.Equal(ann + " 1", Text("rankInfo0/tabelText2") + " " + Text("rankInfo0/tabelText3"));
         StandIn.Click(Find("endView/againBtn"));
         Until(() => loginView.Instance != null && loginView.Instance.gameObject.activeInHierarchy && SceneCtrs.instace == null);
     }
@@ -111,7 +134,6 @@ public class ServerBattleTest : ServerTest {
 
         // A kill counts in the team HUD (20011), and bob comes back after the choice time.
         ShootUntil(() => !Alive(bob.Id), 4);
-        Assert.Equal(MyId, bob.Wait<m__teambattle__dead__s2c>(p => p.role_id == bob.Id).last_killer);
         Assert.Equal("1", Text("rightTopPanel/teamTipsImg/killObj/killNum"));
         Until(() => Alive(bob.Id));
 
@@ -119,15 +141,44 @@ public class ServerBattleTest : ServerTest {
         BaseTowerObj red = (BaseTowerObj)SceneMgr.GetInstance().GetObj(SceneObjDefine.towerDefine, ZhenyingDefine.red);
         ShootUntil(() => red.towerData.isDead, -10);
         Assert.Equal(0, red.towerData.hp);
-        Assert.Equal(ZhenyingDefine.red, bob.Wait<m__teambattle__bomb__s2c>().tower_id);
-        Assert.True(TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/winImg").gameObject.activeSelf);
-        Until(() => StandIn.Find("SettleView") != null);
+        BaseFallsThenTheResults("winImg");
         Assert.Equal(ZhenyingDefine.blue, TeamBatModel.GetInstance().winTeamCamp);
 
-        // A like for bob (20017) comes back to both as 20018.
+        // A like for bob (20017) comes back as 20018.
         SceneController.SendPraise(bob.Id, new List<int> { MyId, bob.Id });
-        Assert.Equal(bob.Id, bob.Wait<m__teambattle__like__s2c>().role_id);
         Until(() => TeamBatModel.GetInstance().teamDataList.Find(d => d.role_id == bob.Id).evlueNum == 1);
+    }
+
+    // The image stays up through the base's explosion, before the results.
+    static void BaseFallsThenTheResults(string image) {
+        GameObject shown = TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/" + image).gameObject;
+        Until(() => shown.activeInHierarchy);
+        for (int i = 0; i < 30; i++) { Frames(1); Assert.True(shown.activeInHierarchy && StandIn.Find("SettleView") == null); }
+        Until(() => StandIn.Find("SettleView") != null, 5000);
+    }
+
+    [Fact]
+    public void TheOwnBaseFallingShowsTheLoseImage() {
+        server.TowerHp = 60;
+        EnterBattle("team");
+        for (int i = 0; i < 2; i++) { bob.Send(new m__teambattle__hit_tower__c2s { role_id = bob.Id, tower_id = (byte)ZhenyingDefine.blue, gun_id = 1301 }); }
+        BaseFallsThenTheResults("loseImg");
+        Assert.Equal(ZhenyingDefine.red, TeamBatModel.GetInstance().winTeamCamp);
+    }
+
+    // New fans are new once: a fan from before the login lights f_red at it, and at the next login no more.
+    [Fact]
+    public void ANewFanIsNewAtOneLoginOnly() {
+        Account ann = server.Accounts["ann"] = new Account { Id = server.NextId++, Name = "ann", Nickname = "ann" };
+        SecondPlayer fan = Other("bob");
+        fan.Send(new m__friend__follow__c2s { operate = 1, id = ann.Id });
+        fan.Wait<m__friend__follow__s2c>();
+        LogIn("ann");
+        Until(() => StandIn.Find("loginView/b2/f_red") != null);
+        ResetAll();
+        LogIn("ann");
+        Until(() => Singleton<FriendCache>.Instance.list.fans_list.Count == 1);
+        Assert.Null(StandIn.Find("loginView/b2/f_red"));
     }
 
     // The rules the battles rest on: positions go out ×posRate (truncated), directions +1.

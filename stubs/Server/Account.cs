@@ -67,6 +67,8 @@ public partial class GameServer {
             Account a = c.Account;
             WritePlayers(o, a.Friends.Select(ById)); WritePlayers(o, a.Follows.Select(ById)); WritePlayers(o, a.Fans.Select(ById));
             WriteList(o, a.NewFans, o.WriteInt32);
+            // new once: sent, they are seen
+            a.NewFans.Clear();
         });
         Handlers[18001] = (c, b) => c.Send(18002, o => WriteList(o, c.Account.Mails, m => Summary(m).write(o)));
 

@@ -1,5 +1,6 @@
 // Stand-in server (not the real server): free multiplayer and team battles played plainly: echoes and forwards, hp from
-// the bullet table, deaths and respawns, towers, the clock and the end; no other game rules.
+// the bullet table, deaths and respawns, the items' equipment, the rank by kills, towers, the clock and the end; no other
+// game rules.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,7 +93,11 @@ public partial class GameServer {
             ToAll(12003, o => { o.WriteInt32(t.Role.role_id); o.WriteInt32(a.Role.role_id); o.Writeshort(1); o.Writebyte(1); o.WriteInt32(t.Role.hp); });
             if (t.Role.hp == 0) Kill(t, a, (short)Value("bullet", skill, "equip_id"));
         };
-        Handlers[13002] = (c, b) => Take(c, b, 13003, id => Fight.Items.RemoveAll(i => i.id == id) > 0);
+        Handlers[13002] = (c, b) => Take(c, b, 13003, id => {
+            p_item_info i = Fight.Items.Find(x => x.id == id);
+            if (i != null) { Fight.Items.Remove(i); Apply(Me(c), i); }
+            return i != null;
+        });
         Handlers[15008] = (c, b) => Take(c, b, 15009, id => Fight.Energys.RemoveAll(i => i.id == id) > 0);
         Handlers[13005] = (c, b) => {
             b.ReadInt32(); b.ReadInt32();
@@ -137,7 +142,9 @@ public partial class GameServer {
             ToAll(20009, o => { o.WriteInt32(a.Role.role_id); o.Writebyte(id); o.Writeshort(t.hp); });
             if (t.hp > 0) return;
             ToAll(20010, o => o.Writebyte(id));
-            End(Fight, t.camp == ZhenyingDefine.blue ? ZhenyingDefine.red : ZhenyingDefine.blue);
+            // the end once the base's explosion is over
+            Battle bt = Fight;
+            After(TownDefine.boomTime, () => End(bt, t.camp == ZhenyingDefine.blue ? ZhenyingDefine.red : ZhenyingDefine.blue));
         };
         Handlers[20015] = (c, b) => {
             Fighter f = Me(c);
@@ -186,11 +193,11 @@ public partial class GameServer {
             else if (type != PlatDefine.blueTowerType && type != PlatDefine.redTowerType) key++;
         }
         if (Born.Count == 0) Born.Add(new[] { 10000, 5000 });
-        // an energy and an item by the first spawn
+        // an energy and an item (not the gun the roles start with) by the first spawn
         foreach (JToken r in Table("item")) {
             int x = Born[0][0] + 2000 * (n + 1), y = Born[0][1];
             if ((int)r["type"] == ItemDefine.itemEnergy) { if (bt.Energys.Count == 0) bt.Energys.Add(new p_energy { id = ++n, item_id = (short)(int)r["id"], num = 1, x = x, y = y }); }
-            else if (bt.Items.Count == 0) bt.Items.Add(new p_item_info { id = ++n, item_id = (short)(int)r["id"], type = (byte)ItemDefine.getItem, num = (short)(int)r["number"], x = x, y = y });
+            else if (bt.Items.Count == 0 && (int)r["id"] != (int)Table("gun").First["id"]) bt.Items.Add(new p_item_info { id = ++n, item_id = (short)(int)r["id"], type = (byte)ItemDefine.getItem, num = (short)(int)r["number"], x = x, y = y });
         }
         if (team) foreach (byte camp in new[] { (byte)ZhenyingDefine.blue, (byte)ZhenyingDefine.red }) {
             int[] at = Spawn(camp);
@@ -234,6 +241,7 @@ public partial class GameServer {
             o.Writeshort(0); o.Writeshort(0);
         });
         ToAll(12001, o => f.Role.write(o), c);
+        ToAll(11008, o => WriteList(o, Ranks(bt), r => r.write(o)));
         c.Send(11007, o => o.WriteInt32(Math.Max(0, (int)(bt.EndAt - DateTime.UtcNow).TotalSeconds)));
         if (!bt.Team) return;
         c.Send(20003, o => o.Writebyte(SelectTenths));
@@ -256,8 +264,32 @@ public partial class GameServer {
     }
 
     void Give(Fighter f) {
-        p_equip_info gun = new p_equip_info { id = f.Gun, num = (short)Value("gun", f.Gun, "clip") };
+        Equip(f, f.Gun, (short)Value("gun", f.Gun, "clip"));
+    }
+
+    // an equipment to the role, in place of the one of the same kind it holds (13001 to all)
+    void Equip(Fighter f, short id, short num) {
+        p_equip_info gun = new p_equip_info { id = id, num = num };
+        f.Role.equip_list.RemoveAll(e => e.id == id || Value("gun", e.id, "type") == Value("gun", id, "type"));
+        f.Role.equip_list.Add(gun);
         ToAll(13001, o => { o.WriteInt32(f.Role.role_id); gun.write(o); });
+    }
+
+    // a picked-up item as free practice applies it (PrcController.GetItem): type 1 only, each equipment it gives with
+    // the item's count added to the one held
+    void Apply(Fighter f, p_item_info item) {
+        JToken r = Table("item").FirstOrDefault(x => (int)x["id"] == item.item_id);
+        if (r == null || (int)r["type"] != ItemDefine.itemEquip) return;
+        foreach (short id in r["effect"].ToObject<short[]>()) {
+            p_equip_info held = f.Role.equip_list.Find(e => e.id == id);
+            Equip(f, id, (short)((held != null ? held.num : 0) + item.num));
+        }
+    }
+
+    // the roles in the battle by kills (11008; one of them: 11009)
+    static List<p_rank> Ranks(Battle bt) {
+        return bt.Fighters.Where(x => x.In).OrderByDescending(x => x.Kills)
+            .Select((x, i) => new p_rank { id = x.Role.role_id, rank = (byte)(i + 1), name = x.Role.name, num = x.Kills }).ToList();
     }
 
     void Kill(Fighter t, Fighter a, short gun) {
@@ -269,6 +301,8 @@ public partial class GameServer {
             WriteList(o, new List<p_tb_killer> { new p_tb_killer { killer_id = a.Role.role_id, damage = 100, gun_id = gun, multi_kill = 1 } }, k => k.write(o));
         });
         else ToAll(12004, o => { o.WriteInt32(t.Role.role_id); o.WriteInt32(a.Role.role_id); o.Writeshort(gun); o.Writebyte(1); o.Writeshort(0); });
+        p_rank rank = Ranks(bt).Find(r => r.id == a.Role.role_id);
+        ToAll(11009, o => rank.write(o));
         After(bt.Team ? SelectTenths / 10f : RespawnSeconds, () => {
             if (bt != Fight || bt.Over) return;
             int[] at = Spawn(t.Role.camp);
