@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.Profiling;
 using UnityEngine.Events;
 
 public class TeamBataView : BasePanel

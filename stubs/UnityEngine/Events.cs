@@ -21,6 +21,3 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0) { foreach (var a in calls.ToArray()) a(arg0); }
     }
 }
-
-// Only named by a leftover using; a namespace without a type would not reach the compiled assembly.
-namespace UnityEngine.Profiling { static class Unused { } }
