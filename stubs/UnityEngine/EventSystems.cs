@@ -30,7 +30,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerClick(PointerEventData eventData) { }
-        public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnUpdateSelected(BaseEventData eventData) { }
     }
 }

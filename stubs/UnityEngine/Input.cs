@@ -21,7 +21,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static bool mouse, mouseDown, mouseUp;
-        internal static Touch[] touchList = new Touch[0];
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -31,20 +30,13 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static Vector3 mousePosition { get; internal set; }
         public static float GetAxis(string axisName) { return 0f; }
-        public static int touchCount { get { return touchList.Length; } }
-        public static Touch[] touches { get { return touchList; } }
+        // No touch screen: no finger is ever down.
+        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get { return new Touch[0]; } }
 
-        // End of frame: edges clear; a new touch becomes stationary, an ended one goes away.
-        internal static void EndFrame()
-        {
-            down.Clear(); up.Clear(); mouseDown = mouseUp = false;
-            var next = new List<Touch>();
-            foreach (var t in touchList)
-                if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                    next.Add(new Touch { position = t.position, phase = TouchPhase.Stationary });
-            touchList = next.ToArray();
-        }
+        // End of frame: edges clear.
+        internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
 
-        internal static void Reset() { held.Clear(); mouse = false; mousePosition = Vector3.zero; touchList = new Touch[0]; EndFrame(); }
+        internal static void Reset() { held.Clear(); mouse = false; mousePosition = Vector3.zero; EndFrame(); }
     }
 }

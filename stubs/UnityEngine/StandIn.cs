@@ -119,7 +119,6 @@ namespace UnityEngine
             Input.mouse = leftDown.Value;
             if (Input.mouse) Input.mouseDown = true; else Input.mouseUp = true;
         }
-        public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
         public static void PressGUIButton(string label) { GUILayout.pressed = label; }
 
         // As UnitySendMessage: the public method(string) on every component of the active object of that name.

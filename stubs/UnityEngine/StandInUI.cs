@@ -20,10 +20,10 @@ namespace UnityEngine
             var data = new PointerEventData();
             for (var t = go.transform; t != null; t = t.parent) Trigger(t.gameObject, e => e.OnPointerEnter(data));
             var h = uiPressed = Handler(go);
-            if (h != uiSelected) Select(null);
+            if (h != uiSelected) uiSelected = null;
             if (h == null) return;
             Trigger(h, e => e.OnPointerDown(data));
-            foreach (var c in h.comps) if (c is Selectable s && s.Live) { Select(h); break; }
+            foreach (var c in h.comps) if (c is Selectable s && s.Live) { uiSelected = h; break; }
         }
 
         // Up to the pressed object (or the handler under the release when nothing is pressed); a release on the pressed
@@ -54,7 +54,7 @@ namespace UnityEngine
         {
             var f = go ? go.GetComponent<InputField>() : null;
             if (f == null || !f.Live) return;
-            Select(go);
+            uiSelected = go;
             f.isFocused = true;
             f.text = text;
         }
@@ -64,13 +64,6 @@ namespace UnityEngine
         {
             var d = go ? go.GetComponent<Dropdown>() : null;
             if (d != null && d.Live) Guard(() => d.value = index);
-        }
-
-        internal static void Select(GameObject g)
-        {
-            if (g == uiSelected) return;
-            uiSelected = g;
-            if (g) Trigger(g, e => e.OnSelect(new BaseEventData()));
         }
 
         static GameObject Handler(GameObject go)

@@ -74,7 +74,7 @@ namespace UnityEngine.UI
         }
         // Focus given by StandIn.TypeText lasts until the end of the next frame, then the field is no longer selected.
         void LateUpdate() { OnDisable(); }
-        void OnDisable() { if (isFocused && StandIn.uiSelected == gameObject) StandIn.Select(null); isFocused = false; }
+        void OnDisable() { if (isFocused && StandIn.uiSelected == gameObject) StandIn.uiSelected = null; isFocused = false; }
     }
 
     public class Dropdown : Selectable
