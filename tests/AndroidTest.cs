@@ -76,8 +76,8 @@ public class AndroidTest : ServerTest {
 
     // alice follows bob (id 2001) on the server; logs in as alice
     void LoginFollowingBob() {
-        server.Accounts["bob"] = new Account { Id = 2001, Name = "bob", Nickname = "bob" };
-        server.Accounts["alice"] = new Account { Id = 2002, Name = "alice", Nickname = "alice", Follows = { 2001 } };
+        server.Accounts["bob"] = new Account { Id = 2001, Nickname = "bob" };
+        server.Accounts["alice"] = new Account { Id = 2002, Nickname = "alice", Follows = { 2001 } };
         server.Accounts["bob"].Fans.Add(2002);
         Boot(android: true);
         Login();

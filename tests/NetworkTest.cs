@@ -24,7 +24,7 @@ public class NetworkTest : ServerTest {
 
     // logs in as an account the server already holds, with its statistics
     Account LogInKnown(string name, string button = "login/loginBtn") {
-        Account a = new Account { Id = server.NextId++, Name = name, Nickname = name.ToUpper(), Icon = "6", Lv = 3, Exp = 150, Division = 4, TotalGame = 7 };
+        Account a = new Account { Id = server.NextId++, Nickname = name.ToUpper(), Icon = "6", Lv = 3, Exp = 150, Division = 4, TotalGame = 7 };
         server.Accounts[name] = a;
         PlayerPrefs.SetInt("isMyFirst3", 1);  // the guide seen, so a start button matches
         LogIn(name, button);

@@ -7,7 +7,7 @@ namespace StandInServer {
 
 public class Account {
     public int Id;
-    public string Name, Nickname, GameName = "", Icon = "";
+    public string Nickname, GameName = "", Icon = "";
     public short Lv = 1, Division = 1, MostKill, KillSameLv;
     public int Exp, TotalGame, TotalChampion, TotalKill, MaxScore;
     // account ids
@@ -88,7 +88,7 @@ public partial class GameServer {
         string name = uname != "" ? uname : uid;
         Account a;
         if (!Accounts.TryGetValue(name, out a)) {
-            a = new Account { Id = NextId++, Name = name, Nickname = name };
+            a = new Account { Id = NextId++, Nickname = name };
             Accounts[name] = a;
         }
         c.Account = a;
