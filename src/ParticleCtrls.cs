@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Size of the particle systems of an effect (1 as made, set in the prefab). Setting ParticleScale
+/// Size of the particle systems of an effect (1 as made). Setting ParticleScale
 /// scales every particle system under it by the change.
 /// </summary>
 public class ParticleCtrls : MonoBehaviour
 {
-    public float particleScale = 1f;
+    private float particleScale = 1f;
 
     public float ParticleScale
     {
