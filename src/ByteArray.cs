@@ -1,5 +1,4 @@
 using System;
-using System.Buffers.Binary;
 using System.Text;
 
 //// 协议字节流: 定长大端整数, 字符串 = 16 位 UTF-8 字节长度 + 字节
@@ -28,44 +27,63 @@ public class ByteArray : ILockedPoolElement {
         position = 0;
     }
 
-    private Span<byte> Put(int n) {
+    // 留出 n 个字节, 返回其起点
+    private int Put(int n) {
+        int start = position;
         int end = position + n;
         if (end > buffer.Length) {
             Array.Resize(ref buffer, Math.Max(end, buffer.Length * 2));
         }
-        Span<byte> span = buffer.AsSpan(position, n);
         position = end;
         if (end > length) {
             length = end;
         }
-        return span;
+        return start;
     }
 
-    private ReadOnlySpan<byte> Take(int n) {
+    private int Take(int n) {
         if (position < 0 || position + n > length) {
             throw new IndexOutOfRangeException("ByteArray: 读取越界 " + position + "+" + n + " > " + length);
         }
-        ReadOnlySpan<byte> span = buffer.AsSpan(position, n);
+        int start = position;
         position += n;
-        return span;
+        return start;
     }
 
-    public byte Readbyte() { return Take(1)[0]; }
-    public short Readshort() { return BinaryPrimitives.ReadInt16BigEndian(Take(2)); }
-    public int ReadInt32() { return BinaryPrimitives.ReadInt32BigEndian(Take(4)); }
-    public uint ReadUInt32() { return BinaryPrimitives.ReadUInt32BigEndian(Take(4)); }
-    public long ReadInt64() { return BinaryPrimitives.ReadInt64BigEndian(Take(8)); }
+    // n 字节大端整数
+    private long ReadBig(int n) {
+        int start = Take(n);
+        long v = 0;
+        for (int i = 0; i < n; i++) {
+            v = (v << 8) | buffer[start + i];
+        }
+        return v;
+    }
+
+    private void WriteBig(long v, int n) {
+        int start = Put(n);
+        for (int i = n - 1; i >= 0; i--) {
+            buffer[start + i] = (byte)v;
+            v >>= 8;
+        }
+    }
+
+    public byte Readbyte() { return buffer[Take(1)]; }
+    public short Readshort() { return (short)ReadBig(2); }
+    public int ReadInt32() { return (int)ReadBig(4); }
+    public uint ReadUInt32() { return (uint)ReadBig(4); }
+    public long ReadInt64() { return ReadBig(8); }
 
     public string Readstring() {
-        int n = BinaryPrimitives.ReadUInt16BigEndian(Take(2));
-        return Encoding.UTF8.GetString(Take(n));
+        int n = (int)ReadBig(2);
+        return Encoding.UTF8.GetString(buffer, Take(n), n);
     }
 
-    public void Writebyte(byte v) { Put(1)[0] = v; }
-    public void Writeshort(short v) { BinaryPrimitives.WriteInt16BigEndian(Put(2), v); }
-    public void WriteInt32(int v) { BinaryPrimitives.WriteInt32BigEndian(Put(4), v); }
-    public void WriteUInt32(uint v) { BinaryPrimitives.WriteUInt32BigEndian(Put(4), v); }
-    public void WriteInt64(long v) { BinaryPrimitives.WriteInt64BigEndian(Put(8), v); }
+    public void Writebyte(byte v) { WriteBig(v, 1); }
+    public void Writeshort(short v) { WriteBig(v, 2); }
+    public void WriteInt32(int v) { WriteBig(v, 4); }
+    public void WriteUInt32(uint v) { WriteBig(v, 4); }
+    public void WriteInt64(long v) { WriteBig(v, 8); }
 
     // null 写成空串; 超过 65535 字节的串无法表示
     public void Writestring(string v) {
@@ -73,19 +91,22 @@ public class ByteArray : ILockedPoolElement {
         if (bytes.Length > ushort.MaxValue) {
             throw new ArgumentException("ByteArray: 字符串过长 " + bytes.Length);
         }
-        BinaryPrimitives.WriteUInt16BigEndian(Put(2), (ushort)bytes.Length);
+        WriteBig(bytes.Length, 2);
         WriteBytes(bytes, 0, bytes.Length);
     }
 
     // 发送用的帧: 4 字节大端长度 + 数据
     public byte[] Frame() {
         byte[] frame = new byte[4 + length];
-        BinaryPrimitives.WriteInt32BigEndian(frame, length);
-        System.Buffer.BlockCopy(buffer, 0, frame, 4, length);
+        for (int i = 0; i < 4; i++) {
+            frame[i] = (byte)(length >> (24 - 8 * i));
+        }
+        Array.Copy(buffer, 0, frame, 4, length);
         return frame;
     }
 
     public void WriteBytes(byte[] src, int offset, int count) {
-        src.AsSpan(offset, count).CopyTo(Put(count));
+        int start = Put(count);
+        Array.Copy(src, offset, buffer, start, count);
     }
 }
