@@ -1,5 +1,4 @@
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Threading;
@@ -13,6 +12,7 @@ public class NetSocket {
 
     private readonly Action<string, bool> statusCallback;
     private readonly Queue<ByteArray> queue = new Queue<ByteArray>();
+    private readonly object socketLock = new object();
     private LockedPool<ByteArray> pool;
     private volatile Socket socket;
     private string ip_;
@@ -94,12 +94,14 @@ public class NetSocket {
     private bool Open() {
         Socket s = new Socket(SocketType.Stream, ProtocolType.Tcp);
         try {
-            if (!s.ConnectAsync(ip_, port_).Wait(CONNECT_TIMEOUT)) {
+            IAsyncResult result = s.BeginConnect(ip_, port_, null, null);
+            if (!result.AsyncWaitHandle.WaitOne(CONNECT_TIMEOUT)) {
                 throw new TimeoutException("timeout");
             }
+            s.EndConnect(result);
         } catch (Exception e) {
-            s.Dispose();
-            Debug.LogWarning("连接失败: " + ip_ + ":" + port_ + " " + (e.InnerException ?? e).Message);
+            s.Close();
+            Debug.LogWarning("连接失败: " + ip_ + ":" + port_ + " " + e.Message);
             return false;
         }
         s.NoDelay = true;
@@ -110,11 +112,16 @@ public class NetSocket {
         return true;
     }
 
+    // 只有仍是当前连接时才关闭, 主线程和收包线程都会调用
     private void Lost(Socket s) {
-        if (Interlocked.CompareExchange(ref socket, null, s) == s) {
-            try { s.Shutdown(SocketShutdown.Both); } catch (Exception) { }
-            s.Dispose();
+        lock (socketLock) {
+            if (socket != s) {
+                return;
+            }
+            socket = null;
         }
+        try { s.Shutdown(SocketShutdown.Both); } catch (Exception) { }
+        s.Close();
     }
 
     // 后台线程: 拼接半包, 拆开粘包
@@ -133,7 +140,7 @@ public class NetSocket {
                 have += n;
                 int pos = 0;
                 while (have - pos >= 4) {
-                    int len = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(pos));
+                    int len = (data[pos] << 24) | (data[pos + 1] << 16) | (data[pos + 2] << 8) | data[pos + 3];
                     if (len < 4 || len > MAX_MSG) {
                         throw new InvalidOperationException("bad length " + len);
                     }
@@ -148,7 +155,7 @@ public class NetSocket {
                     }
                     pos += 4 + len;
                 }
-                System.Buffer.BlockCopy(data, pos, data, 0, have - pos);
+                Array.Copy(data, pos, data, 0, have - pos);
                 have -= pos;
             }
         } catch (Exception) {
