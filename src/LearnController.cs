@@ -575,8 +575,8 @@ public class LearnController : Singleton<LearnController>
         {
             if (isUsingToAttack)
             {
-                // isUsingToAttack is not set anywhere here. Once it is true, the pause from step
-                // 13 is lifted a single time and the flag is cleared.
+                // FightView's shoot button sets isUsingToAttack in this step. Once it is true, the
+                // pause from step 13 is lifted a single time and the flag is cleared.
                 Singleton<SceneMgr>.GetInstance().IsPauseUpdate(false, true);
                 isUsingToAttack = false;
             }

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 //邮件数据
 public class MailVo{
 	/// <summary>
-	/// l holds the list summary, which carries the id. p holds the opened content and starts empty,
-	/// so a new mail counts as unread.
+	/// l holds the list summary, which carries the id and the read state. p holds the opened
+	/// content and starts empty until the mail is opened.
 	/// </summary>
 	public p_mail_list l;
 	public p_mail p=new p_mail();
