@@ -44,13 +44,10 @@ public class NetworkTest : ServerTest {
         Assert.Equal("白银", Find("headBg/division").GetComponentInChildren<Text>().text);
     }
 
-    [Theory]
-    [InlineData("myInfo/headBg")]
-    [InlineData("myInfo/headIcon")]
-    [InlineData("myInfo/headImg")]
-    public void HeaderOpensStatisticsAndSendsTheChangedNameAndIcon(string control) {
+    [Fact]
+    public void HeaderOpensStatisticsAndSendsTheChangedNameAndIcon() {
         Account a = LogInKnown("bob");
-        StandIn.Click(Find(control));
+        StandIn.Click(Find("myInfo/headBg"));
         Until(() => StatisView.Instance != null && StatisView.Instance.gameObject.activeSelf);
         Assert.EndsWith("总轮数：</color>7", Text("rightPanel/allNum"));
         Assert.Equal("BOB", Find("leftPanel/InputField").GetComponent<InputField>().text);

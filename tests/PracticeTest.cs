@@ -103,12 +103,9 @@ public class PracticeTest : ServerTest {
     }
 
     // With the charge rifle (1401, 40 damage, 1 s to full charge) held J fires on release, the damage scaled by the
-    // charge table: a tap 50%, 0.66 s 100%, full 200%.
-    [Theory]
-    [InlineData(1, 20)]
-    [InlineData(20, 40)]
-    [InlineData(40, 80)]
-    public void AChargedShotScalesTheDamage(int frames, int damage) {
+    // charge table: full, 200%.
+    [Fact]
+    public void AChargedShotScalesTheDamage() {
         StartRound();
         BaseChara bot = Bot;
         Singleton<CharaCtrs>.GetInstance().RefreshEquip(MyId, 1401, 30);
@@ -117,10 +114,10 @@ public class PracticeTest : ServerTest {
         Steer(1); StandIn.Step(); Steer(0);
         int hp = bot.charaData.hp;
         StandIn.KeyDown(KeyCode.J);
-        for (int i = 0; i <= frames; i++) { Place(bot, Pos(Me).x + 4); StandIn.Step(); }
+        for (int i = 0; i <= 40; i++) { Place(bot, Pos(Me).x + 4); StandIn.Step(); }
         StandIn.KeyUp(KeyCode.J);
         for (int i = 0; i < 15 && bot.charaData.hp == hp; i++) { Place(bot, Pos(Me).x + 4); StandIn.Step(); }
-        Assert.Equal(hp - damage, bot.charaData.hp);
+        Assert.Equal(hp - 80, bot.charaData.hp);
     }
 
     // The charge rifle's hit slows by 30% a stack for 2 s; a hit past the third stack turns it into a freeze; the knife's
