@@ -28,7 +28,6 @@ public class SecondPlayer {
             T t = got.OfType<T>().FirstOrDefault(x => ok == null || ok(x));
             if (t != null) { got.RemoveRange(0, got.IndexOf(t) + 1); return t; }
             StandIn.Step();
-            System.Threading.Thread.Sleep(1);
             Thread.Sleep(1);
         }
         throw new TimeoutException("no " + typeof(T).Name);
