@@ -1,4 +1,4 @@
-// Stand-in for the EasyTouch 3 joystick (plug-in not rebuilt): a floating stick read from the first touch or the mouse,
+// Stand-in for the EasyTouch 3 joystick (plug-in not rebuilt): a floating stick read from the mouse,
 // in virtual-screen units (top-left origin), raising its move events with the axis (-1..1, y up).
 using UnityEngine;
 
@@ -29,11 +29,9 @@ public class EasyJoystick : MonoBehaviour
     void LateUpdate()
     {
         Vector2 axis = Vector2.zero;
-        Touch[] ts = Input.touches;
-        bool down = ts.Length > 0 ? ts[0].phase != TouchPhase.Ended : Input.GetMouseButton(0);
-        if (visible && down)
+        if (visible && Input.GetMouseButton(0))
         {
-            Vector2 p = ts.Length > 0 ? ts[0].position : (Vector2)Input.mousePosition;
+            Vector2 p = Input.mousePosition;
             Vector2 d = new Vector2(p.x / VirtualScreen.xRatio, VirtualScreen.height - p.y / VirtualScreen.yRatio) - Center;
             float m = Vector2.Distance(d, Vector2.zero);
             held = held || !RestrictArea || m <= zoneRadius;
