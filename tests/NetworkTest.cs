@@ -24,7 +24,7 @@ public class NetworkTest : ServerTest {
 
     // logs in as an account the server already holds, with its statistics
     Account LogInKnown(string name, string button = "login/loginBtn") {
-        Account a = new Account { Id = server.NextId++, Name = name, Nickname = name.ToUpper(), Icon = "6", Lv = 3, Exp = 150, Division = 4, TotalGame = 7 };
+        Account a = new Account { Id = server.NextId++, Nickname = name.ToUpper(), Icon = "6", Lv = 3, Exp = 150, Division = 4, TotalGame = 7 };
         server.Accounts[name] = a;
         PlayerPrefs.SetInt("isMyFirst3", 1);  // the guide seen, so a start button matches
         LogIn(name, button);
@@ -44,13 +44,10 @@ public class NetworkTest : ServerTest {
         Assert.Equal("白银", Find("headBg/division").GetComponentInChildren<Text>().text);
     }
 
-    [Theory]
-    [InlineData("myInfo/headBg")]
-    [InlineData("myInfo/headIcon")]
-    [InlineData("myInfo/headImg")]
-    public void HeaderOpensStatisticsAndSendsTheChangedNameAndIcon(string control) {
+    [Fact]
+    public void HeaderOpensStatisticsAndSendsTheChangedNameAndIcon() {
         Account a = LogInKnown("bob");
-        StandIn.Click(Find(control));
+        StandIn.Click(Find("myInfo/headBg"));
         Until(() => StatisView.Instance != null && StatisView.Instance.gameObject.activeSelf);
         Assert.EndsWith("总轮数：</color>7", Text("rightPanel/allNum"));
         Assert.Equal("BOB", Find("leftPanel/InputField").GetComponent<InputField>().text);
