@@ -169,7 +169,7 @@ public class ServerBattleTest : ServerTest {
     // New fans are new once: a fan from before the login lights f_red at it, and at the next login no more.
     [Fact]
     public void ANewFanIsNewAtOneLoginOnly() {
-        Account ann = server.Accounts["ann"] = new Account { Id = server.NextId++, Name = "ann", Nickname = "ann" };
+        Account ann = server.Accounts["ann"] = new Account { Id = server.NextId++, Nickname = "ann" };
         SecondPlayer fan = Other("bob");
         fan.Send(new m__friend__follow__c2s { operate = 1, id = ann.Id });
         fan.Wait<m__friend__follow__s2c>();
