@@ -74,7 +74,7 @@ public class ServerBattleTest : ServerTest {
         // the rank list, in the order the roles came
         string ann = Me.charaData.name;
         Until(() => Ranked(1) == "bob 0");
-        Assert.Equal(ann + " 0", Ranked(0));
+        Assert.Equal("ann 0", Ranked(0));
 
         // The own character walks only when the server's echo comes back; a jump at the gun lying on the way (1101)
         // takes it in place of the one held, and the energy beyond is eaten.

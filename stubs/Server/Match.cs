@@ -11,9 +11,10 @@ public partial class GameServer {
     public readonly Dictionary<Account, int> Exercises = new Dictionary<Account, int>();
 
     void AddMatchHandlers() {
-        // {name, flag}: flag 1 starts matching, 0 cancels; the answer 11002 {flag, role_id}, a team leader's to each member
+        // {name, flag}: the game name the player starts with; flag 1 starts matching, 0 cancels; the answer 11002
+        // {flag, role_id}, a team leader's to each member
         Handlers[11001] = (c, b) => {
-            b.Readstring();
+            c.Account.GameName = b.Readstring();
             byte flag = b.Readbyte();
             Team t = TeamOf(c.Account);
             foreach (Account m in t != null && t.Leader == c.Account ? t.Members : new List<Account> { c.Account })
