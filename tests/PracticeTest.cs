@@ -171,6 +171,7 @@ public class PracticeTest : ServerTest {
         for (int i = 0; i < 600 && !(ai.moveState == move && ai.battleState == battle); i++) {
             Place(Me, 60); Place(bot, 60 + dx);
             bot.charaData.hp = hp;
+            bot.charaData.isWudi = true;
             StandIn.Step();
         }
         Assert.Equal(move, ai.moveState);
