@@ -67,7 +67,7 @@ public abstract class GameTest : IDisposable {
 
     // frames with a little real time each, so that the server's replies come over the socket
     protected static void StepUntil(Func<bool> done, int frames = 300) {
-        for (int i = 0; i < frames && !done(); i++) { StandIn.Step(); System.Threading.Thread.Sleep(1); }
+        for (int i = 0; i < frames && !done(); i++) { Host.Frames(1); }
         Assert.True(done(), "not reached in " + frames + " frames; log:\n" + string.Join("\n", StandIn.Log.GetRange(Math.Max(0, StandIn.Log.Count - 20), Math.Min(20, StandIn.Log.Count))));
     }
 }

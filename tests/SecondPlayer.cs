@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using UnityEngine;
 
 // A second player: a connection of the test's own to the server stand-in, with the project's NetSocket and protos.
 public class SecondPlayer {
@@ -27,8 +25,7 @@ public class SecondPlayer {
             }
             T t = got.OfType<T>().FirstOrDefault(x => ok == null || ok(x));
             if (t != null) { got.RemoveRange(0, got.IndexOf(t) + 1); return t; }
-            StandIn.Step();
-            Thread.Sleep(1);
+            Host.Frames(1);
         }
         throw new TimeoutException("no " + typeof(T).Name);
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using StandInServer;
 using UnityEngine;
 using Xunit;
@@ -45,23 +44,19 @@ public class ServerBattleTest : ServerTest {
         bob.Send(new m__scene__update_pos__c2s { role_id = bob.Id, x = (int)(x * 1000), y = (int)(y * 1000), dir = 1, state = (byte)UpDownType.posXY });
     }
 
-    static void Frames(int n) {
-        for (int i = 0; i < n; i++) { StandIn.Step(); Thread.Sleep(1); }
-    }
-
     // Turns right, then shoots until the condition holds; bob, knocked back, reports his place again before each shot.
     void ShootUntil(Func<bool> done, float bobX) {
         StandIn.KeyDown(KeyCode.D);
-        Frames(2);
+        Host.Frames(2);
         StandIn.KeyUp(KeyCode.D);
         for (int i = 0; i < 40 && !done(); i++) {
             Vector3 at = At(MyId);
             BobTo(at.x + bobX, at.y);
             Until(() => Math.Abs(At(bob.Id).x - (at.x + bobX)) < GmDefine.posDistanceX);
             StandIn.KeyDown(KeyCode.J);
-            Frames(2);
+            Host.Frames(2);
             StandIn.KeyUp(KeyCode.J);
-            for (int f = 0; f < 15 && !done(); f++) { Frames(1); }
+            for (int f = 0; f < 15 && !done(); f++) { Host.Frames(1); }
         }
         Assert.True(done(), "shots missed");
     }
@@ -72,7 +67,6 @@ public class ServerBattleTest : ServerTest {
         Assert.True(Me.isSelfControl && !Chara(bob.Id).isSelfControl);
         Assert.True(SelfModel.GetInstance().NowTime > 0);
         // the rank list, in the order the roles came
-        string ann = Me.charaData.name;
         Until(() => Ranked(1) == "bob 0");
         Assert.Equal("ann 0", Ranked(0));
 
@@ -93,13 +87,13 @@ public class ServerBattleTest : ServerTest {
         Until(() => Me.charaData.hp == 50);
         bob.Send(new m__fight__hit__c2s { attacker_id = bob.Id, target_id = MyId, skill_id = 1301 });
         Until(() => Me.charaData.isDead && Killed(MyId, bob.Id));
-        Until(() => Ranked(0) == "bob 1" && Ranked(1) == ann + " 0");
+        Until(() => Ranked(0) == "bob 1" && Ranked(1) == "ann 0");
         Until(() => Alive(MyId));
 
         // Ann's shots bring bob's hp down to a kill, and bob comes back.
         ShootUntil(() => !Alive(bob.Id), 4);
         Assert.True(Killed(bob.Id, MyId));
-        Until(() => Ranked(1) == ann + " 1");
+        Until(() => Ranked(1) == "ann 1");
         Until(() => Alive(bob.Id) && Chara(bob.Id).charaData.hp == 100);
 
         // The end: the results in SettleView, then EndView, whose again button goes back to the login.
@@ -111,7 +105,7 @@ public class ServerBattleTest : ServerTest {
         StandIn.Click(Find("SettleView/btnObj/hideBtn"));
         Until(() => EndView.Instance != null && EndView.Instance.gameObject.activeInHierarchy);
         Assert.Equal("bob", Text("rankInfo1/tabelText2"));
-        Assert.Equal(ann + " 1", Text("rankInfo0/tabelText2") + " " + Text("rankInfo0/tabelText3"));
+        Assert.Equal("ann 1", Text("rankInfo0/tabelText2") + " " + Text("rankInfo0/tabelText3"));
         StandIn.Click(Find("endView/againBtn"));
         Until(() => loginView.Instance != null && loginView.Instance.gameObject.activeInHierarchy && SceneCtrs.instace == null);
     }
@@ -153,7 +147,7 @@ public class ServerBattleTest : ServerTest {
     static void BaseFallsThenTheResults(string image) {
         GameObject shown = TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/" + image).gameObject;
         Until(() => shown.activeInHierarchy);
-        for (int i = 0; i < 30; i++) { Frames(1); Assert.True(shown.activeInHierarchy && StandIn.Find("SettleView") == null); }
+        for (int i = 0; i < 30; i++) { Host.Frames(1); Assert.True(shown.activeInHierarchy && StandIn.Find("SettleView") == null); }
         Until(() => StandIn.Find("SettleView") != null, 5000);
     }
 

@@ -52,7 +52,7 @@ public static class Host {
     }
 
     // Frames with a little real time each, so that the server's replies come between them as in a running player.
-    static void Frames(int n) {
+    public static void Frames(int n) {
         for (int i = 0; i < n; i++) { StandIn.Step(); System.Threading.Thread.Sleep(1); }
     }
 
