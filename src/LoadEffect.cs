@@ -28,6 +28,7 @@ public class LoadEffect
 		initEffect("6020");
 		initEffect("7001");
 		initEffect("8001");
+		initEffect("8002");
 		initEffect("9001");
 		initEffect("9002");
 		initEffect("10001");

@@ -142,17 +142,22 @@ public class LobbyTest : ServerTest {
     }
 
     [Fact]
-    public void TeamAcceptedInviteTheLeadersMatchAndLeave() {
+    public void TeamAcceptedInviteAndLeave() {
         SecondPlayer bob = JoinBobsTeam();
         Assert.Equal(bob.Id, bob.Wait<m__team__info__s2c>(t => t.member.Count == 2).leader);
         Assert.True(loginView.Instance._waitBtnObj2.activeSelf);
-        bob.Send(new m__game__match__c2s { name = "b", flag = 1 });
-        StepUntil(() => Tip("队长开始匹配乱斗") && loginView.Instance.isLink);
-        bob.Send(new m__game__match__c2s { name = "b", flag = 0 });
-        StepUntil(() => !loginView.Instance.isLink);
         StandIn.Click(Find("panel/scorebg/leaveBtn"));
         bob.Wait<m__team__dismiss__s2c>();
         StepUntil(() => Singleton<TeamModel>.Instance.GetMyTeamState() == TeamStateDefine.NotTeamState && Find("login/waitBtn").activeSelf);
+    }
+
+    // the leader's match takes alice (this client, a member) along: the tip, then her own round on the map
+    [Fact]
+    public void TheLeadersMatchTakesTheMemberIn() {
+        SecondPlayer bob = JoinBobsTeam();
+        bob.Send(new m__game__match__c2s { name = "b", flag = 1 });
+        StepUntil(() => Tip("队长开始匹配乱斗"));
+        StepUntil(() => Me != null && Me.m_InGrounded && Bots().Count > 0, 300);
     }
 
     [Fact]

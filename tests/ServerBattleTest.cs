@@ -143,12 +143,13 @@ public class ServerBattleTest : ServerTest {
         Until(() => TeamBatModel.GetInstance().teamDataList.Find(d => d.role_id == bob.Id).evlueNum == 1);
     }
 
-    // The image stays up through the base's explosion, before the results.
+    // The image stays up through the base's explosion, before the results; nothing threw and every bundle loaded.
     static void BaseFallsThenTheResults(string image) {
         GameObject shown = TeamBataView.Instance.transform.Find("TeamBatView/tipsPanel/" + image).gameObject;
         Until(() => shown.activeInHierarchy);
         for (int i = 0; i < 30; i++) { Host.Frames(1); Assert.True(shown.activeInHierarchy && StandIn.Find("SettleView") == null); }
         Until(() => StandIn.Find("SettleView") != null, 5000);
+        Assert.DoesNotContain(StandIn.Log, l => l.Contains("Exception") || l.Contains(".ab加载失败"));
     }
 
     [Fact]

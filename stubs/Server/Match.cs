@@ -17,21 +17,24 @@ public partial class GameServer {
             c.Account.GameName = b.Readstring();
             byte flag = b.Readbyte();
             Team t = TeamOf(c.Account);
-            foreach (Account m in t != null && t.Leader == c.Account ? t.Members : new List<Account> { c.Account })
+            List<Account> to = t != null && t.Leader == c.Account ? t.Members : new List<Account> { c.Account };
+            foreach (Account m in to)
                 Push(m, 11002, o => { o.Writebyte(flag); o.WriteInt32(m.Id); });
             if (flag == 0) return;
-            switch (StartKind) {
-                case "exercise":
-                    c.Send(19001, o => o.Writebyte((byte)(Exercises.GetValueOrDefault(c.Account) + 1)));
-                    break;
-                case "game":
-                case "team":
-                    StartBattle(c, StartKind == "team");
-                    break;
-                default:
-                    Log("start " + StartKind + ": not served");
-                    break;
-            }
+            // each member's client gets the leader's start on its own connection
+            foreach (Conn mc in Conns.FindAll(x => to.Contains(x.Account)))
+                switch (StartKind) {
+                    case "exercise":
+                        mc.Send(19001, o => o.Writebyte((byte)(Exercises.GetValueOrDefault(mc.Account) + 1)));
+                        break;
+                    case "game":
+                    case "team":
+                        StartBattle(mc, StartKind == "team");
+                        break;
+                    default:
+                        Log("start " + StartKind + ": not served");
+                        break;
+                }
         };
         // {exp, champion, total_kill, multi_kill, constant_kill}: the local player's id in free practice is ModeType.prcmode
         Handlers[19002] = (c, b) => {
