@@ -270,7 +270,8 @@ public partial class GameServer {
     // an equipment to the role, in place of the one of the same kind it holds (13001 to all)
     void Equip(Fighter f, short id, short num) {
         p_equip_info gun = new p_equip_info { id = id, num = num };
-        f.Role.equip_list.RemoveAll(e => e.id == id || Value("gun", e.id, "type") == Value("gun", id, "type"));
+        int type = Value("gun", id, "type");
+        f.Role.equip_list.RemoveAll(e => e.id == id || Value("gun", e.id, "type") == type);
         f.Role.equip_list.Add(gun);
         ToAll(13001, o => { o.WriteInt32(f.Role.role_id); gun.write(o); });
     }
