@@ -23,8 +23,8 @@ public class AiCtrs {
         playerChara = chara;
         if (chara.charaData != null) {
             aiData = new AiData(chara.charaData.aiLv);
+            ResetActiveRange();
         }
-        ResetActiveRange();
         // Size 11 because the array is indexed directly by AiState values; states without a name
         // here print null.
         aiStateName = new string[11];
@@ -42,7 +42,7 @@ public class AiCtrs {
     private void ResetActiveRange() {
         // disPos layout is [0] min x, [1] max x, [2] min y, [3] max y. Entries 2 and 3 and
         // isInActiveRange = true are only set when a floor is found. Every reader checks
-        // isInActiveRange first and does not touch indexes 2 and 3 otherwise.
+        // isInActiveRange or the list size first and does not touch indexes 2 and 3 otherwise.
         aiData.disPos.Clear();
         Vector3 pos = playerChara.baseObj.transform.position;
         aiData.disPos.Add(pos.x - AiDefine.actioveRangeX);
@@ -107,7 +107,7 @@ public class AiCtrs {
         nearCharaList = Singleton<CharaCtrs>.GetInstance().GetNearCharaList(playerChara.baseObj, searchLengthx, searchLengthy, true);
         //攻击距离
         distance = GetAttackDis();
-        if (aiData.isInActiveRange && this.playerChara.charaData != null && this.playerChara.baseObj != null) {
+        if (aiData.disPos.Count > 3 && this.playerChara.charaData != null && this.playerChara.baseObj != null) {
             Vector3 pos = playerChara.baseObj.transform.position;
             if (pos.x > aiData.disPos[0] && pos.x < aiData.disPos[1] && pos.y > aiData.disPos[2] && pos.y < aiData.disPos[3]) {
                 aiData.isInActiveRange = true;
@@ -464,7 +464,8 @@ public class AiCtrs {
         // When standing on ground and the target is more than one unit lower, the target is
         // replaced by a point one unit to the side at the current height, so the fighter walks off
         // the platform instead of waiting under its target.
-        if (playerChara.m_InGrounded && pPos.y > getPos.y + 1f) {
+        if (playerChara.m_InGrounded && pPos.y > getPos.y * AstarDefine.disY + 1f) {
+            getPos.x *= AstarDefine.disX;
             if (nowObj != null) {
                 float nMinx = -nowObj.GetComponent<BoxCollider>().bounds.size.x / 2f + nowObj.transform.position.x;
                 float nMaxx = nowObj.GetComponent<BoxCollider>().bounds.size.x / 2f + nowObj.transform.position.x;
@@ -491,7 +492,8 @@ public class AiCtrs {
                 // With no known platform, the fighter always steps left.
                 getPos.x = pPos.x - 1f;
             }
-            getPos.y = pPos.y;
+            getPos.x /= AstarDefine.disX;
+            getPos.y = pPos.y / AstarDefine.disY;
         }
         return getPos;
     }
