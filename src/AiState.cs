@@ -26,7 +26,7 @@ public class AiState {
     /// forceSearch is checked on AiDefine.checkforceTime 3, slower than the 1-second checks.
     /// </summary>
     public static int forceSearch = 10;
-    public static int cliderTime = 11;
+    public static int cliderTime = 13;
     //移动到终点
     public static int run = 11;
     //攻击敌人
