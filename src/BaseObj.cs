@@ -77,13 +77,12 @@ public class BaseObj
 		// This name is what GetObjByObject parses back into a key.
 		baseObj.name = baseData.typeName + baseData.key;
 
-		if (createBack == null)
+		if (createBack != null)
 		{
-			return;
+			// The object is left inactive for createBack to activate when it is ready.
+			baseObj.SetActive(false);
+			createBack();
 		}
-		// The object is left inactive for createBack to activate when it is ready.
-		baseObj.SetActive(false);
-		createBack();
 
 		// Removing first means the handlers are never subscribed twice, so one tick per frame is
 		// kept.
@@ -150,7 +149,8 @@ public class BaseObj
 	public void ClearObj()
 	{
 		// Only pooled if both exist; baseData.url is needed as the pool key.
-		if (baseObj != null && baseData != null)
+		bool pooled = baseObj != null && baseData != null;
+		if (pooled)
 		{
 			AddHasObj();
 		}
@@ -164,6 +164,10 @@ public class BaseObj
 		
 		// Unsubscribes the ticks; OnUpdate also stops ticking because baseData is null now.
 		setUpdate(false);
+		if (pooled)
+		{
+			baseObj = null;
+		}
 	}
 	public void setUpdate(bool bo)
 	{
