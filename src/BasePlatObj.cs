@@ -108,6 +108,7 @@ public class BasePlatObj : BaseObj
         // final say.
         baseObj.SetActive(true);
 		InitPlat();
+		AddMiniMap();
 		AddHideObj();
         Singleton<PlatMapModel>.GetInstance().AddPlatMapInfo(this);
 	}
@@ -315,7 +316,7 @@ public class BasePlatObj : BaseObj
 	{
 		// isMoving is set only by SetPlatMoveBySc and cleared on arrival, so a platform stays
 		// still until it gets a target.
-		if (platData.isMoving == false)
+		if (platData.isMoving == false || baseObj == null)
 		{
 			return;
 		}

@@ -41,6 +41,7 @@ public class PracticeTest : ServerTest {
     public void FreePracticeRunsARoundFromTheMatchToTheResults() {
         StartRound();
         Assert.True(FightView.Instance.gameObject.activeInHierarchy);
+        Assert.Contains(Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.platDefine).Values, p => p.minimapKey != -1);
 
         // A/D walk, W jumps
         float x0 = Pos(Me).x;
