@@ -269,6 +269,7 @@ public class BaseTowerObj : BaseObj
         OnUpdateEffect(dt);
 
 
+#if UNITY_EDITOR
         if (Input.GetKey(KeyCode.F2) && IsMyTeamTower())
         {
             Dead();
@@ -279,6 +280,7 @@ public class BaseTowerObj : BaseObj
             Dead();
         }
 
+#endif
         // Landing step: once the drop passes the server height, snap exactly onto it and play
         // jump.
         if (baseObj.transform.localPosition.y - baseData.worldPosy > 0)
