@@ -159,7 +159,7 @@ public class BuffCtrs
    /// </summary>
    public void GetBuffEffect(BuffData buffData)
    {
-      if(baseChara == null && baseChara.charaData == null)
+      if(baseChara == null || baseChara.charaData == null)
       {
          return;
       }
@@ -189,7 +189,7 @@ public class BuffCtrs
    /// </summary>
    public void RemoveBuffEffect(BuffData buffData)
    {
-      if (baseChara == null && baseChara.charaData == null)
+      if (baseChara == null || baseChara.charaData == null)
       {
          return;
       }
