@@ -106,9 +106,9 @@ public class ContrlView : BasePanel
         addItem(ConType.重力, 100, 10);
         addItem(ConType.二跳,100,10);
         addItem(ConType.横移, 100, 0);
-        // Here max is 1 and min is 20; ConItem's initial update re-centres the range on the
+        // Here max is 20 and min is 1; ConItem's initial update re-centres the range on the
         // current value anyway.
-        addItem(ConType.同步, 1, 20);
+        addItem(ConType.同步, 20, 1);
         // The template is destroyed once every row is built, so addItem cannot run after InitData.
         GameObject.Destroy(_addInput);
         _addInput = null;
