@@ -141,12 +141,15 @@ public class DivisionView : BasePanel
 		}
 		string abName = string.Empty;
 		foreach(string s in bundle.GetAllAssetNames()){
-			// The first asset whose name contains the prefix plus the level is used. Matching is
-			// by substring, not by exact name.
-			if(s.Contains(start+lv)){
+			// The first asset whose file name equals the prefix plus the level is used. Matching is
+			// by exact file name, not by substring.
+			if(System.IO.Path.GetFileNameWithoutExtension(s) == start+lv){
 				abName = s;
 				break;
 			}
+		}
+		if (abName == string.Empty) {
+			return;
 		}
 		i.sprite = bundle.LoadAsset(abName) as Sprite;
 	}
