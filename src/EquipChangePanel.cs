@@ -29,9 +29,9 @@ public class EquipChangePanel {
 
 		_equipTraList = new Dictionary<string, UIButton> ();
 
-		// GetComponentsInChildren includes inactive objects and every nested level, so child names
+		// Only direct children are taken, inactive ones included, so their names
 		// must be unique or Add throws.
-		foreach (Transform tra in _panel.GetComponentsInChildren<Transform>(true)) {
+		foreach (Transform tra in _panel) {
 			if(!tra.name.Equals(_panel.name)){
 				UIButton ui = new UIButton(tra);
 				_equipTraList.Add(tra.name,ui);
