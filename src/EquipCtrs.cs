@@ -77,6 +77,7 @@ public class EquipCtrs
    /// </summary>
    public void RefreshEquipData(int idx, EquipData equipData)
    {
+      EquipData oldData = _equipList[idx];
       int nowClipNum = _equipList[idx].clipHasNum;
       float nowTime = _equipList[idx].clipLastTime;
       bool nowNeedClip = _equipList[idx].isClip;
@@ -85,6 +86,11 @@ public class EquipCtrs
       _equipList[idx].clipHasNum = nowClipNum;
       _equipList[idx].clipLastTime = nowTime;
       _equipList[idx].isClip = nowNeedClip;
+
+      if (_isEquipData == oldData)
+      {
+         _isEquipData = _equipList[idx];
+      }
    }
 
    /// <summary>
@@ -492,6 +498,7 @@ public class EquipCtrs
         if (equipObj != null)
         {
             Singleton<SceneMgr>.GetInstance().AddHasObject(equipObj, _isEquipData.url);
+            equipObj = null;
         }
 
 
@@ -503,6 +510,10 @@ public class EquipCtrs
     void CreatCallBack(GameObject obj)
    {
       equipObj = obj;
+      if (equipObj == null)
+      {
+         return;
+      }
       SetEquipObjVis(true);
       HideAnimator(equipObj);
 
@@ -515,10 +526,6 @@ public class EquipCtrs
 
       Vector3 pos;
       pos = new Vector3();
-      if (equipObj == null)
-      {
-         return;
-      }
       equipObj.transform.parent = equipLock;
       pos.x = _isEquipData.worldPosx;
       pos.y = _isEquipData.worldPosy;
