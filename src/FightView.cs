@@ -199,12 +199,12 @@ public class FightView : BasePanel
                     }
                 }
 
-                // This reads the stored preference, but the next line always overwrites it with 1.
-                // After building, the arrow buttons are therefore always shown and the saved
-                // choice is replaced.
-                joyType = PlayerPrefs.GetInt("msj_JoyType",0);
+                // This reads the stored preference, and the next line applies it. After building,
+                // the saved scheme is therefore shown and the saved choice is kept; with none saved
+                // yet, the arrow buttons are shown.
+                joyType = PlayerPrefs.GetInt("msj_JoyType",1);
 
-                SetJoyCtrs(1);
+                SetJoyCtrs(joyType);
         }
 
        
@@ -1211,8 +1211,8 @@ public class FightView : BasePanel
 
   /// <summary>
   /// Each name is a separate hide request. The stick stays hidden while any request remains. The
-  /// stick call uses this call's hide value, not hideRound, so a release shows the stick even if
-  /// other requests are still open. It acts only when the saved scheme is the touch stick.
+  /// stick call uses hideRound, so a release shows the stick only when no other requests are
+  /// still open. It acts only when the saved scheme is the touch stick.
   /// </summary>
   public static void SetRoundHide(string name,bool hide)
   {
@@ -1239,7 +1239,7 @@ public class FightView : BasePanel
 
       if(joyType == 0)
       {
-           if(hide)
+           if(hideRound)
            {
                Singleton<TouchStickCtrs>.GetInstance().HideTouch();
            }
