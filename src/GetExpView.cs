@@ -179,6 +179,10 @@ public class GetExpView : BasePanel
                 playerObj.transform.localScale = new Vector3(1, 1, 1);
                 playerObj.transform.parent = SceneCtrs.objParent.transform;
                 SceneCtrs.cameObj.transform.position = new Vector3(rect.x + 4.4f, rect.y - 1.38f, rect.z);
+                if (isLoadOver)
+                {
+                    StartUpLevel();
+                }
             });
 
             ResMgr.Load(loadInfo);
@@ -405,6 +409,7 @@ public class GetExpView : BasePanel
         else
         {
             isLoadOver = true;
+            SetTouchAction();
             StartUpLevel();
         }
     }
@@ -459,6 +464,7 @@ public class GetExpView : BasePanel
 
         _touchTrans = 1;
         _touchReduce = 0.05f;
+        touchTxt.gameObject.SetActive(true);
 
         _CanHide = false;
         _WaitTime = 0;
@@ -518,6 +524,7 @@ public class GetExpView : BasePanel
             
             expNum.text = maxExpEnd + string.Empty;
             TextNumChange.Get(expNum.gameObject).enabled = false;
+            SetTouchAction();
             StartUpLevel();
         }
         else
@@ -539,6 +546,10 @@ public class GetExpView : BasePanel
     void StartUpLevel()
     {
         if (!isLevelGoUp)
+        {
+            return;
+        }
+        if (playerObj == null)
         {
             return;
         }
@@ -602,7 +613,8 @@ public class GetExpView : BasePanel
     {
         if (_touchActionId != -1)
             SingletonMonoBehaviour<GlobalTimer>.GetInstance().ClearTimer(_touchActionId);
-        playerObj.SetActive(false);
+        if (playerObj != null)
+            playerObj.SetActive(false);
         SetPanelActive(false);
         // Clears the scene before choosing the next panel. The tutorial restarts the game instead
         // of showing results.
