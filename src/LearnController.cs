@@ -167,9 +167,9 @@ public class LearnController : Singleton<LearnController>
             SetBattle(dt);
         }
         // This runs after the current step's handler, so holding the primary button sets the down
-        // state on every frame in every step. SetDown clears it in its setup and then waits for
-        // this flag to come back true.
-        if (Input.GetMouseButton(0))
+        // state on every frame in every step once FightView exists. SetDown clears it in its setup
+        // and then waits for this flag to come back true.
+        if (Input.GetMouseButton(0) && FightView.Instance)
         {
             FightView.Instance.SetDownState(true);
         }

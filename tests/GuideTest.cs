@@ -121,6 +121,17 @@ public class GuideTest : ServerTest {
         StandIn.Step();
     }
 
+    // The mouse held from the first start on, while the guide still waits for its battle view.
+    [Fact]
+    public void AMouseHeldWhileTheGuideLoadsThrowsNothing() {
+        LogIn("newbie");
+        PressStart("tester");
+        StandIn.SetMouse(Vector3.zero, true);
+        StepUntil(() => FightView.Instance != null);
+        StandIn.SetMouse(Vector3.zero, false);
+        Assert.DoesNotContain(StandIn.Log, l => l.Contains("Exception"));
+    }
+
     [Fact]
     public void TheSkipButtonEndsTheGuideWithTheExpSoFar() {
         Account account = StartGuide();
