@@ -230,13 +230,14 @@ public class LoadingView : BasePanel
         foreach (var temp in list)
         {
             // The key is copied into a local so each callback uses its own entry's name. The
-            // callback reads resList[key] later, which can fail once that key has been removed.
+            // callback uses the name read here, so it still works after that key has been removed.
             var key = temp;
+            var resName = Singleton<SelfModel>.GetInstance().resList[key].name;
             var onLoad = new LoaderInfo.OnLoadComplete((info) =>
             {
                 GameObject ins = (GameObject)Instantiate(info.asset);
 
-                Singleton<SceneMgr>.GetInstance().AddHasObject(ins, Singleton<SelfModel>.GetInstance().resList[key].name);
+                Singleton<SceneMgr>.GetInstance().AddHasObject(ins, resName);
             });
             ResMgr.Load(new LoaderInfo(Singleton<SelfModel>.GetInstance().resList[key].name, onLoad, Singleton<SelfModel>.GetInstance().resList[key].name));
             // Each queued entry is loaded once per frame and its count goes down by one. The entry
