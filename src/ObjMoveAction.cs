@@ -188,6 +188,9 @@ public class ObjMoveAction : MonoBehaviourExt
             speed = GuidFinger.scaleSpeed;
         }
         recTrans.localPosition = _pos1;
+        _pos1 = recTrans.position;
+        if ((state == GuidFinger.horiState || state == GuidFinger.verState) && recTrans.parent != null)
+            _pos2 = recTrans.parent.TransformPoint(pos2);
         _allNum = num;
     }
 
@@ -198,6 +201,7 @@ public class ObjMoveAction : MonoBehaviourExt
     {
         _pos1 = pos1;
         recTrans.localPosition = _pos1;
+        _pos1 = recTrans.position;
     }
 
     public void SetRotate(float rotate)

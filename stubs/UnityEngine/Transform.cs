@@ -28,6 +28,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 forward { get { return Quaternion.Rotate(rotation, new Vector3(0, 0, 1)); } }
 
+        public Vector3 TransformPoint(Vector3 v) { return ToWorld(v); }
         Vector3 ToWorld(Vector3 v)
         {
             Vector3 w = localPosition + Quaternion.Rotate(localRotation, Vector3.Scale(localScale, v));
