@@ -129,9 +129,10 @@ public class ObjScaleAction : MonoBehaviourExt
                         gameObject.SetActive(false);
                         if(_callBack != null)
                         {
-                            _callBack();
-                            // Cleared after the call so the callback fires only once per SetScale.
+                            CallBack cb = _callBack;
+                            // Cleared before the call so the callback fires only once per SetScale.
                             _callBack = null;
+                            cb();
                         }
                     }
                 }
