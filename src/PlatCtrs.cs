@@ -17,8 +17,8 @@ public class PlatCtrs : Singleton<PlatCtrs>
 	/// </summary>
 	Dictionary<int, Dictionary<int, BasePlatObj>> _platTypeList;
     /// <summary>
-    /// Starts at 60 and only grows. RefreshTeamInfo uses half of it as the dividing line between
-    /// the two sides.
+    /// Starts at 60 and only grows until ClearAll resets it. RefreshTeamInfo uses half of it as the
+    /// dividing line between the two sides.
     /// </summary>
     public PlatCtrs()
     {
@@ -399,8 +399,9 @@ public class PlatCtrs : Singleton<PlatCtrs>
 
     public void ClearAll()
 	{
-		// Clears only the type index. mostPlatPosX keeps its grown value.
+		// Clears the type index and resets mostPlatPosX to its starting value.
 		_platTypeList.Clear();
+		mostPlatPosX = 60;
 	}
 
 }
