@@ -329,6 +329,9 @@ public class PlayerChara : BaseChara
 			rangePos.y += boxCollider.size.y * Mathf.Abs (baseObj.transform.localScale.y) / 2;
 		}
 
+		if (boxCollider == null) {
+			return;
+		}
 		SceneMgr.SetRangeIcon (boxCollider.size.x * 2, boxCollider.size.y * 2, new Vector3 (rangePos.x, rangePos.y, 0), baseObj.transform);
 
 
