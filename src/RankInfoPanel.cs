@@ -39,7 +39,7 @@ public class RankInfoPanel{
 		float height = 130;
 		// Content height counts at most 20 rows, e.g. 25 entries give 20 * 130 = 2600.
 		int i = Mathf.Min(20,RankInfo.data.rank_list.Count);
-		for(index = 0; index < RankInfo.data.rank_list.Count ; index++){
+		for(index = 0; index < i ; index++){
 			// Each row sits 130 units below the previous one, e.g. index 3 at -390.
 			GameObject go = GoTool.copy(item, -height * index);
 			RankInfoItem rii = new RankInfoItem(go,index,RankInfo.data.rank_list[index]);
