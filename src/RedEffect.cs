@@ -41,7 +41,7 @@ public class RedEffect : MonoBehaviour {
 		img.color = new Color(1,0,0,(r1+r2)/2);
 		gameObject.SetActive(true);
 		// The hurt flash lasts 0.2 s unless low health extends it.
-		showTime = 0.2f;
+		showTime = Mathf.Max(showTime, 0.2f);
 	}
 
 	public void SetChangRange(float getR1 = 0.1f, float getR2 = 0.4f)

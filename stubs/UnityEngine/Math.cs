@@ -118,6 +118,7 @@ namespace UnityEngine
         public static float Log(float f) { return (float)Math.Log(f); }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
+        public static float Max(float a, float b) { return a > b ? a : b; }
     }
 
     public struct Rect { public Rect(float x, float y, float width, float height) { } }
