@@ -118,9 +118,10 @@ public class SceneMgr : Singleton<SceneMgr>
 		}
 
 		// Clears any existing object with the same key first, so Dictionary.Add below never throws
-		// on a duplicate. This call also records the key in removeDic, so later queued adds of
-		// that key are skipped.
+		// on a duplicate. That call records the key in removeDic, so the key is taken out of it
+		// again here, letting later adds of that key through.
 		RemoveObj(type, data.key);
+		removeDic[type].RemoveAll(k => k == data.key);
 
 		if (type == SceneObjDefine.charaDefine)
 		{
