@@ -114,7 +114,7 @@ public class SelectGunView : BasePanel
 
             Vector3 setPos = posV3;
             // Cards sit 500 units apart. For example, card 2 lands at the template x plus 1000.
-            // The content width below uses 340 per card, so these two values are independent.
+            // The content width below uses the same 500 per card, so the last card can scroll into view.
             setPos.x = setPos.x + 500 * i;
             gunSelectList[i].obj.transform.localPosition = setPos;
             gunSelectList[i].obj.SetActive(true);
@@ -130,7 +130,7 @@ public class SelectGunView : BasePanel
             LoadAtlas.GetInstance().SetImgSprite(gunSelectList[i].gunImg,imgUrl, "equip" + gunUseList[i].gunvo.picture_id);
         }
 
-        gunvoScrol.GetComponent<RectTransform>().sizeDelta = new Vector2(gunUseList.Count * 340, gunvoScrol.GetComponent<RectTransform>().sizeDelta.y);
+        gunvoScrol.GetComponent<RectTransform>().sizeDelta = new Vector2(gunUseList.Count * 500, gunvoScrol.GetComponent<RectTransform>().sizeDelta.y);
 
         SetSelectTips();
     }
