@@ -127,11 +127,11 @@ public class TeamView : BasePanel
 		});
 		_waitBtnObj1.onClick.AddListener (() => 
 		{
-			loginView.Instance.StartTime(loginView.Instance._waitBtnObj.gameObject);	
+			loginView.Instance.StartTime(loginView.Instance._waitBtnObj1.gameObject);	
 		});
 		_waitBtnObj2.onClick.AddListener (() => 
 		{
-			loginView.Instance.StartTime(loginView.Instance._waitBtnObj.gameObject);	
+			loginView.Instance.StartTime(loginView.Instance._waitBtnObj2.gameObject);	
 		});
 		_waitBtnObj.gameObject.SetActive (false);
 		_waitBtnObj1.gameObject.SetActive (false);
