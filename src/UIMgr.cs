@@ -168,8 +168,9 @@ public class UIMgr : MonoBehaviour {
 
     public static UnityStandardAssets.ImageEffects.Grayscale setGray(bool bo) {
 	
-		// The effect is added once; later calls reuse the stored component.
-		if(Camera.main.gameObject.GetComponent<UnityStandardAssets.ImageEffects.Grayscale>()==null)
+		// The effect is added once; later calls reuse the one on the camera.
+		gray = Camera.main.gameObject.GetComponent<UnityStandardAssets.ImageEffects.Grayscale>();
+		if(gray==null)
 		{
 			gray = Camera.main.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Grayscale>();
 	
