@@ -208,7 +208,6 @@ public class WinView : BasePanel
         myBox.gameObject.SetActive(false);
         List<RankData> rankdata = Singleton<RankModel>.GetInstance().GetRankData();
         int countIndex = 0;
-        int playerNum = 0;
         int countWinNum = 0;
         countIndex = 0;
         // Only the first three entries are considered. Entries with zero or negative kills are
@@ -220,7 +219,7 @@ public class WinView : BasePanel
                 continue;
             }
             countWinNum++;
-            if (playerNum <= countIndex)
+            if (rankList.Count <= countIndex)
             {
                 //创建玩家形象
                 LoaderInfo.OnLoadComplete loadComplete = delegate (LoaderInfo info)
@@ -282,10 +281,7 @@ public class WinView : BasePanel
                     rankList.Add(obj);
                 };
                 string url = UrlConst.getPrefabUrl(PlayerModel.myModel);
-                // The load finishes asynchronously, so playerNum counts requests rather than
-                // models that exist.
                 ResMgr.Load(new LoaderInfo(url, loadComplete, countIndex, true));
-                playerNum++;
             }
             else
             {
@@ -388,6 +384,7 @@ public class WinView : BasePanel
         for (countIndex = 0; countIndex < teamData.Count && countIndex < 5; countIndex++) 
         {
             //创建玩家形象
+            int modelIdx = countIndex;
             LoaderInfo.OnLoadComplete loadComplete = delegate (LoaderInfo info)
             {
                 Vector3 angle1 = new Vector3();
@@ -397,9 +394,9 @@ public class WinView : BasePanel
                 Quaternion angle = Quaternion.Euler(angle1);
 
                 Vector3 realPos = oldPos;
-                // Models are spaced 2.7 apart in load order: 0, 2.7, 5.4, 8.1, 10.8. The camera's
+                // Models are spaced 2.7 apart in list order: 0, 2.7, 5.4, 8.1, 10.8. The camera's
                 // +5.4 therefore centres it on the third of five.
-                realPos.x += rankList.Count * 2.7f;
+                realPos.x += modelIdx * 2.7f;
                 GameObject obj = (GameObject)GameObject.Instantiate(info.asset, realPos, angle);
                 obj.name = "player" + rankList.Count;
                 obj.transform.localScale = new Vector3(1, 1, 1);
