@@ -64,7 +64,7 @@ public class FightView : BasePanel
         /// Holds 0 for the touch stick and 1 for the arrow buttons. The value is mirrored in
         /// PlayerPrefs under "msj_JoyType", and every write here also writes that key.
         /// </summary>
-        public static int joyType = 0;
+        public static int joyType = JoyType.round;
         /// <summary>
         /// True while any caller in hideRoundList still wants the touch stick hidden. SetRoundHide
         /// recomputes it from the count, so it should not be set directly.
@@ -202,7 +202,7 @@ public class FightView : BasePanel
                 // This reads the stored preference, and the next line applies it. After building,
                 // the saved scheme is therefore shown and the saved choice is kept; with none saved
                 // yet, the arrow buttons are shown.
-                joyType = PlayerPrefs.GetInt("msj_JoyType",1);
+                joyType = PlayerPrefs.GetInt("msj_JoyType",JoyType.btn);
 
                 SetJoyCtrs(joyType);
         }
@@ -242,13 +242,13 @@ public class FightView : BasePanel
        /// </summary>
        public void ChangeJoyType()
        {
-            if(joyType == 1)
+            if(joyType == JoyType.btn)
             {
-                joyType = 0;
+                joyType = JoyType.round;
             }
             else
             {
-                joyType = 1;
+                joyType = JoyType.btn;
             }
 
             PlayerPrefs.SetInt("msj_JoyType", joyType);
@@ -262,7 +262,7 @@ public class FightView : BasePanel
         /// </summary>
         public void showCtrs()
         {
-            if(joyType == 1)
+            if(joyType == JoyType.btn)
             {
                     Singleton<TouchStickCtrs>.GetInstance().HideTouch();
 
@@ -1235,9 +1235,9 @@ public class FightView : BasePanel
 
       // This local copy shadows the static joyType. It reads the saved preference, not the
       // in-memory field.
-      int joyType = PlayerPrefs.GetInt("msj_JoyType",0);
+      int joyType = PlayerPrefs.GetInt("msj_JoyType",JoyType.round);
 
-      if(joyType == 0)
+      if(joyType == JoyType.round)
       {
            if(hideRound)
            {

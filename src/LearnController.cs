@@ -908,7 +908,7 @@ public class LearnController : Singleton<LearnController>
             bool isOverTime = GetIsOverTime(dt, LearnDefine.changeBtnTime);
 
             // Ends early if the joystick type is already 0. Otherwise it ends after changeBtnTime.
-            if (isOverTime || FightView.joyType==0)
+            if (isOverTime || FightView.joyType==JoyType.round)
             {
                 GuidView.Instance.SetText(string.Empty, string.Empty);
                 EnterNextState(LearnDefine.guid24);

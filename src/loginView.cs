@@ -579,7 +579,7 @@ public class loginView : BasePanel
             showPanel(new LoadPanelVo(SetView.CLASS_NAME, SetView.CLASS_NAME, Vector3.zero, false, true, true));
         };
         // The joystick type is loaded from prefs here, with 0 as the default when none is saved.
-        FightView.joyType = PlayerPrefs.GetInt("msj_JoyType", 0);
+        FightView.joyType = PlayerPrefs.GetInt("msj_JoyType", JoyType.round);
         setBtn.onClick.AddListener(aga111222);
 
         friendBtn = GoTool.getChildByName(_loginCanvas, "b2").GetComponent<Button>();
