@@ -550,7 +550,7 @@ public class loginView : BasePanel
         mailRed.SetActive(false);
         chatRed.SetActive(false);
 
-        UnityAction aga111 = () =>
+        UnityAction openGuide = () =>
         {
             // The pref is written before updateRed runs, so the badge turns off in the same click.
             PlayerPrefs.SetInt("msjguide",1);
@@ -558,48 +558,48 @@ public class loginView : BasePanel
             updateRed();
         };
 
-        UnityAction agaTeam = () =>
+        UnityAction openTeam = () =>
         {
             showPanel(TeamView.loadPanelVo);
         };
 
-        UnityAction aga222 = () =>
+        UnityAction openChat = () =>
         {
             SdkTool.callSdk("callChatSdk", "show", "");
             newChat(false);
         };
 
-        guideBtn.onClick.AddListener(aga111);
-        chatBtn.onClick.AddListener(aga222);
-        GoTool.getChildByName(_loginCanvas, "b1").GetComponent<Button>().onClick.AddListener(agaTeam);
+        guideBtn.onClick.AddListener(openGuide);
+        chatBtn.onClick.AddListener(openChat);
+        GoTool.getChildByName(_loginCanvas, "b1").GetComponent<Button>().onClick.AddListener(openTeam);
 
         setBtn = GoTool.getChildByName(_loginCanvas, "b4").GetComponent<Button>();
-        UnityAction aga111222 = () =>
+        UnityAction openSet = () =>
         {
             showPanel(new LoadPanelVo(SetView.CLASS_NAME, SetView.CLASS_NAME, Vector3.zero, false, true, true));
         };
         // The joystick type is loaded from prefs here, with 0 as the default when none is saved.
         FightView.joyType = PlayerPrefs.GetInt("msj_JoyType", JoyType.round);
-        setBtn.onClick.AddListener(aga111222);
+        setBtn.onClick.AddListener(openSet);
 
         friendBtn = GoTool.getChildByName(_loginCanvas, "b2").GetComponent<Button>();
         friendRed = GoTool.getChildByName(_loginCanvas, "f_red");
         friendRed.SetActive(false);
         rankBtn = GoTool.getChildByName(_loginCanvas, "b3").GetComponent<Button>();
 
-        UnityAction width1111 = () =>
+        UnityAction openRelation = () =>
         {
             showPanel(RelationView.loadPanelVo);
             updateRed();
         };
 
-        UnityAction width2222 = () =>
+        UnityAction openRank = () =>
         {
             showPanel(RankView.loadPanelVo);
         };
 
-        friendBtn.onClick.AddListener(width1111);
-        rankBtn.onClick.AddListener(width2222);
+        friendBtn.onClick.AddListener(openRelation);
+        rankBtn.onClick.AddListener(openRank);
     }
     /// <summary>
     /// 有新邮件、收到好友申请
