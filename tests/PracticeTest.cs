@@ -5,7 +5,7 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-// Free practice (issue 6): the server's 19001 starts a local round against bots; the client plays it and reports 19002.
+// Free practice: the server's 19001 starts a local round against bots; the client plays it and reports 19002.
 public class PracticeTest : ServerTest {
     static BaseChara Bot { get { return Bots().First(); } }
 
