@@ -130,7 +130,7 @@ public class BaseChara : BaseObj
 		{
 			material[i] = list[i].asset as Material;
 		}
-		((Transform)this.baseObj.transform.Find("nvjing")).GetComponent<SkinnedMeshRenderer>().materials = material;
+		this.baseObj.transform.Find("nvjing").GetComponent<SkinnedMeshRenderer>().materials = material;
 	}
     //加载角色	
     private void CallBackData()

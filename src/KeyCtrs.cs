@@ -145,9 +145,9 @@ public class KeyCtrs  :Singleton<KeyCtrs> {
 		}
 		int keyMoveType=0;
 		// FightView.arrow must contain these keys, or the index lookups throw.
-		if(this._keyList[KeyDefine.left]||(bool)FightView.arrow[BtnDefine.left]||(bool)FightView.arrow[BtnDefine.down_l]){
+		if(this._keyList[KeyDefine.left]||FightView.arrow[BtnDefine.left]||FightView.arrow[BtnDefine.down_l]){
 			keyMoveType--;
-		}else if(this._keyList[KeyDefine.right]||(bool)FightView.arrow[BtnDefine.right]||(bool)FightView.arrow[BtnDefine.down_r]){
+		}else if(this._keyList[KeyDefine.right]||FightView.arrow[BtnDefine.right]||FightView.arrow[BtnDefine.down_r]){
 			keyMoveType++;
 		}
 		int getType=GetMoveType(keyMoveType,dt);
@@ -246,7 +246,7 @@ public class KeyCtrs  :Singleton<KeyCtrs> {
 		if(FightView.arrow.Values.Count==0){
 			return 0;
 		}
-		if(this._keyList[KeyDefine.down]||(bool)FightView.arrow[BtnDefine.down]||(bool)FightView.arrow[BtnDefine.down_l]||(bool)FightView.arrow[BtnDefine.down_r]){
+		if(this._keyList[KeyDefine.down]||FightView.arrow[BtnDefine.down]||FightView.arrow[BtnDefine.down_l]||FightView.arrow[BtnDefine.down_r]){
 			return 1;
 		}
 		return 0;
