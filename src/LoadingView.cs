@@ -239,7 +239,7 @@ public class LoadingView : BasePanel
 
                 Singleton<SceneMgr>.GetInstance().AddHasObject(ins, resName);
             });
-            ResMgr.Load(new LoaderInfo(Singleton<SelfModel>.GetInstance().resList[key].name, onLoad, Singleton<SelfModel>.GetInstance().resList[key].name));
+            ResMgr.Load(new LoaderInfo(resName, onLoad, resName));
             // Each queued entry is loaded once per frame and its count goes down by one. The entry
             // is removed only when the count reaches zero, so an entry with num 3 loads on three
             // updates.

@@ -323,15 +323,13 @@ public class PlayerChara : BaseChara
 		rangePos.x = baseObj.transform.position.x;
 		rangePos.y = baseObj.transform.position.y;
 
-		if (boxCollider != null) {
-			// Moves the pickup centre up to the collider's middle. Abs keeps a flipped scale from
-			// moving it downward.
-			rangePos.y += boxCollider.size.y * Mathf.Abs (baseObj.transform.localScale.y) / 2;
-		}
-
 		if (boxCollider == null) {
 			return;
 		}
+		// Moves the pickup centre up to the collider's middle. Abs keeps a flipped scale from
+		// moving it downward.
+		rangePos.y += boxCollider.size.y * Mathf.Abs (baseObj.transform.localScale.y) / 2;
+
 		SceneMgr.SetRangeIcon (boxCollider.size.x * 2, boxCollider.size.y * 2, new Vector3 (rangePos.x, rangePos.y, 0), baseObj.transform);
 
 
