@@ -60,8 +60,7 @@ public class EquipView : BasePanel
         base.SetPanelActive(value);
         if (!value)
         {
-            // Closing clears the new-fan list and updates the red-dot marker.
-            Singleton<FriendCache>.Instance.list.new_fans.Clear();
+            // Closing updates the red-dot marker; the new fans stay new until the friends panel closes.
             loginView.updateRed();
         }
         // The login view is hidden while this panel is shown and shown again when it closes.

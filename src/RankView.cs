@@ -71,9 +71,8 @@ public class RankView:BasePanel{
 	public override void SetPanelActive (bool value)
 	{
 		base.SetPanelActive (value);
-		// Closing the panel clears the new-fans list and refreshes the red badges.
+		// Closing the panel refreshes the red badges; the new fans stay new until the friends panel closes.
 		if(!value){
-			Singleton<FriendCache>.Instance.list.new_fans.Clear();
 			loginView.updateRed();
 		}
 		// The login view is hidden while this panel is open and shown again when it closes.

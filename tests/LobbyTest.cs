@@ -91,12 +91,15 @@ public class LobbyTest : ServerTest {
     [Fact]
     public void RankRowsWithDivisionBadgesOpenTheProfile() {
         LogIn("alice");
-        Other("bob");
+        Other("bob").Send(new m__friend__follow__c2s { operate = 1, id = server.Accounts["alice"].Id });
+        StepUntil(() => StandIn.Find("loginView/b2/f_red") != null);
         server.Command("score bob 5 900");
         StandIn.Click(Find("loginView/b3"));
         StepUntil(() => Label("bob") != null && Label("白银") != null && Label("青铜") != null);
         Assert.True(Find("item(Clone)/rank1").activeSelf);
         StandIn.Click(Find("rankView/btnClose"));
+        // the new fan is not seen in the rank panel, so it stays new
+        Assert.NotNull(StandIn.Find("loginView/b2/f_red"));
         server.Command("score alice 10 0");
         StandIn.Click(Find("loginView/b3"));
         StepUntil(() => Text("item(Clone)/t2") == "alice" && Label("王者") != null && Label("白银") != null);
