@@ -834,9 +834,7 @@ public class SceneController : Singleton<SceneController>
               ItemCtrs.GetInstance().RemoveItem(k,false,Pro.role_id);
               if (character == null)
               {
-                  // This return leaves the whole handler, not only the loop. Items after the
-                  // current one are skipped when the picking character is not in the scene.
-                  return;
+                  continue;
               }
               // The pickup sound plays only for the locally controlled character, once per item.
               if (character.isSelfControl)

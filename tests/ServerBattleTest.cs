@@ -161,6 +161,16 @@ public class ServerBattleTest : ServerTest {
         Assert.Equal(ZhenyingDefine.red, TeamBatModel.GetInstance().winTeamCamp);
     }
 
+    // A pick-up by a role out of sight takes every picked item off the map all the same.
+    [Fact]
+    public void ItemsPickedByARoleOutOfSightAllLeaveTheMap() {
+        EnterBattle("game");
+        Until(() => Items().Count() == 2);
+        List<int> keys = Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.itemDefine).Keys.ToList();
+        server.Conns[0].Send(13003, o => { o.WriteInt32(999); o.Writeshort(2); keys.ForEach(o.WriteInt32); });
+        Until(() => !Items().Any());
+    }
+
     // New fans are new once: a fan from before the login lights f_red at it, and at the next login no more.
     [Fact]
     public void ANewFanIsNewAtOneLoginOnly() {
