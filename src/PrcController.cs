@@ -765,7 +765,7 @@ public class PrcController : Singleton<PrcController> {
             Vector3 birth = new Vector3( list[i].birth_site[0] / 1000f,list[i].birth_site[1] / 1000f,list[i].birth_site[2] / 1000f );
             Vector3 destina = new Vector3(0f,0f,0f);
             if(list[i].destination != null && list[i].destination.Count >= 2) {
-                destina = new Vector3( list[i].destination[0] / 1000f,list[i].destination[1] / 1000f,list[i].destination[2] / 1000f );
+                destina = new Vector3( list[i].destination[0] / 1000f,list[i].destination[1] / 1000f,list[i].destination.Count > 2 ? list[i].destination[2] / 1000f : 0f );
             }
             
             PlatVo platVo = PlatModel.instance().GetVo( list[i].plat_id + string.Empty );

@@ -209,6 +209,17 @@ public class PracticeTest : ServerTest {
         Assert.Equal("2", Text("fightCanvas/rightTopPanel/infos/rankInfo0/TextNum"));
     }
 
+    // A scene row whose destination holds x and y alone still builds the map: the portal's far end at depth 0.
+    [Fact]
+    public void ADestinationOfTwoCoordinatesLiesAtDepthZero() {
+        PlayerPrefs.SetInt("isMyFirst3", 1);
+        Boot();
+        SceneModel.instance().GetListByScene("scene", 3).First(r => r.destination.Count > 0).destination = new List<int> { 12000, 5250 };
+        PressStart("tester");
+        StepUntil(() => Me != null && Me.m_InGrounded, 300);
+        Assert.Contains(Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.platDefine).Values, p => ((BasePlatObj)p).platData.destinaPos == new Vector3(12, 5.25f, 0));
+    }
+
     // Characters spawn at the map's spawn points (scene rows of type 12): each new one takes a point that has rested
     // 5 s while one is left, else one anyway.
     [Fact]
