@@ -9,10 +9,12 @@ using Xunit;
 public class PracticeTest : ServerTest {
     static BaseChara Bot { get { return Bots().First(); } }
 
-    // Login, the start button, the server's 19001: frames until the player stands on the map with a bot.
-    void StartRound() {
+    // Login (then what beforeStart changes in the loaded data), the start button, the server's 19001: frames until
+    // the player stands on the map with a bot.
+    void StartRound(Action beforeStart = null) {
         PlayerPrefs.SetInt("isMyFirst3", 1);
         Boot();
+        beforeStart?.Invoke();
         PressStart("tester");
         StepUntil(() => Me != null && Me.m_InGrounded && Bots().Count > 0, 300);
     }
@@ -212,11 +214,7 @@ public class PracticeTest : ServerTest {
     // A scene row whose destination holds x and y alone still builds the map: the portal's far end at depth 0.
     [Fact]
     public void ADestinationOfTwoCoordinatesLiesAtDepthZero() {
-        PlayerPrefs.SetInt("isMyFirst3", 1);
-        Boot();
-        SceneModel.instance().GetListByScene("scene", 3).First(r => r.destination.Count > 0).destination = new List<int> { 12000, 5250 };
-        PressStart("tester");
-        StepUntil(() => Me != null && Me.m_InGrounded, 300);
+        StartRound(() => SceneModel.instance().GetListByScene("scene", 3).First(r => r.destination.Count > 0).destination = new List<int> { 12000, 5250 });
         Assert.Contains(Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.platDefine).Values, p => ((BasePlatObj)p).platData.destinaPos == new Vector3(12, 5.25f, 0));
     }
 

@@ -166,8 +166,8 @@ public class ServerBattleTest : ServerTest {
     public void ItemsPickedByARoleOutOfSightAllLeaveTheMap() {
         EnterBattle("game");
         Until(() => Items().Count() == 2);
-        List<int> keys = Singleton<SceneMgr>.GetInstance().GetList(SceneObjDefine.itemDefine).Keys.ToList();
-        server.Conns[0].Send(13003, o => { o.WriteInt32(999); o.Writeshort(2); keys.ForEach(o.WriteInt32); });
+        List<int> keys = Items().Select(i => i.itemData.key).ToList();
+        server.Conns[0].Send(13003, o => { o.WriteInt32(999); o.Writeshort((short)keys.Count); keys.ForEach(o.WriteInt32); });
         Until(() => !Items().Any());
     }
 
