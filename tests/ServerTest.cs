@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using StandInServer;
@@ -44,8 +45,11 @@ public abstract class ServerTest : GameTest {
         return p;
     }
 
+    // the frames, and at least five seconds: the server's timers (a respawn, the gun choice) count real time
     protected static void Until(Func<bool> done, int frames = 600) {
-        StepUntil(done, frames);
+        Stopwatch watch = Stopwatch.StartNew();
+        for (; !done() && (frames > 0 || watch.Elapsed.TotalSeconds < 5); frames--) { Host.Frames(1); }
+        StepUntil(done, 0);
     }
 
     protected static string Text(string path) { return Find(path).GetComponent<Text>().text; }
